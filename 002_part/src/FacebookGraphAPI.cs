@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no members to Facebook.
+/// </summary>
+public class FacebookGraphAPI : Facebook {
+	
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ShapeBuilder : MonoBehaviour 
+{
+    public Material shapeMaterial;
+
+	// Use this for initialization
+	void Start () 
+	{
+        MegaShape s = gameObject.GetComponentInChildren<MegaShape>();
+        s.BuildMesh();
+        // Uses the legacy renderer shortcut on the GameObject that holds the child MegaShape.
+        // Throws if no MegaShape exists in the children.
+        s.gameObject.renderer.material = shapeMaterial;
+	}
+}

@@ -47,7 +47,7 @@ public class JigSawScoreScreen : MonoBehaviour
         scoreScreen = Instantiate(goGUI_Obj) as GameObject;
 
         //funcs            
-        Singleton<GameGlobals>.instance.setGameStatus(GameGlobals.GameStatus.scoreScreen);
+        Singleton<GameGlobals>.instance.setGameStatus(GameGlobals.GameStatus.SCORESCREEN);
         participationButton = GameObject.FindGameObjectWithTag("participationButton");
         // The participation button stays hidden until the count-up ends, then
         // checkParticipationButton decides whether to show it.

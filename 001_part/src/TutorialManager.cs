@@ -111,7 +111,7 @@ public class TutorialManager : Singleton <TutorialManager>
 	public void switchTutorialOn()
 	{
 		
-		// A new table is created before saving, so any other keys in "sval" are dropped.
+		// save merges the new table into "sval", so the other saved keys stay.
 		gCodec.createNewTable();
 		
 		gCodec.addValue("tutDone",0);
@@ -138,14 +138,14 @@ public class TutorialManager : Singleton <TutorialManager>
 		// The tutorial uses difficulty 0 with scripted part selection, and normal play uses 1 with
 		// random selection.
 		Singleton<ProcLevelManager>.instance.setDiffLevel(0);
-		Singleton<ProcLevelManager>.instance.setSelectMode(CustomDataType.SelectMode.scripted);	
+		Singleton<ProcLevelManager>.instance.setSelectMode(CustomDataType.SelectMode.SEQUENCE);	
 	}
 	
 	private void deactivateTutorial()
 	{
 		tutorialOn = false;
 		Singleton<ProcLevelManager>.instance.setDiffLevel(1);
-		Singleton<ProcLevelManager>.instance.setSelectMode(CustomDataType.SelectMode.random);		
+		Singleton<ProcLevelManager>.instance.setSelectMode(CustomDataType.SelectMode.RANDOM);		
 		
 	}
 	
@@ -300,7 +300,7 @@ public class TutorialManager : Singleton <TutorialManager>
 	public void setCommonSettings()
 	{
 		Debug.Log("setCommonSettings");
-		Singleton<ProcLevelManager>.instance.setSelectMode(CustomDataType.SelectMode.random);
+		Singleton<ProcLevelManager>.instance.setSelectMode(CustomDataType.SelectMode.RANDOM);
 		Singleton<ProcLevelManager>.instance.setDiffLevel(1);
 		JigSawController.instance.loadNextPart();
 	}

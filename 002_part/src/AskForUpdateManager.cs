@@ -12,7 +12,7 @@ public class AskForUpdateManager : Singleton<AskForUpdateManager> {
 		Init();
 	}
 	
-	private void Init() {
+	public override void Init() {
 		// initialized comes from the Singleton base; repeated Init calls keep the existing done
 		// flag.
 		if(initialized) { return; }

@@ -50,13 +50,14 @@ public enum Support{
 
 //selectMode
 public enum SelectMode{
-	LINEAR,
+	SEQUENCE,
 	RANDOM,
 }
 
 public enum AxisDirection{
 	Horizontal,
-	Vertical
+	Vertical,
+	Both
 }
 
 /// <summary>

@@ -26,7 +26,7 @@ public class EveryPlayManager : Singleton<EveryPlayManager> {
 		Init();
 	}
 	
-	public void Init (){
+	public override void Init (){
 		if(initialized) { return; }
 		
 		DontDestroyOnLoad(this);

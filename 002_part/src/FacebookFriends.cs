@@ -172,7 +172,7 @@ public class FacebookFriends : Singleton<FacebookFriends>
 		Init();
 	}
 
-	private void Init()
+	public override void Init()
 	{
 		if (!initialized)
 		{

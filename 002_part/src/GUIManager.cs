@@ -114,7 +114,7 @@ public class GUIManager : MessageDispatcher {
 			
 			GuiAction guiA = guiActionList[actionName];
 			
-			if(guiA.setGameStatus != GameGlobals.GameStatus.None){
+			if(guiA.setGameStatus != GameGlobals.GameStatus.NONE){
 				Singleton<GameGlobals>.instance.setGameStatus(guiA.setGameStatus);
 			}
 

@@ -15,7 +15,8 @@ public class GameGlobals : Singleton<GameGlobals>
 		ACHIEVEMENTS,
 		SHOP,
 		COMPETITION,
-		SCORESCREEN
+		SCORESCREEN,
+		PREPARING
 	}
 	private GameStatus gameStatus;
 	

@@ -1,5 +1,4 @@
 using UnityEngine;
-using StringExtention;
 
 /// <summary>
 /// Creates objectCount copies under an inactive folder and hands them out in turn. Objects are

@@ -81,7 +81,7 @@ public class MessageDispatcher : MonoBehaviour
 				// ObjectManager name, then this GameObject.
 				if(md.target == null)
                 {
-                    if(md.targetByObjectType != CustomDataType.ObjectType.NONE)
+                    if(md.targetByObjectType != CustomDataType.ObjectType.None)
                     {
                         string[] enumNames = System.Enum.GetNames(typeof(CustomDataType.ObjectType));
                         // Converts the enum value's name into a type name. This relies on the enum

@@ -39,7 +39,7 @@ public class NewsManager : Singleton<NewsManager>{
 		Init();
 	}
 	
-	private void Init ()
+	public override void Init ()
 	{
 		if (initialized)
 			return;

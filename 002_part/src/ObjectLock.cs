@@ -172,7 +172,7 @@ public class ObjectLock : MonoBehaviour {
 			gCodec.save("sval");
 			// The timer runs for lockForSeconds under the same key as the saved flag, which is how
 			// checkObjectLock finds it.
-			Timer myTimer = TimerManager.createTimer(fileNameEntry, 0f, lockForSeconds, true);
+			TimerManager.TimeData myTimer = TimerManager.createTimer(fileNameEntry, 0f, lockForSeconds, true);
 			myTimer.addOnUpdate = true;
 			TimerManager.resetTimer(fileNameEntry);
 			lockObject();

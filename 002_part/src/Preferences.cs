@@ -39,12 +39,17 @@ public class Preferences : Singleton<Preferences>
 	public bool debugLogOnStartAwake;
 	public bool showDebugNews;
 	public bool useTestValues;
+	public bool godMode;
 #endregion
 
 	[SerializeField]
 	[Space("App Data")]
 	private bool space2;
 	public int appVersion;
+	/// <summary>
+	/// The version as shown to the player by SetVersionString.
+	/// </summary>
+	public string stringVersion;
 	/// <summary>
 	/// Kept as a string but must parse as an int. GameGlobals compares it with appVersion.
 	/// </summary>

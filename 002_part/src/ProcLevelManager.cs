@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using CustomDataType;
+using static CustomDataType;
 
 /// <summary>
 /// Keeps a sliding window of maxPartCount track parts, each placed at the previous part's

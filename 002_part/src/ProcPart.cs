@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using CustomDataType;
+using static CustomDataType;
 
 [Serializable]
 public class ProcPart : MonoBehaviour {

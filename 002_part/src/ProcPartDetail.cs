@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using CustomDataType;
+using static CustomDataType;
 
 [Serializable]
 public class ProcPartDetail : MonoBehaviour {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CustomDataType;
+using static CustomDataType;
 
 public class ShopListViewElement : MonoBehaviour {
 	public GameObject upgradeButton;
@@ -25,7 +25,7 @@ public class ShopListViewElement : MonoBehaviour {
 		itemData hostObj = hostObject as itemData;
 		int index = 0;
 		
-		if(hostObj.itemBuyMode == itemData.BuyMode.UPGRADE) {
+		if(hostObj.itemBuyMode == itemData.BuyMode.UPGRADABLE) {
 			// Clamped only for display; the cost below indexes with the raw status value.
 			index = Mathf.Clamp(hostObj.status.eValue, 0, hostObj.upgradeStatus.Length-1);
 		}
@@ -41,7 +41,7 @@ public class ShopListViewElement : MonoBehaviour {
 		
 		texture.material.mainTexture = hostObj.upgradeStatus[index].tex;
 		
-		if(hostObj.itemBuyMode == itemData.BuyMode.UPGRADE) {
+		if(hostObj.itemBuyMode == itemData.BuyMode.UPGRADABLE) {
 			if(!hostObj.complete) {
 				costLabel.text = hlpManager.nummeric.delimiter(hostObj.upgradeStatus[hostObj.status.eValue].resourceCosts[resourceIndex].cost.ToString());
 			}

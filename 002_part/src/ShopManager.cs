@@ -39,6 +39,15 @@ public class ShopManager : Singleton<ShopManager>
 		public GameObject[] dataSourceObject;
 	}
 
+	/// <summary>
+	/// Status of an upgradable item once its top tier is bought (status counts bought tiers);
+	/// the items checked against it, like clickAndClean, have three tiers.
+	/// </summary>
+	public enum itemStatus
+	{
+		UPGRADE_MAX = 3
+	}
+
 	public static event Action<itemData, int, int> itemBoughtEvent;
 
 	public void OnEnable()

@@ -74,8 +74,7 @@ public class SocialAward : Singleton<SocialAward>
 				NotificationManager.showNotification("coin_glow", "fbLoginReward", 2.5f);
 				GlobalSoundManager.instance.playSound("buySound");
 
-				// A new table is created before saving, so everything else in "sval" is replaced
-				// by this one key.
+				// save merges this one key into "sval"; the other saved keys stay.
 				gCodec.createNewTable ();
 				gCodec.addValue ("soAw", 1);
 				gCodec.save ("sval");

@@ -13,8 +13,6 @@ public class SoundVolumeManager
 	private float musicSoundVolume;
 	private float masterSoundVolume;
 	private float baseMusicVolume;
-	
-	public static SoundVolumeManager instance;
 
 	void Awake()
 	{

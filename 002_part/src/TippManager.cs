@@ -59,8 +59,8 @@ public class TippManager : MonoBehaviour {
             nTipp = 0;
         }
 
-        // The table is written fresh, so "nextLevel" and any other saved keys are dropped from
-        // "sval". The value already read into hTable is still used below.
+        // save merges the new table into "sval", so "nextLevel" and the other saved keys stay.
+        // The value already read into hTable is used below.
         gCodec.createNewTable();
         gCodec.addValue("nTipp", nTipp);
         gCodec.save("sval");

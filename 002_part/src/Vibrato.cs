@@ -30,6 +30,8 @@ public class Vibrato : MonoBehaviour
 
     void Start()
     {
+        // Falls back to this object. Its renderer may still be null, which makes Update ignore
+        // onlyIfVisible.
         if (objectToVibrate == null)
         {
             objectToVibrate = gameObject;
@@ -144,6 +146,7 @@ public class Vibrato : MonoBehaviour
     {
         if (activated)
         {
+            // With no renderer to check, the object vibrates regardless of visibility.
             if (onlyIfVisible && renderObject != null)
             {
                 if (renderObject.isVisible)

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using DecisionFileLogic;
-using DecisionFileLogic.ScrambleType;
-using StringExtention;
 using UnityEngine;
 
 /// <summary>
@@ -101,7 +98,7 @@ public class cFlurryManager : Singleton<cFlurryManager>
         FlurryAndroid.logEvent(eventName, isTimed);
     }
 
-    public void logEvent(string eventName, Dictionary<string, string> param, bool isTimed)
+    public void logEvent(string eventName, Dictionary<string, string> param, bool isTimed = false)
     {
         if (!Singleton<Preferences>.instance.isFlurryActivated)
         {

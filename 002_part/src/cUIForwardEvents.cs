@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class cUIForwardEvents : UIForwardEvents {
 	
-	private TouchSlideManager touchSlideManager;
+	private touchSlideManager touchSlideManager;
 	public string getTargetFromObjectName;
 	public CustomDataType.AxisDirection allowedDragDirection = CustomDataType.AxisDirection.Both;
 	
@@ -16,7 +16,7 @@ public class cUIForwardEvents : UIForwardEvents {
 	
 	private void Start(){
 		target = ObjectManager.getGameObject(getTargetFromObjectName);
-		touchSlideManager = target.GetComponent<TouchSlideManager>();
+		touchSlideManager = target.GetComponent<touchSlideManager>();
 	}
 		
 	void OnDrag(Vector2 delta) {

@@ -56,7 +56,7 @@ public class dBoxCreate : Singleton<dBoxCreate> {
 		}
 		
 		data.imgScale=new Vector3(imageSize, 0, 1);
-		data.btnMode=2;
+		data.btnMode=CustomDataType.dBoxButtonType.AcceptCancel;
 		
 		return dBoxManager.create(data, funcName);
 	}
@@ -77,7 +77,7 @@ public class dBoxCreate : Singleton<dBoxCreate> {
 		}
 		
 		data.imgScale=new Vector3(imageSize, 0, 1);
-		data.btnMode=3;
+		data.btnMode=CustomDataType.dBoxButtonType.Rate;
 		
 		return dBoxManager.create(data, funcName);
 	}	
@@ -103,7 +103,7 @@ public class dBoxCreate : Singleton<dBoxCreate> {
 		}
 		
 		data.imgScale=new Vector3(imageSize, 0, 1);
-		data.btnMode=2;
+		data.btnMode=CustomDataType.dBoxButtonType.AcceptCancel;
 		
 		return dBoxManager.create(data, funcName);
 	}	
@@ -122,7 +122,7 @@ public class dBoxCreate : Singleton<dBoxCreate> {
 		}
 		
 		data.imgScale=new Vector3(imageSize, 0, 1);
-		data.btnMode=1;
+		data.btnMode=CustomDataType.dBoxButtonType.Next;
 		
 		return dBoxManager.create(data, funcName);
 	}	
@@ -140,7 +140,7 @@ public class dBoxCreate : Singleton<dBoxCreate> {
 		data.headline = langManager.instance.getText(textCat, headlineId);
 		data.image=tex2D;
 		data.imgScale=new Vector3(imageSize, 0, 1);
-		data.btnMode=1;
+		data.btnMode=CustomDataType.dBoxButtonType.Next;
 		
 		return dBoxManager.create(data, funcName);
 	}	
@@ -163,7 +163,7 @@ public class dBoxCreate : Singleton<dBoxCreate> {
 		
 		
 		data.imgScale=new Vector3(imageSize, 0, 1);
-		data.btnMode=1;
+		data.btnMode=CustomDataType.dBoxButtonType.Next;
 		
 		return dBoxManager.create(data, funcName);
 	}	
@@ -183,7 +183,7 @@ public class dBoxCreate : Singleton<dBoxCreate> {
 		data.headline = langManager.instance.getText("dbox", headlineId);
 		data.image=tex2D;
 		data.imgScale=new Vector3(imageSize, 0, 1);
-		data.btnMode=1;
+		data.btnMode=CustomDataType.dBoxButtonType.Next;
 
 		return dBoxManager.create(data, funcName);
 	}	

@@ -314,6 +314,14 @@ public class dBoxManager : Singleton<dBoxManager> {
 		return dialogBoxInstance;
 	}
 	/// <summary>
+	/// For data made with new (dBoxCreate), not from a template: the box then owns no data object.
+	/// </summary>
+	public static GameObject create (dBoxData data, string callBackFunction) {
+		data.callBackFunction = callBackFunction;
+		instance.currentDataInstance = null;
+		return instance.createDialogBox(data);
+	}
+	/// <summary>
 	/// Maps 0..1 to -1..1 across half the bg size, then multiplies by winSize.x. Example: bg x 400
 	/// gives width 200, and posValue.x 0.75 gives (1.5-1)*200 = 100. Z is always -0.01.
 	/// </summary>

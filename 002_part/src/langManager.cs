@@ -8,6 +8,16 @@ using System;
 /// </summary>
 public class langManager : Singleton<langManager>
 {
+	/// <summary>
+	/// Indices into insertLanguageOptions, as returned by getLangID.
+	/// </summary>
+	public enum LANGUAGE
+	{
+		DE,
+		EN,
+		FR,
+		DESTENS
+	}
 
 	[Serializable]
 	public class LanguagesClass:System.Object
@@ -147,6 +157,17 @@ public class langManager : Singleton<langManager>
 	public int getLangCount()
 	{
 		return insertLanguageOptions.Length;
+	}
+	
+	public int getSelectableLanguagesCount()
+	{
+		int count = 0;
+		foreach(LanguagesClass language in insertLanguageOptions)
+		{
+			if(language.selectableInOptions)
+				++count;
+		}
+		return count;
 	}
 	
 	public static int getLangID()

@@ -52,7 +52,7 @@ public class OpenGraph : Singleton<OpenGraph>
 		graphHandlerEventPostStory -= graphCompletePostStory;
 	}
 
-	void Init()
+	public override void Init()
 	{
 		if (initialized)
 			return;

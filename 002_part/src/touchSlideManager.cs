@@ -93,7 +93,11 @@ public class touchSlideManager : MonoBehaviour {
 		}
 	}
 	
-	void getScreenTouches(){
+	public void resetLastMousePosition(){
+		lastTouchPos = Input.mousePosition;
+	}
+	
+	public bool getScreenTouches(){
 		
 		touch=false;
 		touchDeltaPos=Vector2.zero;
@@ -116,10 +120,14 @@ public class touchSlideManager : MonoBehaviour {
 			touchDeltaPos=Input.touches[0].deltaPosition;
 			touchPos=Input.touches[0].position;
 		}
-		
+		return touch;
 	}
 	
-	void determineSlide(){
+	/// <summary>
+	/// Returns the unit axis of the swipe found in this call, or zero.
+	/// </summary>
+	public Vector2 determineSlide(){
+		Vector2 dir = Vector2.zero;
 		if(touch){
 			
 			deltaPosAdd+=touchDeltaPos;
@@ -132,6 +140,7 @@ public class touchSlideManager : MonoBehaviour {
 					if(dotres>0){
 						slidePause=true;
 						slidePauseTimer=0f;
+						dir = new Vector2(1, 0);
 						
 						if(rightSlideFunction!=""){
 							messageTarget.SendMessage(rightSlideFunction);
@@ -144,6 +153,7 @@ public class touchSlideManager : MonoBehaviour {
 					else{
 						slidePause=true;
 						slidePauseTimer=0f;
+						dir = new Vector2(-1, 0);
 						
 						if(leftSlideFunction!=""){
 							messageTarget.SendMessage(leftSlideFunction);
@@ -160,6 +170,7 @@ public class touchSlideManager : MonoBehaviour {
 					if(dotres>0){
 						slidePause=true;
 						slidePauseTimer=0f;
+						dir = new Vector2(0, 1);
 						
 						if(upSlideFunction!=""){
 							messageTarget.SendMessage(upSlideFunction);
@@ -170,6 +181,7 @@ public class touchSlideManager : MonoBehaviour {
 					else{
 						slidePause=true;
 						slidePauseTimer=0f;
+						dir = new Vector2(0, -1);
 						
 						if(downSlideFunction!=""){
 							messageTarget.SendMessage(downSlideFunction);
@@ -195,5 +207,6 @@ public class touchSlideManager : MonoBehaviour {
 		if(Application.platform != RuntimePlatform.IPhonePlayer){
 			lastTouchPos= Input.mousePosition;
 		}
+		return dir;
 	}
 }

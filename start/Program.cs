@@ -27,7 +27,7 @@ public static class Program
 
 	/// <summary>
 	/// Settings: --prefs FILE (JIGSAW_PREFS), --seed N (JIGSAW_SEED), --data URL (JIGSAW_DATA),
-	/// --key TEXT (JIGSAW_KEY); a command-line value wins over the environment.
+	/// --key TEXT (JIGSAW_KEY), --platform NAME (JIGSAW_PLATFORM), --country CODE (JIGSAW_COUNTRY); a command-line value wins over the environment.
 	/// </summary>
 	public static void configure (string[] args)
 	{
@@ -35,6 +35,8 @@ public static class Program
 		UnityEngine.Random.seed = int.Parse(setting(args, "--seed", "JIGSAW_SEED", "1"), CultureInfo.InvariantCulture);
 		Scene.dataBase = setting(args, "--data", "JIGSAW_DATA", Scene.dataBase);
 		Scene.scoreKey = setting(args, "--key", "JIGSAW_KEY", Scene.scoreKey);
+		Scene.country = setting(args, "--country", "JIGSAW_COUNTRY", Scene.country);
+		Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), setting(args, "--platform", "JIGSAW_PLATFORM", Application.platform.ToString()), true);
 	}
 
 	static string setting (string[] args, string flag, string env, string fallback)

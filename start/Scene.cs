@@ -20,8 +20,13 @@ public static partial class Scene
 	{
 		Resources.textRoot = findDir("001_part/Resources");
 		buildManagers();
+		buildDialogBoxes();
+		buildAchievementManager();
+		buildSettingsAssets();
 		buildPrefabs();
 		buildScoreView();
+		buildNewsPrefabs();
+		buildShareBox();
 		Host.registerScene("emptyLevel", buildEmpty);
 		Host.registerScene(gameLevel, buildGame);
 	}
@@ -45,6 +50,7 @@ public static partial class Scene
 	{
 		GameObject g = root("redirect");
 		add<redirect>(g, r => { r.defaultRedirect = gameLevel; r.startRedirectAfterSeconds = 0.1f; });
+		buildTipp();
 		activate();
 	}
 
@@ -54,10 +60,11 @@ public static partial class Scene
 		add<Preferences>(prefs, p =>
 		{
 			p.isRatingActivated = true; p.isShopActivated = true; p.isAchievementsActivated = true;
-			p.isCompetitionActivated = true; p.isFlurryActivated = true; p.isEveryPlayActivated = true;
-			p.appVersion = 201; p.appVersionCheck = "201";
+			p.isCompetitionActivated = true; p.isFlurryActivated = true; p.isEveryPlayActivated = true; p.isFacebookActivated = true;
+			p.appVersion = 201; p.appVersionCheck = "201"; p.stringVersion = "2.0.1"; p.appRedirectLink = "http://app.example/jigsaw";
 		});
 		if (UnityEngine.Object.FindObjectOfType(typeof(langManager)) == null) buildLang();
+		buildServerData();
 		add<GameItemValues>(root("GameItemValues"), v => v.enterGameItemValues = new[]
 		{
 			itemValue("clickAndCleanDuration", 10, 12, 14, 16), itemValue("ccMagnetRadius", 0, 1, 1.5f, 2),
@@ -67,25 +74,30 @@ public static partial class Scene
 		music.AddComponent<AudioSource>().loop = true;
 		sounds(music, "mainLoop", "scoreScreen");
 		add<ObjectData>(music, o => o.registerObjectByName = "globalMusic");
-		add<TutorialManager>(root("TutorialManager"));
-		add<EveryPlayManager>(root("EveryPlayManager"));
+		add<TutorialManager>(root("TutorialManager", "tutorialManager"), tutorialHints);
+		if (UnityEngine.Object.FindObjectOfType(typeof(EveryPlayManager)) == null) add<EveryPlayManager>(root("EveryPlayManager"));
 		GameObject intro = root("introCamera", "introCamera", new Vector3(0, 3, -6));
 		intro.AddComponent<Camera>();
 		GameObject zoom = obj("camZoomToStart", intro);
 		Animation zoomAnim = zoom.AddComponent<Animation>();
 		buildGUI();
+		buildNews();
 		buildTrack();
 		buildScoreScreen();
+		buildCodec();
 		JigSawController saw = buildSaw(zoomAnim);
+		buildCrane();
 
 		GameObject globals = root("jigSawGlobals", "jigSawGlobals");
-		add<GameGlobals>(globals);
+		add<GameGlobals>(obj("gameGlobals", globals, default(Vector3), "gameGlobals"));
 		add<JigSawGlobals>(globals, j =>
 		{
 			j.heartType = heartPrefab; j.coinType = coinPrefab; j.plopParticleType = plopPrefab;
 			j.jigSawController = saw;
 		});
 		wireButtons(saw.gameObject, globals);
+		buildSettingsManagers(music, globals);
+		buildSocial();
 		activate();
 	}
 
@@ -95,9 +107,10 @@ public static partial class Scene
 		add<langManager>(g, l =>
 		{
 			l.dontDestroyOnLoad = true;
-			l.insertLanguageOptions = new[] { lang("de", "Deutsch"), lang("en", "English") };
-			l.enterTextAssetData = new[] { texts("button"), texts("achievment") };
+			l.insertLanguageOptions = languages();
+			l.enterTextAssetData = tables();
 		});
+		add<usLang>(g);
 	}
 
 	static langManager.LanguagesClass lang(string id, string name) =>
@@ -107,7 +120,8 @@ public static partial class Scene
 	static langManager.TextAssetData texts(string id) => new langManager.TextAssetData
 	{
 		id = id,
-		textFile = new[] { Resources.Load("lang/" + id + "_de") as TextAsset, Resources.Load("lang/" + id + "_en") as TextAsset },
+		textFile = new[] { Resources.Load("lang/" + id + "_de") as TextAsset, Resources.Load("lang/" + id + "_en") as TextAsset,
+			Resources.Load("lang/" + id + "_en") as TextAsset, Resources.Load("lang/" + id + "_en") as TextAsset },
 	};
 
 	static GameItemValues.GameItemValue itemValue(string name, params float[] v) => new GameItemValues.GameItemValue { name = name, value = v };
@@ -120,7 +134,7 @@ public static partial class Scene
 		{
 			GameObject coins = new GameObject("ResourceManager");
 			add<ResourceManager>(coins, r => r.enterResources = new[]
-				{ new ResourceManager.Resource { resourceId = "coin", resourceName = "coin", consumeAble = true } });
+				{ new ResourceManager.Resource { resourceId = "coin", resourceName = "coin", resourceTextParser = "coin", consumeAble = true } });
 			Resources.register("managers/ResourceManager", coins);
 			GameObject shop = new GameObject("ShopManager");
 			buildShop(shop);
@@ -133,26 +147,28 @@ public static partial class Scene
 		GameObject items = obj("shopItems", shop);
 		add<itemEntry>(items, e => e.enterItems = new[]
 		{
-			item("clickAndClean", itemData.BuyMode.UPGRADABLE, 500, 1500, 3000),
-			item("flex", itemData.BuyMode.UPGRADABLE, 500, 1500, 3000),
-			item("headStart", itemData.BuyMode.CONSUMABLE, 300),
-			item("extraLife", itemData.BuyMode.CONSUMABLE, 500),
+			item("clickAndClean", itemData.BuyMode.UPGRADABLE, 3, 500, 1500, 3000),
+			item("flex", itemData.BuyMode.UPGRADABLE, 3, 500, 1500, 3000),
+			item("headStart", itemData.BuyMode.CONSUMABLE, 5, 300),
+			item("extraLife", itemData.BuyMode.CONSUMABLE, 5, 500),
 		});
 		var source = new ShopManager.DataSource { dataSourceObject = new[] { items } };
-		add<ShopManager>(shop, s => s.dataSource = new[] { source, source });
+		shop.tag = "shopManager";
+		shopPrefab = add<ShopManager>(shop, s => { s.dataSource = new[] { source, source }; s.askBeforBuy = true; });
 	}
 
-	static itemData item(string name, itemData.BuyMode mode, params int[] costs)
+	// An item: its tiers' coin costs (one for a consumable) and the most tiers or pieces it can have.
+	static itemData item(string name, itemData.BuyMode mode, int max, params int[] costs)
 	{
-		var d = new itemData { name = name, itemBuyMode = mode, cost = costs, coins = new int[0], itemHeadline = name, itemDescription = "" };
+		var d = new itemData { name = name, itemBuyMode = mode, cost = costs, coins = new int[0], itemHeadline = name, itemDescription = name + "Desc" };
 		d.upgradeStatus = new itemData.UpgradeStatus[costs.Length];
 		for (int i = 0; i < costs.Length; i++)
 			d.upgradeStatus[i] = new itemData.UpgradeStatus
 			{
-				itemHeadline = name, itemDescription = "",
+				itemHeadline = "", itemDescription = "",
 				resourceCosts = new[] { new ResourceManager.ResourceCost { resourceId = "coin", cost = costs[i] } },
 			};
-		d.maxStatusCount = costs.Length;
+		d.maxStatusCount = max;
 		return d;
 	}
 

@@ -16,11 +16,13 @@ public static partial class Scene
 		GameObject competition = obj("competitionButton", menu);
 		add<ObjectData>(competition, o => o.registerObjectByName = "competitionButton");
 
+		GameObject shop = buildShopGUI(all, menu);
 		GameObject settings = obj("settingsGUI", all);
 		add<ObjectData>(settings, o => o.registerObjectByName = "settingsGUI");
 		GameObject tutorialBox = obj("tutorialCheckBox", settings);
 		tutorialBox.AddComponent<UICheckbox>();
 		add<ObjectData>(tutorialBox, o => o.registerObjectByName = "tutorialCheckBox");
+		buildSettings(menu, settings, tutorialBox);
 
 		GameObject wood = obj("mainWood_GUI", all);
 		mainWood = wood;
@@ -36,6 +38,7 @@ public static partial class Scene
 		ColorManager ccColor = add<ColorManager>(ccBar.gameObject, c => { c.initOnStart = true; c.color = new[] { Color.red, Color.green }; });
 		UIFilledSprite flexBar = obj("flexBar", flex).AddComponent<UIFilledSprite>();
 		UIFilledSprite precBar = obj("precisionControlBar", prec).AddComponent<UIFilledSprite>();
+		ColorManager flexColor = barColor(flexBar), precColor = barColor(precBar);
 		GameObject extraLife = button(hudObj, "extraLifeButton", "Extra life", null, "giveExtraLife");
 		GameObject headStart = button(hudObj, "headStartButton", "Head start", null, "giveHeadStart");
 		extraLife.SetActive(false);
@@ -47,6 +50,7 @@ public static partial class Scene
 			h.scoreLabel = score; h.lifeBar = life; h.lifeBarColor = lifeColor;
 			h.ccBarGui = cc; h.flexBarGui = flex; h.precisionControlBarGui = prec;
 			h.ccBar = ccBar; h.flexBar = flexBar; h.precisionControlBar = precBar; h.ccBarColor = ccColor;
+			h.flexBarColor = flexColor; h.precisionControlBarColor = precColor;
 			h.extraLifeButton = extraLife; h.headStartButton = headStart;
 			h.pauseEndLabel = pauseEnd; h.pauseButton = pause.GetComponent<cButton>();
 		});
@@ -63,7 +67,10 @@ public static partial class Scene
 			guiAction("mainMenu", GameGlobals.GameStatus.MAINMENU, menu),
 			guiAction("hud", GameGlobals.GameStatus.RUNNING, hudObj),
 			guiAction("inGameOptions", GameGlobals.GameStatus.OPTIONS, options),
+			guiAction("settings", GameGlobals.GameStatus.NONE, settings),
+			shopAction(m, shop),
 		});
+		buildAchievements(all, menu);
 	}
 
 	static GameObject playButton, mainWood;
@@ -79,7 +86,7 @@ public static partial class Scene
 	static void target(GameObject button, GameObject to)
 	{
 		foreach (MessageDispatcher.MessageAction a in button.GetComponent<cButton>().mAction)
-			foreach (MessageDispatcher.MessageData d in a.mData) d.target = to;
+			foreach (MessageDispatcher.MessageData d in a.mData) d.target = to.GetComponent<JigSawGlobals>() ? globalsFor(d.functionName, to) : to;
 	}
 
 	static GUIManager.GuiAction guiAction(string name, GameGlobals.GameStatus status, params GameObject[] show) => new GUIManager.GuiAction

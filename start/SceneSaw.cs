@@ -38,6 +38,8 @@ public static partial class Scene
 		ParticleController stripesFx = add<ParticleController>(obj("stripesFx", fx), p => { p.particleSystem = p.gameObject.AddComponent<ParticleSystem>(); p.startOn = false; });
 
 		GameObject snd = obj("sounds", mover);
+		// Made before the controller so it starts first: a restart ("startFast") starts the run in JigSawController.Start.
+		SoundManager basicSound = soundObj(snd, "basic", "saw", "sawIdle");
 		var c = add<JigSawController>(saw, j =>
 		{
 			j.targetTransform = mover.transform;
@@ -71,7 +73,7 @@ public static partial class Scene
 			j.camFOVTranslation = valueTransform(saw, "camFOV", 1f, 60f, 75f);
 			j.magnetMovePowerTranslation = valueTransform(saw, "magnetMovePower", 5f, 0f, 1f);
 			j.jigSawScaleFake = valueTransform(saw, "scaleFake", 1.5f, 1f, 1f);
-			j.jigSawBasicSound = soundObj(snd, "basic", "saw", "sawIdle");
+			j.jigSawBasicSound = basicSound;
 			j.jigSawSubSound = soundObj(snd, "sub", "saw");
 			j.jigSawHitEnemy = soundObj(snd, "hitEnemy", "hitObstacleSound");
 			j.clickAndCLeanSound = soundObj(snd, "clickAndClean", "vacumCleaner_0", "vacumCleaner_1", "vacumCleaner_2", "vacumCleaner_3");
@@ -86,7 +88,7 @@ public static partial class Scene
 			j.precModeInit = plainPrefab("precModeInit");
 			j.precModeHint = plainPrefab("precModeHint");
 		});
-		add<MeshTrailExtruder>(saw, m => { m.targetTransform = mover.transform; m.material = new Material((Shader)null); m.maxSegmentCount = 30; m.segmentLength = 0.05f; });
+		add<MeshTrailExtruder>(saw, m => { m.createOnUpdate = true; m.targetTransform = mover.transform; m.material = new Material((Shader)null); m.maxSegmentCount = 30; m.segmentLength = 0.05f; });
 		return c;
 	}
 

@@ -44,6 +44,7 @@ public static partial class Scene
 			tutA = part("tutorialA", 0.6f, "setTutorialCommonSettings", spawn(6, coinsPrefab));
 			obj("arrow_forward", tutA, new Vector3(0, 0, 2)).AddComponent<DestroyAction>();
 			tutB = part("tutorialB", -0.6f, "finishTutorial", spawn(6, coinsPrefab));
+			tutorialTriggers(tutA, tutB);
 			easyParts = new[]
 			{
 				part("easyA", 1.2f, "procLevelTrigger", spawn(6, obstaclePrefab, coinsPrefab)),
@@ -174,7 +175,8 @@ public static partial class Scene
 			button(v, "mainMenuButton", "Main menu", null, "loadMainMenu");
 			foreach (cButton b in v.GetComponentsInChildren<cButton>(true))
 				foreach (MessageDispatcher.MessageAction a in b.mAction)
-					foreach (MessageDispatcher.MessageData d in a.mData) d.targetByTagName = "jigSawGlobals";
+					foreach (MessageDispatcher.MessageData d in a.mData) d.targetByTagName = globalsTag(d.functionName);
+			buildScoreViewEnd(v);
 			Resources.register("GUI/JigSawScoreScreen", v);
 		}
 	}

@@ -21,6 +21,8 @@ public class Hud : MonoBehaviour
 	public UIFilledSprite precisionControlBar;
 	
 	public ColorManager ccBarColor;	
+	public ColorManager flexBarColor;
+	public ColorManager precisionControlBarColor;
 	
 	public GameObject extraLifeButton;
 	public GameObject headStartButton;
@@ -61,15 +63,13 @@ public class Hud : MonoBehaviour
 	public void setFlexBar(float val)
 	{
 		flexBar.fillAmount = val;
-		// The flex and precision bars reuse the ccBar colour, so the colour follows whichever bar
-		// was set last.
-		ccBarColor.fadeByValue(val);
+		flexBarColor.fadeByValue(val);
 	}
 	
 	public void setPrecisionControlBar(float val)
 	{
 		precisionControlBar.fillAmount = val;
-		ccBarColor.fadeByValue(val);
+		precisionControlBarColor.fadeByValue(val);
 	}
 	
 	public void showClickAndCleanBar()

@@ -151,6 +151,7 @@ public class JigSawController : SimpleMover {
 	bool playerLifeCheck;
 	bool playerLifeCheckDelayed;
 	bool playerIsKilled;
+	bool resetEnding;
     Vector3 basePosition;
 	int specialItemVariation = 0;
 	
@@ -432,10 +433,12 @@ public class JigSawController : SimpleMover {
           }
           // Expected speed after speedCheckTime seconds: the start speed plus the per-second gain
           // from setSpeed, less a 0.25 tolerance. With a ratio of 65, a start of 1.55 and 130 s,
-          // that is 1.55 + 2 - 0.25 = 3.3, and a current speed below it is flagged.
+          // that is 1.55 + 2 - 0.25 = 3.3, and a current speed below it is flagged. The speed
+          // never passes maxSpeed, so neither does the expectation.
           assumedSpeed = 1f/speedRatio.eValue;
           assumedSpeed *= speedCheckTime;
           assumedSpeed += startSpeed;
+          assumedSpeed = Mathf.Min(assumedSpeed, maxSpeed.eValue);
           assumedSpeed -= calcCoughingActivator;
           if ( speed.eValue < assumedSpeed ) {
           	  if (!Singleton<GameGlobals>.instance.isGameFaked())
@@ -481,6 +484,7 @@ public class JigSawController : SimpleMover {
     }
     public void initResetMove () {
     	playerIsKilled = false;
+    	resetEnding = false;
     	cutLine.createOnUpdate = false;
     	cutLine.destroySegments();
     	// In precision modes the RESET mode is not entered, so the current movement mode is kept
@@ -597,7 +601,6 @@ public class JigSawController : SimpleMover {
     	setSoftLaunch();
 		showFlex();
 		pSystemTransform.emitOn();
-    	Singleton<GameGlobals>.instance.activateFlexMode();    	
 		camBackTranslation.startAutoUpdate(1);    	
     	gamePlayMode = GamePlayMode.FLEX;
 		activateGodMode();
@@ -653,7 +656,6 @@ public class JigSawController : SimpleMover {
     	handler.localRotation = Quaternion.Euler(eulerRotation);
     	setSoftLaunch();
     	pSystemTransform.emitOn();
-    	Singleton<GameGlobals>.instance.activatePrecisionControlMode();  
     	camBackTranslation.startAutoUpdate(1);    	
     	gamePlayMode = GamePlayMode.PRECISIONCONTROL;
     	floatInterpolator.clearFloatArray();
@@ -794,8 +796,9 @@ public class JigSawController : SimpleMover {
 		targetTransform.position += movement*cleanModeMagnetStrength*Time.deltaTime;
 		targetTransform.setY(0);
 		targetTransform.localRotation = hlpManager.rotation.sphericalRotation(targetTransform.forward, transform.forward, 8f, Vector3.up);
-        if (vectorToNearestPointOnSpline.magnitude < 0.25f)
+        if (vectorToNearestPointOnSpline.magnitude < 0.25f && !resetEnding)
         {
+		    resetEnding = true;
 		    StartCoroutine ( "endResetMove" );
 		}
 	}

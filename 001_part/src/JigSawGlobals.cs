@@ -345,6 +345,8 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 		// The shop level indexes the value tables, so each table needs an entry for every level.
 		cleanDuration = Singleton<GameItemValues>.instance.gameItemValues["clickAndCleanDuration"].value[cleanLevel];
 		TimerManager.setEndTime("cleanMode", cleanDuration);
+		// The timers outlive a reload, so a run left in a mode would shorten the next run's first one.
+		TimerManager.resetTimer("cleanMode");
 		magnetRadius = Singleton<GameItemValues>.instance.gameItemValues["ccMagnetRadius"].value[cleanLevel];
 		ccSound = "vacumCleaner_" + cleanLevel;
 		if (Singleton<TutorialManager>.instance.tutorialOn)
@@ -362,6 +364,7 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 			flexDuration = 6f;
 		}
 		TimerManager.setEndTime("flexMode", flexDuration);
+		TimerManager.resetTimer("flexMode");
 		flexCoins = (int)Singleton<GameItemValues>.instance.gameItemValues["flexCoins"].value[flexLevel];
 	}
 
@@ -407,7 +410,8 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 	}
 
 	/// <summary>
-	/// roundsPlayed goes up on every call, not only on high scores.
+	/// roundsPlayed goes up here for a run left through the in-game menu; a run that ended counted
+	/// its round in gameOver, so the save of restart or loadMainMenu after it counts none.
 	/// </summary>
 	public void saveGame(bool saveHighscore)
 	{
@@ -420,7 +424,10 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 		{
 			gCodec.addValue("tutDone", 1);
 		}
-		roundsPlayed.eValue++;
+		if (!gameIsOver)
+		{
+			roundsPlayed.eValue++;
+		}
 		gCodec.addValue("roundsPlayed", roundsPlayed.eValue);
 		gCodec.save("sval");
 		TimerManager.saveTimers();
@@ -710,7 +717,8 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 		DebugManager.cBug(this, "Collisions in GOD MODE: " + godModeObstacleCollision.eValue);
 		showScoreScreen();
 		// Only a new high score is logged, shared and written with the score. Both branches still
-		// save, and each saveGame call counts one more round played.
+		// save, and the round is counted once, here.
+		roundsPlayed.eValue++;
 		if (score.eValue > highScore)
 		{
 			Singleton<AchievementManager>.instance.addCount("beatHighScore2");

@@ -7,13 +7,15 @@ using System.Collections.Generic;
 /// Plays the achievements of cAchievementDefinition in sets of three, in definition order: only
 /// the open achievements of the first unfinished set are active and count. Each finished set
 /// raises the score multiplicator by a tenth, from 10 (1.0) to 17 after all seven sets; it is kept
-/// in "sval" under "achMult". Progress is saved through cAchievementDefinition.saveData.
+/// in "sval" under "achMult". Progress is saved through cAchievementDefinition.saveData on each
+/// completion and when a game ends.
 /// </summary>
 public class AchievementManager : Singleton<AchievementManager> {
 	
 	public static Action<cAchievement> achievementCompletedEvent;
 	/// <summary>
-	/// Raised when the active set is (re)built, so listeners can complete what is already reached.
+	/// Raised when the achievements are requested (the achievements screen opens) and when the
+	/// active set is (re)built, so listeners can complete what is already reached.
 	/// </summary>
 	public static Action achievementsRequestedEvent;
 	
@@ -33,15 +35,21 @@ public class AchievementManager : Singleton<AchievementManager> {
 	}
 	
 	void Start () {
-		fireAchievementsRequested();
+		requestAchievements();
 	}
 	
 	void OnEnable () {
 		GameGlobals.gameStartEvent += gameStarted;
+		GameGlobals.gameEndEvent += cAchievementDefinition.saveData;
+		GameGlobals.gameEndByUserEvent += cAchievementDefinition.saveData;
+		langManager.languageDidChangeEvent += cAchievementDefinition.setText;
 	}
 	
 	void OnDisable () {
 		GameGlobals.gameStartEvent -= gameStarted;
+		GameGlobals.gameEndEvent -= cAchievementDefinition.saveData;
+		GameGlobals.gameEndByUserEvent -= cAchievementDefinition.saveData;
+		langManager.languageDidChangeEvent -= cAchievementDefinition.setText;
 	}
 	
 	public override void Init () {
@@ -57,7 +65,7 @@ public class AchievementManager : Singleton<AchievementManager> {
 	/// </summary>
 	public void reInit () {
 		loadAchievements();
-		fireAchievementsRequested();
+		requestAchievements();
 	}
 	
 	private void loadAchievements () {
@@ -80,6 +88,13 @@ public class AchievementManager : Singleton<AchievementManager> {
 	
 	public bool isAchievementActive (string id) {
 		return isActive(getAchievement(id));
+	}
+	
+	/// <summary>
+	/// The open achievements of the current set, in definition order.
+	/// </summary>
+	public List<cAchievement> getActiveAchievements () {
+		return achievementList.FindAll(isActive);
 	}
 	
 	/// <summary>
@@ -125,7 +140,7 @@ public class AchievementManager : Singleton<AchievementManager> {
 			achievementCompletedEvent(ach);
 		}
 		if (currentSet != lastSet) {
-			fireAchievementsRequested();
+			requestAchievements();
 		}
 	}
 	
@@ -211,7 +226,7 @@ public class AchievementManager : Singleton<AchievementManager> {
 		gCodec.save("sval");
 	}
 	
-	private void fireAchievementsRequested () {
+	public void requestAchievements () {
 		if (achievementsRequestedEvent != null) {
 			achievementsRequestedEvent();
 		}

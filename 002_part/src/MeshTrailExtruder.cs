@@ -184,9 +184,8 @@ public class MeshTrailExtruder : MonoBehaviour {
 		segmentIndex = 1;
 		
 		if(pointRingArray.elementsAdded >= 3) {
-			// Reads the last three slots of the ring array's element buffer as start, end and next
-			// point.
-			int i = pointRingArray.elements.Length - 3;
+			// Reads the last three points added to the ring array as start, end and next point.
+			int i = pointRingArray.elementsAdded - 3;
 			Vector3 startPoint = pointRingArray.elements[i];
 			Vector3 endPoint   = pointRingArray.elements[i+1];
 			Vector3 nextPoint  = pointRingArray.elements[i+2];
@@ -206,7 +205,7 @@ public class MeshTrailExtruder : MonoBehaviour {
 		segmentIndex = 1;
 		
 		if(pointRingArray.elementsAdded >= 3) {
-			int i = pointRingArray.elements.Length - 3;
+			int i = pointRingArray.elementsAdded - 3;
 			Vector3 startPoint = pointRingArray.elements[i];
 			Vector3 endPoint   = pointRingArray.elements[i+1];
 			Vector3 nextPoint  = pointRingArray.elements[i+2];

@@ -170,8 +170,8 @@ public class ObjectLock : MonoBehaviour {
 			gCodec.createNewTable();
 			gCodec.addValue(fileNameEntry, 1);
 			gCodec.save("sval");
-			// The timer runs for lockForSeconds under the same key as the saved flag, which is how
-			// checkObjectLock finds it.
+			// The timer runs for lockForSeconds under the same name as the saved flag, which is how
+			// checkObjectLock finds it (TimerManager saves it under another key).
 			TimerManager.TimeData myTimer = TimerManager.createTimer(fileNameEntry, 0f, lockForSeconds, true);
 			myTimer.addOnUpdate = true;
 			TimerManager.resetTimer(fileNameEntry);

@@ -266,6 +266,7 @@ public class ProcLevelManager : Singleton<ProcLevelManager> {
 			newPart.transform.parent = transform;
 			
 			partList[i] = newPart;
+			lastPartIndex = procIndex;
 		}
 		
 		setFollowers();
@@ -288,9 +289,9 @@ public class ProcLevelManager : Singleton<ProcLevelManager> {
 			if(selectMode == SelectMode.RANDOM) {
 				// Rerolls until the index differs from the previous one so the same part never
 				// repeats twice in a row; needs at least two parts to end.
-				while(procIndex == lastPartIndex) {
+				do {
 					procIndex = selectProcPart();
-				}
+				} while(procIndex == lastPartIndex);
 			}
 			else if(selectMode == SelectMode.SEQUENCE) {
 				procIndex = selectProcPart();

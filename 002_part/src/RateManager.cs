@@ -14,9 +14,10 @@ public class RateManager : Singleton<RateManager>
 	private int rated;
 	
 	/// <summary>
-	/// If rating is off, the saved counters are never loaded and stay 0.
+	/// Runs when the singleton is made, so the counters are loaded before the first showRateBox. If
+	/// rating is off, the saved counters are never loaded and stay 0.
 	/// </summary>
-	void Start ()
+	public override void Init ()
 	{
 		if (!Preferences.instance.isRatingActivated)
 			return;

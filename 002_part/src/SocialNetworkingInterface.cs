@@ -141,7 +141,7 @@ public class SocialNetworkingInterface : Singleton<SocialNetworkingInterface>
 	public void startLoginProcess()
 	{
 		if ( leavingGameAlert )
-			Singleton<dBoxManager>.instance.createDialogBox( "fbAskBox", gameObject, string.Empty, "fbAsk" );
+			Singleton<dBoxManager>.instance.createDialogBox( "fbAskBox", gameObject, "askFbBoxResult", "fbAsk" );
 		else
 			login();
 	}

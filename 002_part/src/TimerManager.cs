@@ -84,11 +84,11 @@ public class TimerManager : MonoBehaviour {
 		{
 			foreach(TimeData time in timers.Values)
 			{
-				if(time.saveTimer && savedTimers.ContainsKey(time.timerName))
+				if(time.saveTimer && savedTimers.ContainsKey(time.timerName + "Timer"))
 				{
 					// Saved values are whole seconds, so up to 999 ms is lost on each save/load
 					// round trip, e.g. 12345 ms saves as 12 and loads as 12000.
-					time.time = (int)savedTimers[time.timerName] * 1000;
+					time.time = (int)savedTimers[time.timerName + "Timer"] * 1000;
 				}
 			}
 		}
@@ -101,8 +101,9 @@ public class TimerManager : MonoBehaviour {
 		{
 			if(time.saveTimer)
 			{
-				// Integer division truncates to whole seconds.
-				gCodec.addValue(time.timerName, time.time / 1000);
+				// Integer division truncates to whole seconds. The key is the name plus "Timer", apart
+				// from ObjectLock's flag, which is kept under the same name as its timer.
+				gCodec.addValue(time.timerName + "Timer", time.time / 1000);
 			}
 		}
 		
@@ -134,9 +135,9 @@ public class TimerManager : MonoBehaviour {
 				var savedTimers = gCodec.load("sval");
 				if(savedTimers != null)
 				{
-					if(savedTimers.ContainsKey(timerName))
+					if(savedTimers.ContainsKey(timerName + "Timer"))
 					{
-						time.time = (int)savedTimers[timerName] * 1000;
+						time.time = (int)savedTimers[timerName + "Timer"] * 1000;
 					}
 				}
 			}

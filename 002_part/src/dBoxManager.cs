@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 
@@ -9,8 +10,8 @@ using System.Collections.Generic;
 public class dBoxManager : Singleton<dBoxManager> {
 	
 	/// <summary>
-	/// Maps a template name to its prefab. It is static and filled with Add, so names must be
-	/// unique: a repeated name throws.
+	/// Maps a template name to its prefab. It is static, so a manager made after a level load
+	/// fills in the same names again.
 	/// </summary>
 	private static Dictionary<string ,GameObject>	dialogBoxTypes	= new Dictionary<string ,GameObject>();
 	/// <summary>
@@ -64,7 +65,7 @@ public class dBoxManager : Singleton<dBoxManager> {
 		Object[] dBox = Resources.LoadAll("ObjectData/DialogBox");
 		foreach (Object dBoxType in dBox) {
 			GameObject dBoxTypeInst = dBoxType as GameObject;
-			dialogBoxTypes.Add(dBoxTypeInst.name, dBoxTypeInst);
+			dialogBoxTypes.AddOrUpdate(dBoxTypeInst.name, dBoxTypeInst);
 		}
 	}
 	
@@ -236,7 +237,7 @@ public class dBoxManager : Singleton<dBoxManager> {
 		// Looked up in the current category. A null or empty id leaves the template's label
 		// untouched.
 		if (data.textId.notNullOrEmpty()) {
-			data.text = langManager.instance.getText(defaultTextCategory, data.textId);
+			data.text = replaceText(langManager.instance.getText(defaultTextCategory, data.textId));
 			textLabel.GetComponent<UILabel>().text = data.text;
 			if (data.ignorePosition == false) {posItem(textLabel, data.textPos, resizer, background, data.winSize);}
 			if (data.ignoreAlignment == false) {textLabel.GetComponent<UILabel>().pivot = (UIWidget.Pivot)data.textAlign;}
@@ -245,7 +246,7 @@ public class dBoxManager : Singleton<dBoxManager> {
 			textLabel.localScale *= data.textScale.x;
 		}
 		if (data.headlineId.notNullOrEmpty()) {
-			data.headline = langManager.instance.getText(defaultTextCategory, data.headlineId);
+			data.headline = replaceText(langManager.instance.getText(defaultTextCategory, data.headlineId));
 			headlineLabel.GetComponent<UILabel>().text = data.headline;
 			if (data.ignorePosition == false) {posItem(headlineLabel, data.headlinePos, resizer, background, data.winSize);}
 			if (data.ignoreAlignment == false) {headlineLabel.GetComponent<UILabel>().pivot = (UIWidget.Pivot)data.headlineAlign;}
@@ -322,7 +323,16 @@ public class dBoxManager : Singleton<dBoxManager> {
 		return instance.createDialogBox(data);
 	}
 	/// <summary>
-	/// Maps 0..1 to -1..1 across half the bg size, then multiplies by winSize.x. Example: bg x 400
+	/// Fills the values of dBoxData.textReplacer into their placeholders, e.g. "[coin]".
+	/// </summary>
+	private static string replaceText (string text) {
+		foreach (DictionaryEntry entry in dBoxData.textReplacer) {
+			text = text.Replace(entry.Key.ToString(), entry.Value.ToString());
+		}
+		return text;
+	}
+	/// <summary>
+	/// Maps 0..1 to -1..1 across half the bg size, then multiplies by winSize. Example: bg x 400
 	/// gives width 200, and posValue.x 0.75 gives (1.5-1)*200 = 100. Z is always -0.01.
 	/// </summary>
 	private static void posItem (Transform widgetToPos, Vector3 posValue, float UIResizer, Transform bg, Vector3 winSize) {
@@ -330,7 +340,7 @@ public class dBoxManager : Singleton<dBoxManager> {
 		float height = bg.localScale.y / 2;
 		float posX = (posValue.x / .5f - 1f) * width;
 		float posY = (posValue.y / .5f - 1f) * height;
-		widgetToPos.localPosition = new Vector3(posX * winSize.x, posY * winSize.x, -0.01f);
+		widgetToPos.localPosition = new Vector3(posX * winSize.x, posY * winSize.y, -0.01f);
 	}
 	
 	

@@ -336,9 +336,12 @@ namespace UnityEngine
 			public void Dispose() { if (!done) { done = true; assetDepth--; } }
 		}
 
-		// Forgets everything (no OnDisable/OnDestroy calls): objects, scenes, time, input, resources, physics contacts.
+		// Forgets everything: objects, scenes, time, input, resources, physics contacts.
 		public static void reset()
 		{
+			// OnDisable and OnDestroy first, as when the engine quits, so static events lose their listeners.
+			foreach (GameObject g in objects.ToArray())
+				if (!g.destroyed && g.transform.parentT == null) destroyTree(g);
 			foreach (GameObject g in objects)
 			{
 				g.destroyed = true;

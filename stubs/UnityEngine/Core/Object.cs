@@ -45,8 +45,9 @@ namespace UnityEngine
 		}
 		public static void DontDestroyOnLoad(Object target)
 		{
+			// Only a root object is kept, as in the engine; on a child it has no effect.
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+			if (go != null && go.transform.parent == null) go.keepOnLoad = true;
 		}
 
 		// ---- searches (active scene objects only, typed arrays) ----

@@ -141,6 +141,11 @@ public static class Commands
 			if (bar.gameObject.activeInHierarchy)
 				Host.log.WriteLine("  bar " + bar.name + ": " + bar.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
 		}
+		foreach (UITexture picture in UnityEngine.Object.FindObjectsOfType(typeof(UITexture)) as UITexture[])
+		{
+			if (picture.gameObject.activeInHierarchy && picture.mainTexture != null)
+				Host.log.WriteLine("  picture " + picture.name + ": " + picture.mainTexture.width + "x" + picture.mainTexture.height);
+		}
 		foreach (UICheckbox box in UnityEngine.Object.FindObjectsOfType(typeof(UICheckbox)) as UICheckbox[])
 		{
 			if (box.gameObject.activeInHierarchy)

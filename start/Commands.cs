@@ -93,16 +93,18 @@ public static class Commands
 		Host.frame();
 	}
 
-	// The saw on the track: its x and heading, its speed, the parts in the window and the difficulty.
+	// The saw on the track: its x and heading, the blade's height (a jump), the top's roll (precision steering), its speed,
+	// the parts in the window and the difficulty.
 	static void showSaw ()
 	{
 		JigSawController saw = JigSawController.instance;
 		Transform t = saw.targetTransform;
 		float heading = t.localEulerAngles.y > 180f ? t.localEulerAngles.y - 360f : t.localEulerAngles.y;
-		Host.log.WriteLine(string.Format(CultureInfo.InvariantCulture, "  saw: x {0:0.00}  heading {1:0}  speed {2:0.00}  parts: {3}  difficulty {4}",
+		float roll = saw.topTransform.localEulerAngles.z > 180f ? saw.topTransform.localEulerAngles.z - 360f : saw.topTransform.localEulerAngles.z;
+		Host.log.WriteLine(string.Format(CultureInfo.InvariantCulture, "  saw: x {0:0.00}  heading {1:0}  height {5:0.00}  roll {6:0}  speed {2:0.00}  parts: {3}  difficulty {4}",
 			t.localPosition.x, heading, saw.speed.eValue,
 			string.Join(", ", Enumerable.Range(0, 3).Select(i => ProcLevelManager.instance.getPart(i)).Where(p => p != null).Select(p => p.name.Replace("(Clone)", ""))),
-			ProcLevelManager.instance.getDiffLevel()));
+			ProcLevelManager.instance.getDiffLevel(), saw.animObject.transform.position.y - t.position.y, roll));
 		// What lies on the track in the next 8 units: each thing's x and how far ahead it is.
 		string[] things = { "coin", "killer", "hole", "cleanItem", "flexItem", "precisionControlItem" };
 		var ahead = (UnityEngine.Object.FindObjectsOfType(typeof(Collider)) as Collider[])

@@ -4,18 +4,21 @@ using UnityEngine;
 
 public static partial class Scene
 {
+	const float pivot = 1f;
+
 	static JigSawController buildSaw(Animation zoomAnim)
 	{
 		GameObject saw = root("jigSaw", null, new Vector3(0, 0, 2));
 		GameObject mover = obj("sawMover", saw);
 		GameObject handler = obj("handler", mover);
-		GameObject top = obj("top", handler);
-		GameObject anim = obj("animObject", top);
+		// The top rolls (precision mode) about a point `pivot` above the blade, so the roll swings precCol sideways.
+		GameObject top = obj("top", handler, new Vector3(0, pivot, 0));
+		GameObject anim = obj("animObject", top, new Vector3(0, -pivot, 0));
 		Animation animation = anim.AddComponent<Animation>();
 		SphereCollider main = anim.AddComponent<SphereCollider>();
 		main.radius = 0.1f;
 		forwardTriggers(anim, saw);
-		GameObject precCol = obj("precCol", top);
+		GameObject precCol = obj("precCol", top, new Vector3(0, -pivot, 0));
 		precCol.AddComponent<SphereCollider>().radius = 0.25f;
 		forwardTriggers(precCol, saw);
 		GameObject sawMesh = obj("jigSawMesh", anim), flexMesh = obj("flexMesh", anim);
@@ -30,6 +33,11 @@ public static partial class Scene
 			a.animObject = clips(animation, "jump", "collision", "headStartMoveUp", "headStartMoveDown");
 			a.enterAnims = new[] { anims("jump"), anims("collision"), anims("headStartMoveUp"), anims("headStartMoveDown") };
 		});
+		// The jump lifts the blade 0.9 over the track, clear of the obstacles and holes (0.5 high) and into the jump
+		// triggers above them, and brings it back within the jump's 0.8 s; a hit puts it back down.
+		animation["jump"].clip.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0, -pivot),
+			new Keyframe(0.15f, 0.9f - pivot), new Keyframe(0.6f, 0.9f - pivot), new Keyframe(0.8f, -pivot)));
+		animation["collision"].clip.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0, -pivot), new Keyframe(1, -pivot)));
 		AnimationManager meshAnim = add<AnimationManager>(tube, a => { a.animObject = clips(tube.AddComponent<Animation>(), "reload"); a.enterAnims = new[] { anims("reload") }; });
 
 		GameObject fx = obj("particles", mover);

@@ -7,7 +7,7 @@ using UnityEngine;
 public static partial class Scene
 {
 	const float partLength = 12f;
-	static GameObject heartPrefab, coinPrefab, plopPrefab, obstaclePrefab, coinsPrefab, holePrefab, cleanItemPrefab, flexItemPrefab, precItemPrefab;
+	static GameObject heartPrefab, coinPrefab, plopPrefab, obstaclePrefab, wrenchPrefab, plierPrefab, coinsPrefab, holePrefab, cleanItemPrefab, flexItemPrefab, precItemPrefab;
 	static GameObject startPart, endPart, tutA, tutB, precStart, precEnd;
 	static GameObject[] easyParts, hardParts;
 	static readonly Dictionary<string, GameObject> plain = new Dictionary<string, GameObject>();
@@ -23,7 +23,9 @@ public static partial class Scene
 			plainPrefab("precModeInit");
 			plainPrefab("precModeHint");
 			obstaclePrefab = killerPrefab("obstacleRoot", "obstacle", "killer", new Vector3(0.6f, 1, 0.3f), 12);
-			holePrefab = killerPrefab("holeRoot", "hole", "hole", new Vector3(1.2f, 1, 0.6f), 0);
+			wrenchPrefab = killerPrefab("wrenchRoot", "obstacle", "killer", new Vector3(0.6f, 1, 0.3f), 12, "wrenchJumpCollider");
+			plierPrefab = killerPrefab("plierRoot", "obstacle", "killer", new Vector3(0.6f, 1, 0.3f), 12, "plierJumpCollider");
+			holePrefab = killerPrefab("holeRoot", "hole", "hole", new Vector3(1.2f, 1, 0.6f), 0, "holeJump");
 			coinsPrefab = new GameObject("coins");
 			for (int i = 0; i < 3; i++) item(coinsPrefab, "coin", "coin", new Vector3(0, 0, i), 13);
 			cleanItemPrefab = item(null, "cleanItem", "cleanItem", Vector3.zero, 0);
@@ -48,13 +50,13 @@ public static partial class Scene
 			easyParts = new[]
 			{
 				part("easyA", 1.2f, "procLevelTrigger", spawn(6, obstaclePrefab, coinsPrefab)),
-				part("easyB", -1.2f, "procLevelTrigger", spawn(6, obstaclePrefab, coinsPrefab)),
-				part("easyC", 0.5f, "procLevelTrigger", spawn(4, coinsPrefab), spawn(9, obstaclePrefab, coinsPrefab)),
+				part("easyB", -1.2f, "procLevelTrigger", spawn(6, wrenchPrefab, coinsPrefab)),
+				part("easyC", 0.5f, "procLevelTrigger", spawn(4, coinsPrefab), spawn(9, plierPrefab, coinsPrefab)),
 			};
 			hardParts = new[]
 			{
 				part("hardA", 1.5f, "procLevelTrigger", spawn(4, obstaclePrefab, coinsPrefab), spawn(9, obstaclePrefab, coinsPrefab)),
-				part("hardB", -1.5f, "procLevelTrigger", spawn(4, obstaclePrefab, coinsPrefab), spawn(9, obstaclePrefab, coinsPrefab)),
+				part("hardB", -1.5f, "procLevelTrigger", spawn(4, plierPrefab, coinsPrefab), spawn(9, wrenchPrefab, coinsPrefab)),
 				part("hardC", 0.8f, "procLevelTrigger", spawn(5, coinsPrefab), spawn(9, holePrefab, coinsPrefab)),
 			};
 			precStart = part("precisionStart", 0.4f, "procLevelTrigger", spawn(5, precItemPrefab));
@@ -71,13 +73,15 @@ public static partial class Scene
 		return g;
 	}
 
-	static GameObject killerPrefab(string rootName, string name, string tag, Vector3 size, int layer)
+	// A hazard 0.5 high; with jumpTag, the trigger above it that a saw jumping over it touches.
+	static GameObject killerPrefab(string rootName, string name, string tag, Vector3 size, int layer, string jumpTag = null)
 	{
 		GameObject r = new GameObject(rootName);
 		add<ObjectData>(r, o => o.isPrefabRoot = true);
 		GameObject k = obj(name, r, default(Vector3), tag);
 		k.layer = layer;
 		box(k, size);
+		if (jumpTag != null) box(obj(jumpTag, r, new Vector3(0, 1, 0), jumpTag), new Vector3(size.x, 0.6f, size.z));
 		return r;
 	}
 

@@ -1,5 +1,6 @@
 // Jobs 8 and 9: the power modes picked up on the track, the head start and the extra life.
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -31,8 +32,16 @@ public class ModesTests
 	static GameObject precisionItem () =>
 		ProcLevelManager.instance.pSectionTypes[1].specialParts[0].GetComponentsInChildren<ProcPartDetail>(true)[0].instObject[0];
 
-	static GameObject spawned (int section, int bundle) =>
-		ProcLevelManager.instance.pSectionTypes[section].pPartTypes[bundle].procParts[0].GetComponentsInChildren<ProcPartDetail>(true)[0].instObject[0];
+	static GameObject spawned (int section, int bundle, int part = 0) =>
+		ProcLevelManager.instance.pSectionTypes[section].pPartTypes[bundle].procParts[part].GetComponentsInChildren<ProcPartDetail>(true)[0].instObject[0];
+
+	// Puts a prefab on the saw's way, `ahead` units in front of it, and returns the life before it.
+	static float ahead (GameObject prefab, float ahead)
+	{
+		Transform saw = JigSawController.instance.targetTransform;
+		Object.Instantiate(prefab, saw.position + saw.forward * ahead, Quaternion.identity);
+		return JigSawGlobals.instance.getLifeStatus();
+	}
 
 	[Fact]
 	public void aCleanItemCleansWithGodModeTheBarAndALifeBonusForItsTime ()
@@ -135,6 +144,32 @@ public class ModesTests
 		Assert.Equal(left, ShopManager.instance.getShopItemStatus("headStart"));
 		Assert.Equal(left, (int)gCodec.load("sval")["headStart"]);
 		Assert.Empty(Host.exceptions);
+	}
+
+	// Jobs 3 and 8: a touch lifts the saw over a plier, which counts "jumpPlier" and costs no life; in precision
+	// mode the saw keeps to the line, and only tilt rolls it past an obstacle on its way.
+	[Fact]
+	public void aJumpClearsAPlierAndTiltRollsThePrecisionSawPastAnObstacle ()
+	{
+		run();
+		foreach (string id in cAchievementDefinition.achievements.Keys.TakeWhile(id => id != "jumpPlier").ToArray())
+			AchievementManager.instance.completeAchievement(id);
+		Host.runSeconds(1f);
+		float life = ahead(spawned(0, 2, 1), 1f);
+		Commands.run("touch 100 100");
+		Host.runSeconds(1f);
+		Assert.Equal(1, AchievementManager.instance.getAchievement("jumpPlier").curValue);
+		Assert.InRange(life - JigSawGlobals.instance.getLifeStatus(), 0f, 0.03f);
+		hit(precisionItem());
+		Host.runSeconds(2f);
+		foreach (float tilt in new[] { 1f, 0f })
+		{
+			Input.acceleration = new Vector3(tilt, 0, 0);
+			Host.runSeconds(1f);
+			life = ahead(spawned(0, 1), 2f);
+			Host.runSeconds(1.5f);
+			Assert.Equal(tilt == 0f ? 0.5f : 0f, life - JigSawGlobals.instance.getLifeStatus(), 3);
+		}
 	}
 
 	// At zero life an owned extra life is offered: a tap gives the life back, pulls the saw onto the line with

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): Animation, AnimationState, AnimationClip, AnimationEvent, ParticleSystem, ParticleEmitter - holders, nothing moves.
+// Stand-in for the Unity engine (UnityEngine): Animation, AnimationState, AnimationClip, AnimationEvent, ParticleSystem, ParticleEmitter -
+// holders; a clip's "localPosition.y" curves are the only thing played.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -7,9 +8,28 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		readonly List<AnimationEvent> events = new List<AnimationEvent>();
+		readonly List<(string path, AnimationCurve curve)> curves = new List<(string, AnimationCurve)>();
 		public float length { get; set; } = 1f;
 		// Events are kept, not fired.
 		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
+
+		// Only a Transform's "localPosition.y" is played; the clip lasts until the last key of its curves.
+		public void SetCurve(string relativePath, System.Type type, string propertyName, AnimationCurve curve)
+		{
+			if (type != typeof(Transform) || propertyName != "localPosition.y") { Debug.LogWarning("AnimationClip: only Transform localPosition.y is played"); return; }
+			if (curves.Count == 0) length = 0f;
+			curves.Add((relativePath, curve));
+			length = Mathf.Max(length, curve.endTime);
+		}
+
+		internal void sample(Transform root, float t)
+		{
+			foreach (var c in curves)
+			{
+				Transform target = c.path == "" ? root : root.FindChild(c.path);
+				if (target != null) target.localPosition = new Vector3(target.localPosition.x, c.curve.Evaluate(t), target.localPosition.z);
+			}
+		}
 	}
 
 	public class AnimationEvent
@@ -22,6 +42,7 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		internal bool playing;
+		internal bool posing;	// its curves are sampled until the clip's end, even when `running` has already turned off
 		internal float startedAt;
 
 		public string name { get; internal set; }
@@ -91,20 +112,32 @@ namespace UnityEngine
 		{
 			AnimationState s = this[name];
 			if (s == null) { Debug.LogWarning("Animation: no state named " + name); return false; }
-			foreach (AnimationState o in states) o.playing = false;
-			s.playing = true;
+			foreach (AnimationState o in states) o.playing = o.posing = false;
+			s.playing = s.posing = true;
 			s.startedAt = Time.time;
 			return true;
 		}
 
+		// Samples the curves of the states that play, as the engine does each frame after Update.
+		void LateUpdate()
+		{
+			foreach (AnimationState s in states)
+			{
+				if (!s.posing || s.clip == null) continue;
+				float t = (Time.time - s.startedAt) * Mathf.Abs(s.speed);
+				s.clip.sample(transform, Mathf.Min(t, s.length));
+				s.posing = t < s.length;
+			}
+		}
+
 		public void CrossFade(string name, float fadeLength) { Play(name); }
 
-		public void Blend(string name, float targetWeight, float fadeLength) { AnimationState s = this[name]; if (s != null && !s.running) { s.playing = true; s.startedAt = Time.time; } }
+		public void Blend(string name, float targetWeight, float fadeLength) { AnimationState s = this[name]; if (s != null && !s.running) { s.playing = s.posing = true; s.startedAt = Time.time; } }
 
 		// Queued plays start at once here.
 		public AnimationState CrossFadeQueued(string name, float fadeLength) { Play(name); return this[name]; }
 
-		public void Stop() { foreach (AnimationState s in states) s.playing = false; }
+		public void Stop() { foreach (AnimationState s in states) s.playing = s.posing = false; }
 	}
 
 	public class ParticleSystem : Component

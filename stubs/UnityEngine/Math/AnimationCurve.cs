@@ -42,6 +42,8 @@ namespace UnityEngine
 			return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
 		}
 
+		internal float endTime { get { return mKeys.Count > 0 ? mKeys[mKeys.Count - 1].time : 0f; } }
+
 		public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
 		{
 			float slope = t1 == t0 ? 0f : (v1 - v0) / (t1 - t0);

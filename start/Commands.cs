@@ -41,7 +41,7 @@ public static class Commands
 		case "pause": Host.applicationPause(true); Host.frame(); break;
 		case "resume": Host.applicationPause(false); Host.frame(); break;
 		case "show": show(); break;
-		case "quit": return false;
+		case "quit": if (Application.platform == RuntimePlatform.Android) Host.applicationPause(true); return false;
 		default: Host.log.WriteLine(help); break;
 		}
 		return !Host.quitRequested;

@@ -152,6 +152,26 @@ public class SettingsTests
 		Assert.Empty(Host.exceptions);
 	}
 
+	// After the reset the achievements start from the cleared save (the first set, no progress, no bonus), also at the next game over.
+	[Fact]
+	public void aResetStartsTheAchievementsOver ()
+	{
+		openSettings(() => { gCodec.createNewTable(); gCodec.addValue("score3000", 20000); gCodec.addValue("coins30inRun", 30); gCodec.addValue("collectGas4", 4); gCodec.addValue("beatHighScore2", 1); gCodec.save("achval"); });
+		Assert.Equal(11, AchievementManager.instance.getMultiplicator());
+		tap("resetButton");
+		Host.runSeconds(0.5f);
+		tap("yes");
+		Host.runSeconds(1f);
+		tap("playButton");
+		Host.runSeconds(3f);
+		JigSawGlobals.instance.subLifeStatus(1f);
+		Host.runSeconds(6f);
+		Assert.Equal(GameGlobals.GameStatus.SCORESCREEN, GameGlobals.instance.getGameStatus());
+		Assert.Equal(new[] { "score3000", "coins30inRun", "collectGas4" }, AchievementManager.instance.getActiveAchievements().Select(a => a.identifier));
+		Assert.Equal(10, AchievementManager.instance.getMultiplicator());
+		Assert.Equal(0, (int)gCodec.load("achval")["collectGas4"]);
+	}
+
 	// The "key=value;" format: keys trimmed, values kept; a part without "=", an empty last part after a
 	// final ";" or a repeated key throw.
 	[Theory]

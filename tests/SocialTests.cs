@@ -137,6 +137,21 @@ public class SocialTests : System.IDisposable
 		Assert.Equal(1, saved("smsObjectLock"));
 	}
 
+	// Leaving on Android pauses the app first, so the lock's timer is saved with its flag and stays after a restart.
+	[Theory]
+	[InlineData("quit")]
+	[InlineData("key Escape", "answer Yes")]
+	public void aLockSetJustBeforeQuittingStaysAfterARestart (params string[] leave)
+	{
+		open(("smsObjectLockTimer", 500));
+		tap("settingsButton", "smsButton", "backButton");
+		foreach (string c in leave) Commands.run(c);
+		string file = PlayerPrefs.filePath;
+		Play.open(() => { PlayerPrefs.filePath = file; TimerManager.clearAllTimers(); });
+		tap("settingsButton", "smsButton");
+		Assert.Null(EtceteraAndroid.lastSmsText);
+	}
+
 	// The named timers run, are saved on pause and come back after a restart.
 	[Fact]
 	public void namedTimersRunAreSavedAndReloadedAfterARestart ()

@@ -38,6 +38,11 @@ public class AchievementManager : Singleton<AchievementManager> {
 		requestAchievements();
 	}
 	
+	// Kept across loads: each load reads the save again, which a reset has cleared.
+	void OnLevelWasLoaded () {
+		reInit();
+	}
+	
 	void OnEnable () {
 		GameGlobals.gameStartEvent += gameStarted;
 		GameGlobals.gameEndEvent += cAchievementDefinition.saveData;

@@ -38,6 +38,7 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
+			if (platform == RuntimePlatform.Android) Host.applicationPause(true);	// the activity is paused before it finishes
 			Host.broadcastAll("OnApplicationQuit", null, false);
 			PlayerPrefs.Save();
 			Host.quitRequested = true;

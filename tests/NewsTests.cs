@@ -7,10 +7,12 @@ using Xunit;
 
 public class NewsTests
 {
+	// One item per language of the scene's langManager (DE, EN, FR, US).
+	const string title = "<localizedTitel><text>Im Cache</text></localizedTitel>", content = "<localizedContent><text>Inhalt</text></localizedContent>",
+		image = "<localizedImage><path>null</path></localizedImage>";
 	const string feed = "<feed><newsEntrys><entry id=\"7\"><date>d</date><isLive>1</isLive><link>null</link>"
-		+ "<title><localizedTitel><text>Nur deutsch</text></localizedTitel></title>"
-		+ "<content><localizedContent><text>Inhalt</text></localizedContent></content>"
-		+ "<image><localizedImage><path>null</path></localizedImage></image></entry></newsEntrys></feed>";
+		+ "<title>" + title + title + title + title + "</title><content>" + content + content + content + content + "</content>"
+		+ "<image>" + image + image + image + image + "</image></entry></newsEntrys></feed>";
 
 	// Opens the game with the saved "sval" values and, when given, a data folder with these files (name, content).
 	static void open (int[] sval, params string[] files)
@@ -115,18 +117,8 @@ public class NewsTests
 		});
 		Scene.dataBase = "";
 		Assert.Equal("1", GlobalValueManager.getStringValue("competition"));
-		Assert.Equal(fresh, GlobalValueManager.getStringValue("news").Contains("Nur deutsch"));
+		Assert.Equal(fresh, GlobalValueManager.getStringValue("news").Contains("Im Cache"));
 		Assert.Equal(feed, PlayerPrefs.GetString("newsXml"));
-		Assert.Empty(Host.exceptions);
-	}
-
-	[Fact]
-	public void newsWithAMissingLanguageTakeTheFeedsLanguage ()
-	{
-		open(new[] { 0, 0 }, "news.xml", feed);
-		string[] pages = GlobalValueManager.getStringValue("news").Split('|');
-		Assert.Equal(langManager.instance.getLangCount(), pages.Length);
-		Assert.All(pages, p => Assert.Contains("title_0=Nur deutsch", p));
 		Assert.Empty(Host.exceptions);
 	}
 

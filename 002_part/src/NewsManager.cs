@@ -133,8 +133,8 @@ public class NewsManager : Singleton<NewsManager>{
 			}
 			entry.date = news.date;
 			
-			// Localized arrays are filled in feed order: index i is language i from langManager; a
-			// language the feed lacks takes the entry's last item in createPageString.
+			// Localized arrays are filled in feed order. Index i must match language i from
+			// langManager, or a feed with fewer items than languages throws in createPageString.
 			entry.title = new string[news.title.Count];
 			int index = 0;
 			foreach (localizedTitel title in news.title)
@@ -194,25 +194,25 @@ public class NewsManager : Singleton<NewsManager>{
 				{
 					if (newsEntry.isLive)
 					{
-						pageString += "title_"+pageIndex+"="+newsEntry.title[Mathf.Min(i, newsEntry.title.Length-1)]+";";
+						pageString += "title_"+pageIndex+"="+newsEntry.title[i]+";";
 						pageIndex++;
 						if (newsEntry.unread)
 							pageString += "title_small_"+pageIndex+"="+newsEntry.date +" "+ langManager.instance.getText("dbox", "newsNew") +";";
 						else
 							pageString += "title_small_"+pageIndex+"="+newsEntry.date+";";
 						pageIndex++;
-						pageString += "text_"+pageIndex+"="+newsEntry.content[Mathf.Min(i, newsEntry.content.Length-1)];
+						pageString += "text_"+pageIndex+"="+newsEntry.content[i];
 						if (newsEntry.link != "null")
 						{
 							pageIndex++;
 							pageString += ";";
 							pageString += "link_"+pageIndex+"="+newsEntry.link;
 						}
-						if (newsEntry.image[Mathf.Min(i, newsEntry.image.Length-1)] != "null")
+						if (newsEntry.image[i] != "null")
 						{
 							pageIndex++;
 							pageString += ";";
-							pageString += "image_"+pageIndex+"="+newsEntry.image[Mathf.Min(i, newsEntry.image.Length-1)];
+							pageString += "image_"+pageIndex+"="+newsEntry.image[i];
 						}
 						pageIndex++;
 						pageString += ";";

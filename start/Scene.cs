@@ -127,7 +127,8 @@ public static partial class Scene
 	static GameItemValues.GameItemValue itemValue(string name, params float[] v) => new GameItemValues.GameItemValue { name = name, value = v };
 
 	// The shop and the coins are "managers/" prefabs that Singleton makes on first use, so that the
-	// first-start check of JigSawGlobals runs before the coins are first saved.
+	// first-start check of JigSawGlobals runs before the coins are first saved; the dialog boxes'
+	// manager is kept across level loads.
 	static void buildManagers()
 	{
 		using (Host.assetScope())
@@ -139,6 +140,7 @@ public static partial class Scene
 			GameObject shop = new GameObject("ShopManager");
 			buildShop(shop);
 			Resources.register("managers/ShopManager", shop);
+			Resources.register("managers/dBoxManager", add<dBoxManager>(new GameObject("dBoxManager"), d => d.dontDestroyOnLoad = true).gameObject);
 		}
 	}
 

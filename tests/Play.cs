@@ -14,6 +14,8 @@ public static class Play
 		FlurryAndroid.logged.Clear();
 		EtceteraAndroid.reset();
 		Everyplay.reset();
+		// A new start of the app: dBoxManager's templates are static and filled with Add.
+		((System.Collections.IDictionary)typeof(dBoxManager).GetField("dialogBoxTypes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 		UnityEngine.Random.seed = 1;
 		PlayerPrefs.filePath = Path.Combine(Path.GetTempPath(), "jigsaw-test-" + Guid.NewGuid() + ".txt");
 		if (beforeOpen != null)

@@ -146,6 +146,11 @@ public class SettingsTests
 			Assert.False(saved != null && saved.ContainsKey("jsScore"));
 			Assert.Equal("0", GameObject.FindGameObjectWithTag("mainIntroSceneHighScoreValue").GetComponent<UILabel>().text);
 			Assert.Contains(FlurryAndroid.logged, l => l.Contains("Options_GameReseted"));
+			// The reloaded scene asks again: dBoxManager and its templates are kept across the load.
+			tap("settingsButton");
+			Host.runSeconds(0.3f);
+			tap("resetButton");
+			Assert.NotNull(Play.find("stdBox(Clone)"));
 		}
 		else
 			Assert.Equal(500, (int)saved["jsScore"]);

@@ -10,8 +10,8 @@ using System.Collections.Generic;
 public class dBoxManager : Singleton<dBoxManager> {
 	
 	/// <summary>
-	/// Maps a template name to its prefab. It is static, so a manager made after a level load
-	/// fills in the same names again.
+	/// Maps a template name to its prefab. It is static and filled with Add, so names must be
+	/// unique: a repeated name throws.
 	/// </summary>
 	private static Dictionary<string ,GameObject>	dialogBoxTypes	= new Dictionary<string ,GameObject>();
 	/// <summary>
@@ -65,7 +65,7 @@ public class dBoxManager : Singleton<dBoxManager> {
 		Object[] dBox = Resources.LoadAll("ObjectData/DialogBox");
 		foreach (Object dBoxType in dBox) {
 			GameObject dBoxTypeInst = dBoxType as GameObject;
-			dialogBoxTypes.AddOrUpdate(dBoxTypeInst.name, dBoxTypeInst);
+			dialogBoxTypes.Add(dBoxTypeInst.name, dBoxTypeInst);
 		}
 	}
 	

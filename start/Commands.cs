@@ -130,6 +130,10 @@ public static class Commands
 				+ "  coins: " + ResourceManager.instance.getResourceValue("coin"));
 			if (GameGlobals.instance.getGameStatus() == GameGlobals.GameStatus.RUNNING)
 				showSaw();
+			if (GameGlobals.instance.getGameStatus() == GameGlobals.GameStatus.PREPARING && GameObject.Find("globalMusic").audio.isPlaying)
+				Host.log.WriteLine("  music: " + GameObject.Find("globalMusic").audio.clip.name);
+			if (GameObject.FindGameObjectWithTag("highScoreStamp") is GameObject stamp && stamp.animation.isPlaying)
+				Host.log.WriteLine("  stamp: new high score");
 		}
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)) as UILabel[])
 		{

@@ -50,8 +50,6 @@ public class MegaSpline
 		return l;
 	}
 
-	public float length { get { float[] l = table(); return l[l.Length - 1]; } }
-
 	// Local point at alpha (0..1 by arc length), with its segment and Bezier parameter.
 	public Vector3 interp(float alpha, out int seg, out float t)
 	{
@@ -108,13 +106,6 @@ public class MegaShape : MonoBehaviour
 	public Vector3 InterpCurveWorld(int curve, float alpha)
 	{
 		return transform.TransformPoint(InterpCurve3D(curve, alpha, true));
-	}
-
-	// Length of a spline in local units.
-	public float GetCurveLength(int curve)
-	{
-		MegaSpline s = spline(curve);
-		return s == null ? 0f : s.length;
 	}
 
 	// Length of a spline in world units (measured through the transform).

@@ -72,7 +72,6 @@ public class UILabel : UIWidget
 	[SerializeField] protected Effect mEffectStyle = Effect.None;
 	[SerializeField] protected Color mEffectColor = Color.black;
 	[SerializeField] protected Vector2 mEffectDistance = Vector2.one;
-	[SerializeField] protected int mLineWidth;
 	public bool supportEncoding = true;
 
 	public virtual string text
@@ -109,13 +108,6 @@ public class UILabel : UIWidget
 		set { if (mEffectDistance != value) { mEffectDistance = value; hasChanged = true; } }
 	}
 
-	// Wrap width in pixels; 0 means no wrapping.
-	public int lineWidth
-	{
-		get { return mLineWidth; }
-		set { if (mLineWidth != value) { mLineWidth = value; hasChanged = true; } }
-	}
-
 	public override Material material
 	{
 		get { return mFont != null ? mFont.material : mMat; }
@@ -130,14 +122,11 @@ public class UILabel : UIWidget
 		{
 			string s = text ?? "";
 			if (supportEncoding) s = stripCodes(s);
-			float scale = Mathf.Max(1f, transform.localScale.x);
-			int wrap = mLineWidth > 0 ? Mathf.Max(1, Mathf.FloorToInt(mLineWidth / scale / 0.5f)) : int.MaxValue;
 			int lines = 0, widest = 0;
 			foreach (string line in s.Split('\n'))
 			{
-				int n = line.Length;
-				if (n <= wrap) { lines++; widest = Mathf.Max(widest, n); }
-				else { lines += (n + wrap - 1) / wrap; widest = Mathf.Max(widest, wrap); }
+				lines++;
+				widest = Mathf.Max(widest, line.Length);
 			}
 			return new Vector2(widest * 0.5f, Mathf.Max(1, lines));
 		}

@@ -26,7 +26,6 @@ public static class FacebookManager
 	public static event Action reauthorizationSucceededEvent;
 	public static event Action<string> reauthorizationFailedEvent;
 
-	internal static void raiseLoginFailed(string e) { loginFailedEvent?.Invoke(e); }
 	internal static void raiseReauthorizationSucceeded() { reauthorizationSucceededEvent?.Invoke(); }
 	internal static void raiseReauthorizationFailed(string e) { reauthorizationFailedEvent?.Invoke(e); }
 }
@@ -35,8 +34,6 @@ public static class FacebookAndroid
 {
 	public static bool sessionOpen;
 	public static List<object> permissions = new List<object>();
-	// When set, the user turns down the next logins / reauthorizations.
-	public static bool refuse;
 
 	public static void init(bool printDebug)
 	{
@@ -56,11 +53,6 @@ public static class FacebookAndroid
 	public static void loginWithReadPermissions(string[] perms)
 	{
 		Host.log.WriteLine("[facebook] login asking " + string.Join(", ", perms ?? new string[0]));
-		if (refuse)
-		{
-			FacebookManager.raiseLoginFailed("login refused by the user");
-			return;
-		}
 		sessionOpen = true;
 		grant(perms);
 		FacebookManager.sessionOpenedEvent?.Invoke();
@@ -69,9 +61,9 @@ public static class FacebookAndroid
 	public static void reauthorizeWithPublishPermissions(string[] perms, FacebookSessionDefaultAudience audience)
 	{
 		Host.log.WriteLine("[facebook] reauthorize asking " + string.Join(", ", perms ?? new string[0]) + " for " + audience);
-		if (refuse || !sessionOpen)
+		if (!sessionOpen)
 		{
-			FacebookManager.raiseReauthorizationFailed(sessionOpen ? "reauthorization refused by the user" : "no session");
+			FacebookManager.raiseReauthorizationFailed("no session");
 			return;
 		}
 		grant(perms);
@@ -95,7 +87,7 @@ public static class FacebookAndroid
 	// Closes the session and forgets the permissions (between tests).
 	public static void reset()
 	{
-		sessionOpen = refuse = false;
+		sessionOpen = false;
 		permissions.Clear();
 		Facebook.told.Clear();
 	}

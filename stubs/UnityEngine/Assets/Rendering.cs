@@ -38,14 +38,6 @@ namespace UnityEngine
 			float nx = v.x / (h * aspect), ny = v.y / h;
 			return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, v.z);
 		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 s)
-		{
-			float h = halfHeight(s.z);
-			float nx = s.x / Mathf.Max(1, Screen.width) * 2f - 1f, ny = s.y / Mathf.Max(1, Screen.height) * 2f - 1f;
-			Vector3 v = new Vector3(nx * h * aspect, ny * h, s.z);
-			return transform.position + transform.rotation * v;
-		}
 	}
 
 	public class Renderer : Component

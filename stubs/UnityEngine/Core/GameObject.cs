@@ -28,7 +28,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public bool CompareTag(string t) => tag == t;
 
 		// ---- activation ----
 		public bool activeSelf { get => activeSelfFlag; internal set => activeSelfFlag = value; }
@@ -129,7 +128,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (GameObject g in Host.liveObjects()) if (g.activeInHierarchy && g.tag == tag) return g;

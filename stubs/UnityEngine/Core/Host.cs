@@ -39,7 +39,7 @@ namespace UnityEngine
 			try
 			{
 				float dt = frameTime * Time.timeScale;
-				Time.mDelta = dt; Time.timeD += dt; Time.realD += frameTime;
+				Time.mDelta = dt; Time.timeD += dt;
 				long frameStart = ++tick;
 				int n = behaviours.Count;
 				for (int i = 0; i < n; i++) { Behaviour b = behaviours[i]; if (b.live && !b.started) start(b); }

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static double timeD, fixedTimeD, levelStartD, realD;
+		internal static double timeD, fixedTimeD, levelStartD;
 		internal static float mDelta;
 		internal static bool inFixed;
 
@@ -14,12 +14,11 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static float timeSinceLevelLoad => (float)(timeD - levelStartD);
-		public static float realtimeSinceStartup => (float)realD;
 		public static int frameCount { get; internal set; }
 
 		internal static void reset()
 		{
-			timeD = fixedTimeD = levelStartD = realD = 0; mDelta = 0; inFixed = false;
+			timeD = fixedTimeD = levelStartD = 0; mDelta = 0; inFixed = false;
 			fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0;
 		}
 	}

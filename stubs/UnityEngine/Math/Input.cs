@@ -24,7 +24,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
-		static readonly bool[] mouseHeld = new bool[3];
 		static Touch[] mTouches = new Touch[0];
 
 		public static Vector3 acceleration { get; set; }
@@ -32,7 +31,7 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode k) => held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => pressed.Contains(k);
-		public static bool GetMouseButton(int b) => mouseHeld[b];
+		public static bool GetMouseButton(int b) => false;	// no mouse: the program taps and touches
 
 		public static Touch[] touches => (Touch[])mTouches.Clone();
 		public static int touchCount => mTouches.Length;
@@ -44,8 +43,6 @@ namespace UnityEngine
 			if (down) { if (held.Add(k)) pressed.Add(k); }
 			else held.Remove(k);
 		}
-
-		public static void setMouseButton(int b, bool down) { mouseHeld[b] = down; }
 
 		// Replaces the touches (none clears them).
 		public static void setTouches(params Touch[] t) { mTouches = t == null ? new Touch[0] : (Touch[])t.Clone(); }
@@ -71,7 +68,6 @@ namespace UnityEngine
 		public static void reset()
 		{
 			held.Clear(); pressed.Clear();
-			for (int i = 0; i < mouseHeld.Length; i++) mouseHeld[i] = false;
 			mTouches = new Touch[0];
 			acceleration = Vector3.zero; mousePosition = Vector3.zero;
 		}

@@ -28,7 +28,6 @@ namespace UnityEngine
 		// Halves go to the even number, as in the engine.
 		public static float Round(float f) => MathF.Round(f);
 		public static float Floor(float f) => MathF.Floor(f);
-		public static int FloorToInt(float f) => (int)MathF.Floor(f);
 		public static float Ceil(float f) => MathF.Ceiling(f);
 		public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
 

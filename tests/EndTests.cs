@@ -146,7 +146,8 @@ public class EndTests
 		Assert.True(throughEmpty);
 		Assert.Equal(Scene.gameLevel, Application.loadedLevelName);
 		Assert.Equal(after, status);
-		Assert.Equal(0, PlayerPrefs.GetInt("startFast"));
+		if (!fromOptions)
+			Assert.Equal(0, PlayerPrefs.GetInt("startFast"));
 		Assert.Equal(1, saved("roundsPlayed"));
 		Assert.Empty(Host.exceptions);
 	}

@@ -55,15 +55,16 @@ public class ModesTests
 		Assert.Empty(Host.exceptions);
 	}
 
-	// Each mode lasts its shop tier's time (GameItemValues) after its start-up pause, counts once, and fills
-	// only its own bar's colour; precision ends into ENDPRECISIONCONTROL until the closing part.
+	// Clean and flex last their shop tier's time (GameItemValues), precision its fixed 32 s, after the start-up
+	// pause; each counts once and fills only its own bar's colour; precision ends into ENDPRECISIONCONTROL until
+	// the closing part.
 	[Theory]
 	[InlineData(0, "clickAndCleanSt", 2, 15.5f, 1.5f, "ccBarGui")]
 	[InlineData(1, "flexSt", 1, 10.5f, 5f, "flexBarGui")]
-	[InlineData(2, "flexSt", 0, 32.5f, 0f, "precisionControlBarGui")]
+	[InlineData(2, null, 0, 32.5f, 0f, "precisionControlBarGui")]
 	public void aModeEndsWhenItsTierTimerDoes (int item, string tierKey, int tier, float end, float tierValue, string bar)
 	{
-		JigSawController saw = run(tierKey, tier);
+		JigSawController saw = tierKey == null ? run() : run(tierKey, tier);
 		Preferences.instance.godMode = true;
 		if (item == 2)
 			ProcLevelManager.instance.setSection(1);
@@ -76,7 +77,8 @@ public class ModesTests
 		if (item != 0)
 			Assert.Equal(Color.white, Hud.instance.ccBar.color);
 		Assert.Equal(item == 0 ? 12 : 1, new[] { GameGlobals.instance.getCleanModeCount(), GameGlobals.instance.getFlexModeCount(), GameGlobals.instance.getPrecisionControlModeCount() }[item]);
-		Assert.Equal(tierValue, item == 0 ? JigSawGlobals.instance.getMagnetRadius() : item == 1 ? JigSawGlobals.instance.getFlexCoins() : 0f);
+		if (tierKey != null)
+			Assert.Equal(tierValue, item == 0 ? JigSawGlobals.instance.getMagnetRadius() : JigSawGlobals.instance.getFlexCoins());
 		Host.runSeconds(end / 2f - 0.1f);
 		Assert.Equal(item == 2 ? JigSawController.GamePlayMode.PRECISIONCONTROL : item == 1 ? JigSawController.GamePlayMode.FLEX : JigSawController.GamePlayMode.NORMAL, saw.getGamePlayMode());
 		Assert.True(GameGlobals.instance.isCleanModeActive() || GameGlobals.instance.isFlexModeActive() || GameGlobals.instance.isPrecisionControlModeActive());

@@ -19,6 +19,7 @@ public class NewsTests
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "jigsaw-data-" + Guid.NewGuid());
 		Directory.CreateDirectory(dir);
+		Play.made.Add(dir);
 		for (int i = 0; i + 1 < files.Length; i += 2)
 			File.WriteAllText(Path.Combine(dir, files[i]), files[i + 1]);
 		Play.open(() =>

@@ -7,13 +7,11 @@ public class SocialTests : System.IDisposable
 {
 	public void Dispose () { FacebookAndroid.reset(); }
 
-	// A saved game without the tutorial, a closed Facebook session and, as after a program start, no named timers
-	// yet and no handlers on the game events (Host.reset sends no OnDisable to the last test's scene).
+	// A saved game without the tutorial, a closed Facebook session and, as after a program start, no named timers yet.
 	static void open (params (string key, int value)[] saved)
 	{
 		Play.open(() =>
 		{
-			GameGlobals.gameStartEvent = GameGlobals.gameEndEvent = GameGlobals.gameEndByUserEvent = null;
 			FacebookAndroid.reset();
 			TimerManager.clearAllTimers();
 			gCodec.createNewTable();

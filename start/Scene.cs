@@ -154,9 +154,10 @@ public static partial class Scene
 			item("headStart", itemData.BuyMode.CONSUMABLE, 5, 300),
 			item("extraLife", itemData.BuyMode.CONSUMABLE, 5, 500),
 		});
+		// One data source per language of langManager, all the same items.
 		var source = new ShopManager.DataSource { dataSourceObject = new[] { items } };
 		shop.tag = "shopManager";
-		shopPrefab = add<ShopManager>(shop, s => { s.dataSource = new[] { source, source }; s.askBeforBuy = true; });
+		shopPrefab = add<ShopManager>(shop, s => { s.dataSource = new[] { source, source, source, source }; s.askBeforBuy = true; });
 	}
 
 	// An item: its tiers' coin costs (one for a consumable) and the most tiers or pieces it can have.

@@ -55,6 +55,10 @@ public class SettingsTests
 		Assert.True(Play.find("langButton").GetComponent<cButton>().label.color.a < 1);
 		tap("privacyButton");
 		Assert.Contains("PrivacyPolicy", EtceteraAndroid.lastWebViewUrl);
+		// A later start begins in the saved US language.
+		Scene.country = "US";
+		try { Play.open(() => PlayerPrefs.SetInt("cl", 3)); } finally { Scene.country = ""; }
+		Assert.Empty(Host.exceptions);
 	}
 
 	// The stored index wins over the system language; one not offered moves on to the next offered one.

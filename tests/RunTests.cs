@@ -226,4 +226,31 @@ public class RunTests
 		Assert.Equal(faked, GameGlobals.instance.isGameFaked());
 		Assert.Equal(code, GameGlobals.instance.getFakeCode());
 	}
+
+	// A saved tip index past the tips (e.g. the list shrank) wraps: the loading screen shows a tip and saves the next.
+	[Fact]
+	public void aSavedTipIndexPastTheTipsWrapsOnTheLoadingScreen ()
+	{
+		Play.open(() => {
+			gCodec.createNewTable();
+			gCodec.addValue("jsScore", 0);
+			gCodec.addValue("tutDone", 1);
+			gCodec.addValue("achMult", 10);
+			gCodec.addValue("nTipp", 4);
+			gCodec.save("sval");
+		});
+		Commands.tap("playButton");
+		Host.runSeconds(2f);
+		Commands.tap("pauseButton");
+		Host.runSeconds(0.5f);
+		Commands.tap("mainMenuButton");
+		for (int i = 0; i < 50 && Play.find("tippLabel") == null; i++)
+			Host.runFrames(1);
+		Host.runFrames(1);
+		Assert.Equal(langManager.instance.getText("tippText", Scene.tipps[1], ""), Play.find("tippLabel").GetComponent<UILabel>().text);
+		Assert.Equal(2, (int)gCodec.load("sval")["nTipp"]);
+		Host.runSeconds(1f);
+		Assert.Equal(GameGlobals.GameStatus.PREPARING, GameGlobals.instance.getGameStatus());
+		Assert.Empty(Host.exceptions);
+	}
 }

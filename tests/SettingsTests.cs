@@ -209,4 +209,14 @@ public class SettingsTests
 		langManager.instance.changeLanguage();
 		Assert.Equal("Translation Not Found", text("noSuchKey"));
 	}
+
+	// A stored index past the configured languages (e.g. one removed since) starts in the fallback language.
+	[Fact]
+	public void aStoredLanguageIndexPastTheLanguagesStartsInEnglish ()
+	{
+		Play.open(() => PlayerPrefs.SetInt("cl", 4));
+		Assert.Equal("en", langManager.instance.getLangEntity());
+		Assert.Equal("Settings", Play.find("settingsButton").transform.Find("settingsButton").GetComponent<UILabel>().text);
+		Assert.Empty(Host.exceptions);
+	}
 }

@@ -64,14 +64,14 @@ public class itemEntry : MonoBehaviour
 	public itemData[] enterItems;
 
 	/// <summary>
-	/// With no save table, items keep their inspector defaults.
+	/// With no save table, items keep their inspector defaults; the costs are copied either way.
 	/// </summary>
 	public void getItems()
 	{
 		Hashtable savegameHashtableDefault = gCodec.load("sval");
 		if (savegameHashtableDefault == null)
 		{
-			return;
+			savegameHashtableDefault = new Hashtable();
 		}
 		itemData[] array = enterItems;
 		foreach (itemData itemData in array)

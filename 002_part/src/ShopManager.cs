@@ -320,7 +320,7 @@ public class ShopManager : Singleton<ShopManager>
 		else if (iEntry[currentItem].itemBuyMode == itemData.BuyMode.CONSUMABLE)
 		{
 			int num2 = 0;
-			if (table.Contains(iEntry[currentItem].name))
+			if (table != null && table.Contains(iEntry[currentItem].name))
 			{
 				// The consumable count comes from the save table, not the in-memory status, before
 				// being incremented.
@@ -341,7 +341,7 @@ public class ShopManager : Singleton<ShopManager>
 	}
 
 	/// <summary>
-	/// Only the last cost in each tier decides affordability, since each pass overwrites the flag.
+	/// A tier counts as affordable only when each of its costs is.
 	/// </summary>
 	private bool checkForNewItems()
 	{
@@ -367,6 +367,7 @@ public class ShopManager : Singleton<ShopManager>
 				else
 				{
 					flag = false;
+					break;
 				}
 			}
 			if (flag)

@@ -27,9 +27,8 @@ public class TippManager : MonoBehaviour {
         System.Collections.Hashtable hTable = gCodec.load("sval");
         if (hTable != null && hTable.Contains("nTipp"))
         {
-            // nTipp comes from saved data and is not range-checked; if tipps has shrunk, indexing
-            // throws.
-            nTipp = (int)hTable["nTipp"];   
+            // nTipp comes from saved data; if tipps has shrunk, it wraps into the current list.
+            nTipp = (int)hTable["nTipp"] % tipps.Length;   
         }
 
         if( ! Singleton<AssetBundleManager>.instance.isAssetBundleCached( "Resources" ) ) {

@@ -129,9 +129,9 @@ public class hlpManager  {
 				strSeconds = seconds.ToString();
 			}
 
-			// Hours appear only above 60 minutes, so exactly 60 minutes prints "60:00". With
+			// Hours appear from 60 minutes on, so exactly 60 minutes prints "1:0:00". With
 			// hours, minutes are not padded: 3725000 gives "1:2:05".
-			if( minutes > 60) {	
+			if( minutes >= 60) {	
 				hours	= (int)minutes / 60;
 				minutes	= minutes % 60;
 
@@ -667,10 +667,9 @@ public class hlpManager  {
 			float radiusAsq	= radiusA * radiusA;
 			float radiusBsq	= radiusB * radiusB;
 
-			// Compares the squared distance with rA²+rB², not (rA+rB)², so this is a stricter test
-			// than true sphere contact. Example: radii 1 and 1 at distance 1.9 give 3.61 > 2, so
-			// false.
-			if( dist <= ( radiusAsq + radiusBsq ) ) {
+			// Compares the squared distance with (rA+rB)² = rA²+rB²+2rArB. Example: radii 1 and 1
+			// at distance 1.9 give 3.61 <= 4, so true.
+			if( dist <= ( radiusAsq + radiusBsq + 2 * radiusA * radiusB ) ) {
 				return true;
 			}
 		

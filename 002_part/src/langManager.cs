@@ -130,8 +130,8 @@ public class langManager : Singleton<langManager>
 		}
 		
 		// -1 means no stored choice, so the default is taken from the system language and then
-		// stored.
-		languageID = PlayerPrefs.GetInt("cl", -1);
+		// stored; a stored index past the configured languages falls back to index 1.
+		languageID = checkLanguageIndex(PlayerPrefs.GetInt("cl", -1));
 		if(languageID == -1)
 		{	
 			setDefaultLang();	
@@ -263,10 +263,9 @@ public class langManager : Singleton<langManager>
 						DebugManager.cBug(this, "LangManager trying to Load Font: " + label.font.name.Substring(0, label.font.name.Length - 3) + "_cm");
 						
 					}
-					// The common-font path does no null check on the loaded asset, unlike the
-					// per-language path below.
 					GameObject fnt = Resources.Load("font/" + label.font.name.Substring(0, label.font.name.Length - 3) + "_cm" ) as GameObject;
-					label.font = fnt.GetComponent<UIFont>();
+					if(fnt)
+						label.font = fnt.GetComponent<UIFont>();
 				}
 				else
 				{
@@ -393,12 +392,14 @@ public class langManager : Singleton<langManager>
 					if(insertLanguageOptions[languageID].commonFont)
 					{
 						GameObject fnt = Resources.Load("font/" + uiLbl.font.name.Substring(0, uiLbl.font.name.Length - 3) + "_cm") as GameObject;
-						uiLbl.font = fnt.GetComponent<UIFont>();
+						if(fnt)
+							uiLbl.font = fnt.GetComponent<UIFont>();
 					}
 					else
 					{
 						GameObject fnt = Resources.Load("font/" + uiLbl.font.name.Substring(0, uiLbl.font.name.Length - 3) + "_" + insertLanguageOptions[languageID].languages) as GameObject;
-						uiLbl.font = fnt.GetComponent<UIFont>();
+						if(fnt)
+							uiLbl.font = fnt.GetComponent<UIFont>();
 					}
 					
 					if(!insertLanguageOptions[languageID].shadow)

@@ -69,8 +69,8 @@ public class AnimationManager : MonoBehaviour {
 				animObject[anim].speed = animEntry.animSpeed;
 				}
 				
-				//Create the event
-				if(animEntry.aEvent.functionName.notNullOrEmpty())
+				//Create the event once, when the loop reaches the clip it goes to
+				if(animEntry.aEvent.functionName.notNullOrEmpty() && anim == animEntry.anims[animEntry.aEvent.animVariation])
 				{
 					createEvent(animEntry);
 				}

@@ -38,6 +38,7 @@ public class CameraObjectRotator : MonoBehaviour {
 
 	void Start () {
         transform.LookAt(lookTarget);
+        eRotation = transform.eulerAngles;
 	}
 	
 	void Update () {

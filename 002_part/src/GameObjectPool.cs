@@ -18,7 +18,7 @@ public class GameObjectPool : MonoBehaviour
 
     void OnValidate()
     {
-        if (objectCount < 0)
+        if (objectCount < 1)
         {
             objectCount = 1;
         }

@@ -37,7 +37,7 @@ public class MaterialAction : MonoBehaviour
                 // no merging - the material should be located under
                 // the Resources/MatEnemies dir.
                 var mat = Resources.Load("MatEnemies/" + token[0] +
-                        materialsSuffix[diffLevel - 1]) as Material;
+                        materialsSuffix[Mathf.Min(diffLevel, materialsSuffix.Length) - 1]) as Material;
                 topLayerMeshRenderer.material = mat;
             }            
         }        

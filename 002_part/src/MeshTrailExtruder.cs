@@ -110,8 +110,10 @@ public class MeshTrailExtruder : MonoBehaviour {
 	
 	public void destroySegments() {
 		foreach(CombineInstance cMesh in combineMeshes) {
-			if(cMesh.mesh != null)
+			if(cMesh.mesh != null) {
 				cMesh.mesh.Clear();
+				Destroy(cMesh.mesh);
+			}
 		}
 		pointRingArray.clear();
 		combineMeshes.Clear();
@@ -137,6 +139,7 @@ public class MeshTrailExtruder : MonoBehaviour {
 			// case.
 			if(tailCombInst.mesh) {
 				tailCombInst.mesh.Clear();
+				Destroy(tailCombInst.mesh);
 				tailCombInst.mesh = null;
 				combineMeshes.RemoveAt(0);
 			}
@@ -155,7 +158,7 @@ public class MeshTrailExtruder : MonoBehaviour {
 				// With no following point the end edge is squared off using the segment's own
 				// direction.
 				Vector3 nextPoint  = endPoint;
-				if(pointRingArray.elementsAdded >= 3 && i < segmentArray.Length-1)
+				if(pointRingArray.elementsAdded >= 3 && i < pointRingArray.elementsAdded-2)
 					nextPoint = pointRingArray.elements[i+2];
 				
 				Segment segment = new Segment();

@@ -60,8 +60,8 @@ public class SetObjectStateOnStart : MonoBehaviour
         {
             //quickly rotate the object on its y-axis by a random amount
             Quaternion rot = new Quaternion(0f, 0f, 0f, 0f);
-            rot.eulerAngles = new Vector3(transform.localRotation.x, 
-                UnityEngine.Random.Range(0f, 360f), transform.localRotation.z);
+            rot.eulerAngles = new Vector3(transform.localEulerAngles.x, 
+                UnityEngine.Random.Range(0f, 360f), transform.localEulerAngles.z);
             transform.localRotation = rot;                        
         }
 

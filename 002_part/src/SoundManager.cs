@@ -110,12 +110,12 @@ public class SoundManager : MonoBehaviour
 					{
 						if(data.sounds.Length>1)
 						{
-							// The random pick is shifted by one and wraps back by two; e.g. with 3
-							// clips, 0→1, 1→2, 2→1, so clip 0 is never chosen.
+							// The random pick is shifted by one and wraps to the first; e.g. with 3
+							// clips, 0→1, 1→2, 2→0, so each clip stays equally likely.
 							randomSelect+=1;
 							if(randomSelect>=data.sounds.Length)
 							{
-								randomSelect-=2;
+								randomSelect=0;
 							}
 						}
 

@@ -51,6 +51,7 @@ public class Vibrato : MonoBehaviour
         // overwrites any outside moves.
         startPosition = objectToVibrate.transform.localPosition;
         nowPosition = startPosition;
+        positionTarget = startPosition;
     }
 
     public void deactivate()

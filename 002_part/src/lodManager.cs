@@ -49,6 +49,7 @@ public class lodManager : MonoBehaviour {
 	private void Init(GameObject gObj) {
 		this.currentGameObject = gObj;
 		this.meshRenderer = gObj.renderer as MeshRenderer;
+		Init();
 	}
 	
 	private void Init() {

@@ -175,7 +175,7 @@ public class ModesTests
 	}
 
 	// At zero life an owned extra life is offered: a tap gives the life back, pulls the saw onto the line with
-	// the 3-2-1 hint and uses one; without one, or without a tap, the game is over.
+	// the 3-2-1 hint, sets off from there once, and uses one; without one, or without a tap, the game is over.
 	[Theory]
 	[InlineData(0, false)]
 	[InlineData(1, true)]
@@ -195,6 +195,7 @@ public class ModesTests
 			Assert.Equal("3", Hud.instance.pauseEndLabel.text);
 			Host.runSeconds(1.5f);
 			Assert.Equal(JigSawController.GamePlayMode.NORMAL, saw.getGamePlayMode());
+			Assert.True(saw.speed.eValue > 0.5f);
 		}
 		Host.runSeconds(6f);
 		Assert.Equal(tap ? GameGlobals.GameStatus.RUNNING : GameGlobals.GameStatus.SCORESCREEN, GameGlobals.instance.getGameStatus());

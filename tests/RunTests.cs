@@ -207,6 +207,22 @@ public class RunTests
 		Assert.Same(end, m.getPart(2));
 	}
 
+	// Sequence selection, as the tutorial uses it, goes through the bundle in order and then starts it over.
+	[Fact]
+	public void theSequenceModeRepeatsTheBundleInOrder ()
+	{
+		start();
+		ProcLevelManager m = ProcLevelManager.instance;
+		m.setSelectMode(CustomDataType.SelectMode.SEQUENCE);
+		string order = "";
+		for (int i = 0; i < 5; i++)
+		{
+			m.loadNextPart();
+			order += m.getPart(2).name[4];
+		}
+		Assert.Equal("ABCAB", order);
+	}
+
 	[Theory]
 	[InlineData(1f, false, 1, false, "0")]
 	[InlineData(2f, false, 0, true, "1")]

@@ -377,8 +377,9 @@ public class JigSawController : SimpleMover {
 	                }
 	                playerLifeCheckDelayed = false;
 	                playerLifeCheck = false;
+	            } else {
+	                playerLifeCheckDelayed = true; 
 	            }
-	            playerLifeCheckDelayed = true; 
 	    }
 	    
 	    //TIMESCALE

@@ -255,6 +255,9 @@ public class GameGlobals : Singleton<GameGlobals>
 		
 		flexMode = false;
 		
+		precisionControlMode = false;
+		precisionControlModeCount.eValue = 0;
+		
 		progressLevel = 0;
 	}
 	

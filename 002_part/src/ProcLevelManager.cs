@@ -218,10 +218,10 @@ public class ProcLevelManager : Singleton<ProcLevelManager> {
 			int currentIndex = currentProcPartIndex;
 			currentProcPartIndex++;
 			// Wraps to 0 once the index reaches the bundle length, e.g. with 3 parts the sequence
-			// is 0,1,2,0.
+			// is 0,1,2,0,1,2.
 			if(currentIndex >= currentSection.currentProcPartDiffBundle.procParts.Length) {
 				currentIndex = 0;
-				currentProcPartIndex = 0;
+				currentProcPartIndex = 1;
 			}
 			
 			return currentIndex;

@@ -17,7 +17,7 @@ public class TimeManipulationCheck: Singleton<TimeManipulationCheck>{
 	private bool activated;
 
 	void Start () {
-		StartCoroutine(startCheck());
+		StartCoroutine("startCheck");
 		resetValues();	
 	}
 	
@@ -64,6 +64,7 @@ public class TimeManipulationCheck: Singleton<TimeManipulationCheck>{
 					return;	
 				}else{
 					timesOccured += 1;
+					resetValues();
 					// After five mismatched windows the event is logged and the game is marked
 					// with code 201.
 					if (timesOccured >= 5){

@@ -70,14 +70,14 @@ public class CreateFormattedPage : MonoBehaviour
 			// The stored value holds one block per language separated by '|', indexed by the
 			// language id; e.g. "a|b|c" with language id 2 picks "c".
 			this.downloadetStrings = GlobalValueManager.getStringValue(this.globalValuesKey).Split( new char[]{ '|'} );
-			if(this.downloadetStrings[langManager.getLangID()] != null)
+			if(langManager.getLangID() < this.downloadetStrings.Length)
 			{
 				this.globalValuesContent = hlpManager.list.createDictionaryFromString(this.downloadetStrings[langManager.getLangID()]);
 			}
 			else
 			{
-				// Falls back to block 1 when the language block is null.
-				this.globalValuesContent = hlpManager.list.createDictionaryFromString(this.downloadetStrings[1]);
+				// Falls back to block 1 when the language has no block, or to the only block.
+				this.globalValuesContent = hlpManager.list.createDictionaryFromString(this.downloadetStrings[Mathf.Min(1, this.downloadetStrings.Length - 1)]);
 			}
 			// An empty dictionary skips creation, so an empty download leaves the page blank.
 			if (createOnStart && this.globalValuesContent.Count != 0)

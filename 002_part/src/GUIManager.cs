@@ -109,8 +109,9 @@ public class GUIManager : MessageDispatcher {
 		}
 		
 		
-		// An unknown name still hides everything and is recorded in the history.
-		if (guiActionList.ContainsKey(actionName)){
+		// An unknown name, or no earlier action to go back to, still hides everything and is
+		// recorded in the history.
+		if (actionName != null && guiActionList.ContainsKey(actionName)){
 			
 			GuiAction guiA = guiActionList[actionName];
 			

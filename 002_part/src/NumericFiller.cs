@@ -40,6 +40,8 @@ public class NumericFiller : MonoBehaviour {
 		public float endValue;
 		public bool  adaptiveStepsize;
 		public float steps;		
+		[HideInInspector]
+		public float step;
 		public bool delimitValue;
 		public string delimitChar;
 	}
@@ -75,10 +77,11 @@ public class NumericFiller : MonoBehaviour {
 		nummericObjects[id].act = true;
 		// Passing -1 keeps the current endValue.
 		if (countTo != -1f) nummericObjects[id].endValue = countTo;
+		nummericObjects[id].step = nummericObjects[id].steps;
 		if (nummericObjects[id].adaptiveStepsize){
-			// With adaptive steps, the stored steps value is the frame count and becomes a
-			// per-frame step. Example: 0 to 100 over 20 gives 5.
-			nummericObjects[id].steps = Mathf.Round((nummericObjects[id].endValue - nummericObjects[id].startValue) / nummericObjects[id].steps);
+			// With adaptive steps, the stored steps value is the frame count and gives the per-frame
+			// step, rounded up so a short count still moves. Example: 0 to 100 over 20 gives 5.
+			nummericObjects[id].step = Mathf.Ceil((nummericObjects[id].endValue - nummericObjects[id].startValue) / nummericObjects[id].steps);
 		}
 	}
 	
@@ -104,7 +107,7 @@ public class NumericFiller : MonoBehaviour {
 					}
 				}else{
 					// Text is shown with the value cast to int, so fractional steps are hidden.
-					n.nowValue = n.nowValue + n.steps;
+					n.nowValue = n.nowValue + n.step;
 				}
 			}
 		}

@@ -25,14 +25,15 @@ public class SerializeManager : MonoBehaviour {
 				if(widget.gameObject.name.IndexOf(":") != -1)
 				{
 					string[] sNames = widget.gameObject.name.Split(':');
-					// The GameObject is renamed to the part after the colon, so the prefix applies
-					// only on the first call; later calls read straight from the top-level source.
+					// The GameObject carries the part after the colon while it is serialized and gets
+					// its full name back afterwards, so the prefix applies on every call.
 					widget.gameObject.name = sNames[1];
 
 					//Get Source
 					FieldInfo objInfo = source.GetType().GetField(sNames[0]);
 					//serialize
 					serializeObject(target, objInfo.GetValue(source));
+					widget.gameObject.name = string.Join(":", sNames);
 				}
 				else
 				{
@@ -145,6 +146,7 @@ public class SerializeManager : MonoBehaviour {
 					FieldInfo objInfo = source.GetType().GetField(sNames[0]);
 					//serialize
 					serializeSource(target, objInfo.GetValue(source));
+					widget.gameObject.name = string.Join(":", sNames);
 				}
 				else
 				{

@@ -242,6 +242,7 @@ public class cButton : MessageDispatcher
 	public void Deactivate()
 	{
 		act = false;
+		wasAct = false;
 		if(bgImage){
 			bgImage.color = new Color(bgImage.color.r, bgImage.color.g, bgImage.color.b, .25f);
 		}		
@@ -251,8 +252,8 @@ public class cButton : MessageDispatcher
 	}
 	
 	/// <summary>
-	/// Restores act only if it was true when MasterDeactivate ran, but turns the collider on in
-	/// every case.
+	/// Restores act only if it was true when MasterDeactivate ran and no Deactivate came since, but
+	/// turns the collider on in every case.
 	/// </summary>
 	public void MasterActivate(){
 		if(wasAct){
@@ -387,6 +388,8 @@ public class cButton : MessageDispatcher
 				else 
 				{
 					if (actionOnRelease.notNullOrEmpty()) action(actionOnRelease);
+					dragDeact = false;
+					lastDragDelta = new Vector2(0f,0f);
 				}
 				yield break;
 			}else{

@@ -15,8 +15,8 @@ public class cUIForwardEvents : UIForwardEvents {
 	private bool touch = false;
 	
 	private void Start(){
-		target = ObjectManager.getGameObject(getTargetFromObjectName);
-		touchSlideManager = target.GetComponent<touchSlideManager>();
+		if(getTargetFromObjectName.notNullOrEmpty()) target = ObjectManager.getGameObject(getTargetFromObjectName);
+		if(target != null) touchSlideManager = target.GetComponent<touchSlideManager>();
 	}
 		
 	void OnDrag(Vector2 delta) {
@@ -40,7 +40,7 @@ public class cUIForwardEvents : UIForwardEvents {
 				// touch, and the reverse.
 				if(!lockHor){
 					if(dir == new Vector2(-1, 0) || dir == new Vector2(1, 0)){
-						if(allowedDragDirection == CustomDataType.AxisDirection.Both){
+						if(allowedDragDirection != CustomDataType.AxisDirection.Vertical){
 							target.SendMessage("OnDrag",delta,SendMessageOptions.DontRequireReceiver);
 						}
 						lockVert = true;	
@@ -48,8 +48,7 @@ public class cUIForwardEvents : UIForwardEvents {
 				}
 				if(!lockVert){
 					if(dir == new Vector2(0,-1) || dir == new Vector2(0,1)){
-						// Vertical drags pass only when the setting is exactly Vertical, not Both.
-						if(allowedDragDirection == CustomDataType.AxisDirection.Vertical){
+						if(allowedDragDirection != CustomDataType.AxisDirection.Horizontal){
 							target.SendMessage("OnDrag",delta,SendMessageOptions.DontRequireReceiver);
 						}
 						lockHor = true;	

@@ -71,7 +71,8 @@ public class touchSlideManager : MonoBehaviour {
 	
 
 	/// <summary>
-	/// While paused no input is read; the summed movement is cleared when the pause ends.
+	/// While paused no input is read; the summed movement and the last mouse position are reset
+	/// when the pause ends.
 	/// </summary>
 	void Update (){
 		
@@ -89,6 +90,7 @@ public class touchSlideManager : MonoBehaviour {
 				slidePauseTimer=0f;
 				slidePause=false;
 				deltaPosAdd=Vector2.zero;
+				resetLastMousePosition();
 			}
 		}
 	}

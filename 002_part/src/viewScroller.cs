@@ -154,11 +154,25 @@ public class viewScroller : MonoBehaviour {
 			resetBuffer.y = -scrollPos.y;
 		}
 		
+		// Horizontally the content runs to the right, so it is pulled back from above 0 or below
+		// −(content width − view width) the same way.
+		if(scrollPos.x > 0f){
+			resetBuffer.x = -scrollPos.x;
+		} else if(unionSize.x > scrollRect.width) {
+			float maxX = unionSize.x - scrollRect.width;
+			
+			if(scrollPos.x < -maxX){
+				resetBuffer.x = -(scrollPos.x + maxX);
+			}
+		} else {
+			resetBuffer.x = -scrollPos.x;
+		}
 		
 		
-		// Friction acts only while no finger is down: with a rate of 4 at 60 fps the buffer loses
-		// about 6.7% per frame.
-		if(Input.touchCount == 0){
+		
+		// Friction acts only while no finger is down in the scroll rect: with a rate of 4 at 60 fps
+		// the buffer loses about 6.7% per frame.
+		if(Input.touchCount == 0 || !scrollRect.Contains(Input.GetTouch(0).position)){
 			scrollBuffer -= friction * scrollBuffer * Time.deltaTime;
 		}
 		

@@ -94,12 +94,12 @@ public class widgetFade : MonoBehaviour {
 		if(duration != 0)
 		{
 			// With a duration of 2, the alpha changes by half per second; a duration of zero jumps
-			// straight to fully visible, even when fading out.
+			// straight to the end of the fade, clamped below.
 			alphaFade += (Time.deltaTime * fadeDirection) * (1/duration);
 		}
 		else
 		{
-			alphaFade = 1f;
+			alphaFade = fadeDirection;
 		}
 		
 		//if exceed one stop

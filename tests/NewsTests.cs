@@ -102,6 +102,21 @@ public class NewsTests
 		Assert.Empty(Host.exceptions);
 	}
 
+	// A feed without a live entry makes no news page, and a language change still reaches the labels.
+	[Fact]
+	public void aFeedWithoutALiveEntryMakesNoPageAndLeavesTheLanguageChange ()
+	{
+		GlobalValueManager.addStringValue("news", string.Empty);
+		open(new[] { 0, 0 }, "news.xml", feed.Replace("<isLive>1", "<isLive>0"));
+		Commands.tap("settingsButton");
+		Host.runSeconds(0.5f);
+		Commands.tap("langButton");
+		Host.runSeconds(0.5f);
+		Assert.Equal("Einstellungen", Play.find("settingsTitle").GetComponent<UILabel>().text);
+		Assert.Equal("", GlobalValueManager.getStringValue("news"));
+		Assert.Empty(Host.exceptions);
+	}
+
 	// The source is missing: a cache of today is used (news parsed), an older one is kept but not parsed; nothing throws.
 	[Theory]
 	[InlineData(true)]

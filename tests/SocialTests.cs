@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -164,5 +166,40 @@ public class SocialTests : System.IDisposable
 		Play.open(() => { PlayerPrefs.filePath = file; TimerManager.clearAllTimers(); });
 		Assert.InRange(TimerManager.getTimer("shareBox").time, 102000, 102600);
 		Assert.False(TimerManager.hasTimerFinished("shareBox"));
+	}
+
+	// FacebookFriends (not placed in the scene) hears the friend list, then asks each app-using friend's data in turn; the
+	// graph stand-in answers each request at once, empty, or with an error without a session. A reply goes to the handler
+	// the request was given, as the plug-in does.
+	static void fbReply (string handler, params Hashtable[] items) =>
+		((System.Action<string, object>)typeof(FacebookFriends).GetField(handler, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))(null, new Hashtable { { "data", new ArrayList(items) } });
+
+	static Hashtable friend (string uid, bool appUser) => new Hashtable { { "uid", uid }, { "name", "n" + uid }, { "pic_square", "" }, { "is_app_user", appUser } };
+
+	// The data is ready once the last app user was asked, whatever friends follow it and whatever the answers.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void friendsDataIsReadyAfterTheLastAppUserWasAsked (bool session)
+	{
+		open();
+		FacebookAndroid.sessionOpen = session;
+		FacebookFriends friends = FacebookFriends.instance;
+		fbReply("requestHandlerEvent", friend("1", true), friend("2", true), friend("3", false));
+		Assert.Equal(2, Facebook.told.Count(t => t.Contains(":collect/gem")));
+		Assert.True(friends.isDataReady());
+	}
+
+	// An entry of a friend's answer without a count is passed over; the friend's other entries count.
+	[Fact]
+	public void aFriendsEntryWithoutACountIsPassedOver ()
+	{
+		open();
+		FacebookAndroid.sessionOpen = true;
+		FacebookFriends friends = FacebookFriends.instance;
+		fbReply("requestHandlerEvent", friend("1", true));
+		fbReply("getFriendsUserObjectsEvent", new Hashtable { { "data", new Hashtable { { "level", "2" } } } },
+			new Hashtable { { "data", new Hashtable { { "count", 5.0 }, { "level", "3" } } } });
+		Assert.Equal("1", friends.getFriendsLevelProgress(3).Keys.Single());
 	}
 }

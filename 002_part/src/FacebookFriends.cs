@@ -78,7 +78,7 @@ public class FacebookFriends : Singleton<FacebookFriends>
 
 	/// <summary>
 	/// Requests the next app user after position requestIndex in dictionary order; stops after
-	/// issuing one request.
+	/// issuing one request. When none is left, progress is computed and the ready event fires.
 	/// </summary>
 	public void getFriendsObjects()
 	{
@@ -91,8 +91,15 @@ public class FacebookFriends : Singleton<FacebookFriends>
 				requestIndex = num;
 				handleRequestHandleUserId = value.userId;
 				Singleton<OpenGraph>.instance.getFriendsUserData(value.userId, "collect", "gem", getFriendsUserObjectsEvent);
-				break;
+				return;
 			}
+		}
+		calculateHighestProgress();
+		friendsDataReady = true;
+		DebugManager.cBug(this, "FriendsDataReady");
+		if (friendsDataReadyEvent != null)
+		{
+			friendsDataReadyEvent();
 		}
 	}
 
@@ -106,6 +113,7 @@ public class FacebookFriends : Singleton<FacebookFriends>
 		if (resultString.notNullOrEmpty())
 		{
 			DebugManager.cBug(this, "FriendsObjects: " + resultString);
+			getFriendsObjects();
 			return;
 		}
 		// Results are credited to the friend of the last request, so only one request may be
@@ -115,8 +123,8 @@ public class FacebookFriends : Singleton<FacebookFriends>
 		ArrayList arrayListFromHashtableEntry = hlpManager.list.getArrayListFromHashtableEntry(resultObject);
 		foreach (Hashtable item in arrayListFromHashtableEntry)
 		{
-			DebugManager.cBug(this, "count: " + ((Hashtable)item["data"])["count"] + " typeof: " + ((Hashtable)item["data"])["count"].GetType());
-			DebugManager.cBug(this, "level: " + ((Hashtable)item["data"])["level"] + " typeof: " + ((Hashtable)item["data"])["level"].GetType());
+			DebugManager.cBug(this, "count: " + ((Hashtable)item["data"])["count"] + " typeof: " + ((Hashtable)item["data"])["count"]?.GetType());
+			DebugManager.cBug(this, "level: " + ((Hashtable)item["data"])["level"] + " typeof: " + ((Hashtable)item["data"])["level"]?.GetType());
 			if (!friends.ContainsKey(handleRequestHandleUserId))
 			{
 				continue;
@@ -151,20 +159,7 @@ public class FacebookFriends : Singleton<FacebookFriends>
 				DebugManager.cBug(this, "nix drinnen");
 			}
 		}
-		// While requestIndex is below the friend count the chain continues; afterwards, progress
-		// is computed and the ready event fires.
-		if (requestIndex < friends.Count)
-		{
-			getFriendsObjects();
-			return;
-		}
-		calculateHighestProgress();
-		friendsDataReady = true;
-		DebugManager.cBug(this, "FriendsDataReady");
-		if (friendsDataReadyEvent != null)
-		{
-			friendsDataReadyEvent();
-		}
+		getFriendsObjects();
 	}
 
 	private void Awake()
@@ -273,12 +268,12 @@ public class FacebookFriends : Singleton<FacebookFriends>
 	}
 
 	/// <summary>
-	/// Keys by count, so two friends with the same count on one level would clash on Add.
+	/// Keys by count and user id, so two friends with the same count on one level both stay.
 	/// </summary>
-	public Dictionary<double, Friend> getFriendsByLevel(int levelIndex)
+	public Dictionary<(double, string), Friend> getFriendsByLevel(int levelIndex)
 	{
 		DebugManager.cBug(this, "getFriendsByLevel: " + levelIndex);
-		Dictionary<double, Friend> dictionary = new Dictionary<double, Friend>();
+		Dictionary<(double, string), Friend> dictionary = new Dictionary<(double, string), Friend>();
 		if (!friendsDataReady)
 		{
 			return null;
@@ -290,7 +285,7 @@ public class FacebookFriends : Singleton<FacebookFriends>
 				DebugManager.cBug(this, key);
 				if (key == levelIndex.ToString())
 				{
-					dictionary.Add((double)value.data[key], value);
+					dictionary.Add(((double)value.data[key], value.userId), value);
 				}
 			}
 		}

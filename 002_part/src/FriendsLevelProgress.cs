@@ -67,15 +67,15 @@ public class FriendsLevelProgress : MonoBehaviour
 			if (friendsLevelProgress != null)
 			{
 				DebugManager.cBug(this, "level: " + levelIndex + " Players: " + friendsLevelProgress.Count);
-				SortedDictionary<int, string> sortedDictionary = new SortedDictionary<int, string>();
+				SortedDictionary<(int, string), string> sortedDictionary = new SortedDictionary<(int, string), string>();
 				foreach (FacebookFriends.Friend value in friendsLevelProgress.Values)
 				{
 					DebugManager.cBug(this, "Insert in Sorted");
-					// Sorted by that level's count; equal counts would clash on Add.
-					sortedDictionary.Add((int)(double)value.data[value.highestProgress.ToString()], value.userId.ToString());
+					// Sorted by that level's count, then by user id for equal counts.
+					sortedDictionary.Add(((int)(double)value.data[value.highestProgress.ToString()], value.userId), value.userId.ToString());
 					DebugManager.cBug(this, "Insert in Sorted - finished");
 				}
-				foreach (int item in sortedDictionary.Keys.Reverse())
+				foreach (var (item, _) in sortedDictionary.Keys.Reverse())
 				{
 					DebugManager.cBug(this, "REINFOLGE!!!!!   " + item);
 				}
@@ -87,7 +87,7 @@ public class FriendsLevelProgress : MonoBehaviour
 					GameObject gameObject = Resources.Load("GUI/fbFriend") as GameObject;
 					gameObject = UnityEngine.Object.Instantiate(gameObject) as GameObject;
 					gameObject.transform.position = base.gameObject.transform.position + nextPos;
-					gameObject.transform.rotation.eulerAngles.Set(0f, 0f, 0f);
+					gameObject.transform.rotation = Quaternion.identity;
 					gameObject.GetComponentInChildren<UITexture>().mainTexture = friendsLevelProgress[userId].profilePic;
 					gameObject.GetComponent<fbFriend>().setFlp(this, friendsLevelProgress[userId].userId);
 					gameObject.SendMessage("setPressedVal", new Vector3(215f * num, 0f, 0f), SendMessageOptions.RequireReceiver);

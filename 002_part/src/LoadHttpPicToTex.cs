@@ -41,6 +41,7 @@ public class LoadHttpPicToTex : MonoBehaviour {
 			if (loadWheel != null) {loadWheel.deactivate();}
 		} else {
 			DebugManager.cBug(this, "ERROR: " + www.error);
+			if (loadWheel != null) {loadWheel.deactivate();}
 		}
 	}
 	

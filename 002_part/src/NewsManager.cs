@@ -4,6 +4,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Turns the downloaded news XML into one page string per language, stored as the global value
@@ -186,7 +187,7 @@ public class NewsManager : Singleton<NewsManager>{
 	{
 		int pageIndex = 0;
 		string pageString = string.Empty;
-		if (newsEntrys.Count != 0)
+		if (newsEntrys.Values.Any(e => e.isLive))
 		{
 			for (int i=0; i<langManager.instance.getLangCount(); i++)
 			{

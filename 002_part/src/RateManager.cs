@@ -74,6 +74,7 @@ public class RateManager : Singleton<RateManager>
 		switch(param.paramInt[0])
 		{
 			case 0:
+				rated = 1;
 				gCodec.createNewTable();
 				gCodec.addValue("rated", 1);
 				gCodec.save("sval");
@@ -81,6 +82,7 @@ public class RateManager : Singleton<RateManager>
 				Debug.Log("rateManager: rateBoxResult 'cancel'");
 				break;
 			case 1:
+				rated = 1;
 				gCodec.createNewTable();
 				gCodec.addValue("rated", 1);
 				gCodec.save("sval");

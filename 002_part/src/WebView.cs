@@ -30,6 +30,7 @@ public class WebView : Singleton<WebView>{
 			broadcast = broadCastClose;
 	
 			GameObject underLayPrefab = Resources.Load("GUI/WebViewLayer") as GameObject;
+			Destroy(underLay);
 			underLay = Instantiate(underLayPrefab) as GameObject;
 			Rect webViewSize = lodInfo.getWebViewSize();
 

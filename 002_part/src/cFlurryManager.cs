@@ -21,14 +21,21 @@ public class cFlurryManager : Singleton<cFlurryManager>
     }
 
     /// <summary>
-    /// Ends the Flurry session on pause. Init sets a 5 * 60 * 1000 = 300000 ms continue window for
-    /// sessions.
+    /// Ends the Flurry session on pause and starts one again on resume. Init sets a 5 * 60 * 1000 =
+    /// 300000 ms continue window for sessions.
     /// </summary>
-    private void OnApplicationPause()
+    private void OnApplicationPause(bool pause)
     {
         if (Singleton<Preferences>.instance.isFlurryActivated)
         {
-            FlurryAndroid.onEndSession();
+            if (pause)
+            {
+                FlurryAndroid.onEndSession();
+            }
+            else if (!Singleton<Preferences>.instance.isChineseBuild)
+            {
+                FlurryAndroid.onStartSession("YOUR_FLURRY_API_KEY");
+            }
         }
     }
 

@@ -100,6 +100,7 @@ public class lodInfo : UnityEngine.MonoBehaviour {
         float width = UnityEngine.Screen.width;
         float height = UnityEngine.Screen.height;
         screenRatio = width / height;
+        calculateWebViewSize();
         // Only the OSX editor and Android set flags here; all other platforms keep the defaults,
         // so detail stays at 3.
         if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXEditor)

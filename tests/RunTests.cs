@@ -6,14 +6,16 @@ using Xunit;
 
 public class RunTests
 {
-	// Opens the game with the tutorial done.
-	static void open ()
+	// Opens the game with the tutorial done (and another saved "sval" value).
+	static void open (string key = null, int value = 0)
 	{
 		Play.open(() => {
 			gCodec.createNewTable();
 			gCodec.addValue("jsScore", 0);
 			gCodec.addValue("tutDone", 1);
 			gCodec.addValue("achMult", 10);
+			if (key != null)
+				gCodec.addValue(key, value);
 			gCodec.save("sval");
 		});
 	}
@@ -247,14 +249,7 @@ public class RunTests
 	[Fact]
 	public void aSavedTipIndexPastTheTipsWrapsOnTheLoadingScreen ()
 	{
-		Play.open(() => {
-			gCodec.createNewTable();
-			gCodec.addValue("jsScore", 0);
-			gCodec.addValue("tutDone", 1);
-			gCodec.addValue("achMult", 10);
-			gCodec.addValue("nTipp", 4);
-			gCodec.save("sval");
-		});
+		open("nTipp", 4);
 		Commands.tap("playButton");
 		Host.runSeconds(2f);
 		Commands.tap("pauseButton");

@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// Asks for a rating once at least 7 levels have been played, until the player rates or cancels.
 /// </summary>
-public class rateManager: Singleton<rateManager> {
+public class DialogBoxRateManager: Singleton<DialogBoxRateManager> {
 	
 	private GameObject host;
 	private string callWhenFinished;

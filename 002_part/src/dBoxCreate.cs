@@ -62,7 +62,7 @@ public class dBoxCreate : Singleton<dBoxCreate> {
 	}
 	
 	/// <summary>
-	/// Same as askBox except btnMode 3, which rateManager relies on to get three result codes.
+	/// Same as askBox except btnMode 3, which DialogBoxRateManager relies on to get three result codes.
 	/// </summary>
 	public GameObject rateBox(string funcName, GameObject host, string imagePath, string headlineId, float imageSize){
 	    dBoxData data = new dBoxData();

@@ -22,8 +22,7 @@ public class rateManager: Singleton<rateManager> {
 	}
 	
 	private void loadSavedValues(){
-		Hashtable hTable=new Hashtable();
-		hTable=gCodec.load("sval");
+		Hashtable hTable=gCodec.load("sval");
 		
 		if(hTable!=null){
 		

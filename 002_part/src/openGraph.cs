@@ -167,8 +167,7 @@ public class OpenGraph : Singleton<OpenGraph>
 					{
 						DebugManager.cBug( this, "--- arrayList [" + i + "] - " + arrayList[i] );
 
-						Hashtable ht = new Hashtable();
-						ht = arrayList[i] as Hashtable;
+						Hashtable ht = arrayList[i] as Hashtable;
 
 						foreach( string k in ht.Keys )
 						{

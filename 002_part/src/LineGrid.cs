@@ -29,16 +29,16 @@ public class LineGrid : MonoBehaviour {
 		
 		for (int i = 0; i < count; i++)
 		{
-			cGlLine.lineData b1 = new cGlLine.lineData();
-			b1.thickness = thickness;
-			b1.color = col;
-			b1.depth = depth;
+			cGlLine.lineData line = new cGlLine.lineData();
+			line.thickness = thickness;
+			line.color = col;
+			line.depth = depth;
 			
 			Vector3 setPos = defPos;
 			
 			// The start is taken before defPos moves, so line i begins at the origin plus i ×
 			// offset.
-			b1.from = hlpManager.vector.getWorldToScreen(defPos, cam);;
+			line.from = hlpManager.vector.getWorldToScreen(defPos, cam);
 			
 			// Both draws lines along z spaced in x; any other value draws lines along x spaced in
 			// z.
@@ -50,9 +50,9 @@ public class LineGrid : MonoBehaviour {
 				defPos.z += offset;
 			}
 			
-			b1.to = hlpManager.vector.getWorldToScreen(setPos, cam);
+			line.to = hlpManager.vector.getWorldToScreen(setPos, cam);
 			
-			lineData.Add(b1);
+			lineData.Add(line);
 			
 		}
 		

@@ -32,84 +32,84 @@ public class LineGridFromBounds : MonoBehaviour {
 			float x = elem.renderer.bounds.size.x;
 			float z = elem.renderer.bounds.size.z;
 			
-			cGlLine.lineData b1 = new cGlLine.lineData();
-			b1.color = new Color(0.5f,0.5f,0.5f);
+			cGlLine.lineData line = new cGlLine.lineData();
+			line.color = new Color(0.5f,0.5f,0.5f);
 			
 			Vector3 fromBound = Vector3.zero;
 			fromBound.x = (elem.renderer.bounds.size.x / 2) * -1 + elem.transform.position.x;
 			fromBound.y = 0;
 			fromBound.z = elem.renderer.bounds.size.z / 2 + elem.transform.position.z;
 			
-			b1.from = hlpManager.vector.getWorldToScreen(fromBound, cam);
+			line.from = hlpManager.vector.getWorldToScreen(fromBound, cam);
 			
 			Vector3 toBound = Vector3.zero;
 			toBound.x = (elem.renderer.bounds.size.x) / 2 + elem.transform.position.x;
 			toBound.y = 0;
 			toBound.z = elem.renderer.bounds.size.z / 2 + elem.transform.position.z;
 			
-			b1.to = hlpManager.vector.getWorldToScreen(toBound, cam);
+			line.to = hlpManager.vector.getWorldToScreen(toBound, cam);
 			
-			lineData.Add(b1);
+			lineData.Add(line);
 			
 			// Edge along x at the near z side.
-			b1 = new cGlLine.lineData();
-			b1.color = new Color(0.5f,0.5f,0.5f);
+			line = new cGlLine.lineData();
+			line.color = new Color(0.5f,0.5f,0.5f);
 			
 			fromBound = Vector3.zero;
 			fromBound.x = (elem.renderer.bounds.size.x / 2) * -1 + elem.transform.position.x;
 			fromBound.y = 0;
 			fromBound.z = (elem.renderer.bounds.size.z / 2) * -1 + elem.transform.position.z;
 			
-			b1.from = hlpManager.vector.getWorldToScreen(fromBound, cam);
+			line.from = hlpManager.vector.getWorldToScreen(fromBound, cam);
 			
 			toBound = Vector3.zero;
 			toBound.x = (elem.renderer.bounds.size.x) / 2 + elem.transform.position.x;
 			toBound.y = 0;
 			toBound.z = (elem.renderer.bounds.size.z / 2) * -1 + elem.transform.position.z;
 			
-			b1.to = hlpManager.vector.getWorldToScreen(toBound, cam);
+			line.to = hlpManager.vector.getWorldToScreen(toBound, cam);
 			
-			lineData.Add(b1);
+			lineData.Add(line);
 			
 			// Edge along z at the -x side.
-			b1 = new cGlLine.lineData();
-			b1.color = new Color(0.5f,0.5f,0.5f);
+			line = new cGlLine.lineData();
+			line.color = new Color(0.5f,0.5f,0.5f);
 			
 			fromBound = Vector3.zero;
 			fromBound.x = ((elem.renderer.bounds.size.x / 2)) * -1 + elem.transform.position.x;
 			fromBound.y = 0;
 			fromBound.z = (elem.renderer.bounds.size.z / 2) * -1 + elem.transform.position.z;
 			
-			b1.from = hlpManager.vector.getWorldToScreen(fromBound, cam);
+			line.from = hlpManager.vector.getWorldToScreen(fromBound, cam);
 			
 			toBound = Vector3.zero;
 			toBound.x = (elem.renderer.bounds.size.x / 2) * -1 + elem.transform.position.x;
 			toBound.y = 0;
 			toBound.z = elem.renderer.bounds.size.z / 2 + elem.transform.position.z;
 			
-			b1.to = hlpManager.vector.getWorldToScreen(toBound, cam);
+			line.to = hlpManager.vector.getWorldToScreen(toBound, cam);
 			
-			lineData.Add(b1);
+			lineData.Add(line);
 			
 			// Edge along z at the +x side.
-			b1 = new cGlLine.lineData();
-			b1.color = new Color(0.5f,0.5f,0.5f);
+			line = new cGlLine.lineData();
+			line.color = new Color(0.5f,0.5f,0.5f);
 			
 			fromBound = Vector3.zero;
 			fromBound.x = ((elem.renderer.bounds.size.x / 2)) + elem.transform.position.x;
 			fromBound.y = 0;
 			fromBound.z = (elem.renderer.bounds.size.z / 2) * -1 + elem.transform.position.z;
 			
-			b1.from = hlpManager.vector.getWorldToScreen(fromBound, cam);
+			line.from = hlpManager.vector.getWorldToScreen(fromBound, cam);
 			
 			toBound = Vector3.zero;
 			toBound.x = (elem.renderer.bounds.size.x / 2) + elem.transform.position.x;
 			toBound.y = 0;
 			toBound.z = elem.renderer.bounds.size.z / 2 + elem.transform.position.z;
 			
-			b1.to = hlpManager.vector.getWorldToScreen(toBound, cam);
+			line.to = hlpManager.vector.getWorldToScreen(toBound, cam);
 			
-			lineData.Add(b1);
+			lineData.Add(line);
 			
 			// Hiding the mesh leaves only the outline visible; the bounds were already read above.
 			elem.GetComponent<MeshRenderer>().enabled = false;

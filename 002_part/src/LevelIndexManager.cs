@@ -73,11 +73,11 @@ public class LevelIndexManager : Singleton<LevelIndexManager>
 	public void setLevelData ()
 	{
 		DebugManager.cBug(this, "setLevelData");
-		Object obj = FindObjectOfType(typeof(LevelInfo));
-		if (obj != null)
+		Object infoObject = FindObjectOfType(typeof(LevelInfo));
+		if (infoObject != null)
 		{
 			DebugManager.cBug(this, "setLevelData != null");
-			lInfo = obj as LevelInfo;
+			lInfo = infoObject as LevelInfo;
 			DebugManager.cBug(this, "setLevelData: "+lInfo.loadedLevel);
 			DebugManager.cBug(this, "setLevelData: "+lInfo.loadedLevelName);
 		}

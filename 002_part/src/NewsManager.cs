@@ -120,11 +120,11 @@ public class NewsManager : Singleton<NewsManager>{
 	
 	private void checkNews ()
 	{
-		foreach(entry news in news.entrys)
+		foreach(entry feedEntry in news.entrys)
 		{
 			newsEntry entry = new newsEntry();
 			// The feed encodes isLive as an int. Any nonzero value counts as live.
-			if (news.isLive == 0)
+			if (feedEntry.isLive == 0)
 			{
 				entry.isLive = false;
 			}
@@ -132,35 +132,35 @@ public class NewsManager : Singleton<NewsManager>{
 			{
 				entry.isLive = true;
 			}
-			entry.date = news.date;
+			entry.date = feedEntry.date;
 			
 			// Localized arrays are filled in feed order. Index i must match language i from
 			// langManager, or a feed with fewer items than languages throws in createPageString.
-			entry.title = new string[news.title.Count];
+			entry.title = new string[feedEntry.title.Count];
 			int index = 0;
-			foreach (localizedTitel title in news.title)
+			foreach (localizedTitel title in feedEntry.title)
 			{
 				entry.title[index] = title.text;
 				index++;
 			}
 			index = 0;
 			
-			entry.content = new string[news.content.Count];
-			foreach (localizedContent content in news.content)
+			entry.content = new string[feedEntry.content.Count];
+			foreach (localizedContent content in feedEntry.content)
 			{
 				entry.content[index] = content.text;
 				index++;
 			}
 			index = 0;
 			
-			entry.image = new string[news.image.Count];
-			foreach (localizedImage image in news.image)
+			entry.image = new string[feedEntry.image.Count];
+			foreach (localizedImage image in feedEntry.image)
 			{
 				entry.image[index] = image.path;
 				index++;
 			}
 			
-			if (allreadyRead.Contains(news.id))
+			if (allreadyRead.Contains(feedEntry.id))
 			{
 				entry.unread = false;
 			}
@@ -169,10 +169,10 @@ public class NewsManager : Singleton<NewsManager>{
 				entry.unread = true;
 			}
 			
-			entry.link = news.link;
+			entry.link = feedEntry.link;
 			
 			// Throws on a duplicate news id in the feed.
-			newsEntrys.Add(news.id, entry);
+			newsEntrys.Add(feedEntry.id, entry);
 		}
 		
 		createPageString();

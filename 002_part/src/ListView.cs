@@ -78,8 +78,7 @@ public class ListView : MonoBehaviour {
 	public static ListView createListView (string listType) {
 		GameObject loadObj = Resources.Load("GUI/" + listType) as GameObject;
 		GameObject instObj = Instantiate(loadObj, Vector3.zero, Quaternion.identity) as GameObject;
-		ListView listView = instObj.GetComponent<ListView>();
-		return listView;
+		return instObj.GetComponent<ListView>();
 	}
 	
 	/// <summary>

@@ -22,8 +22,7 @@ public class DialogBoxRateManager: Singleton<DialogBoxRateManager> {
 	}
 	
 	private void loadSavedValues(){
-		Hashtable hTable=new Hashtable();
-		hTable=gCodec.load("sval");
+		Hashtable hTable=gCodec.load("sval");
 		
 		if(hTable!=null){
 		

@@ -1100,7 +1100,7 @@ public class JigSawController : SimpleMover {
 		
 		if (Application.platform != RuntimePlatform.OSXEditor)
       {
-          strafeDirectionTarget = (float)Input.acceleration.x;
+          strafeDirectionTarget = Input.acceleration.x;
 		  floatInterpolator.addFloat(strafeDirectionTarget);
 		  strafeDirectionTarget = floatInterpolator.getAvarageFloat();
 		  strafeDirection = Mathf.Lerp(strafeDirection, strafeDirectionTarget, Time.deltaTime*rotSpeed);
@@ -1326,13 +1326,13 @@ public class JigSawController : SimpleMover {
 	void adaptMainCameraByCleanMode() {
 		if(camBackTranslation.isAutoUpdating()) {
 			float newZPos =  camBackTranslation.getLinearValue();
-			((Transform)GameGlobals.mainCamera.transform).setZ(newZPos);
+			GameGlobals.mainCamera.transform.setZ(newZPos);
 		}
 	}
 	void adaptMainCameraByHeadStartMode() {
 		if(camBackTranslation.isAutoUpdating()) {
 			float newZPos =  camBackTranslation.getLinearValue();
-			((Transform)GameGlobals.mainCamera.transform).setZ(newZPos);
+			GameGlobals.mainCamera.transform.setZ(newZPos);
 		}
 		if(camFOVTranslation.isAutoUpdating()) {
 			float newFOV =  camFOVTranslation.getLinearValue();

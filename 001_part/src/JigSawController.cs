@@ -1215,15 +1215,15 @@ public class JigSawController : SimpleMover {
 	    // straight left or right so it can never move against the track's direction.
 	    float headingCheck = Vector3.Dot(transform.forward, targetTransform.forward);
 	    if(headingCheck <= 0f) {
-	    	float sidious = Vector3.Dot(transform.right, targetTransform.forward);
-	    	Quaternion sistersOfTheNight = new Quaternion(0, 0, 0, 0);
-	    	if(sidious > 0) {
-	    		sistersOfTheNight.SetLookRotation(transform.right, Vector3.up);
-	    		targetTransform.rotation = sistersOfTheNight;
+	    	float sideCheck = Vector3.Dot(transform.right, targetTransform.forward);
+	    	Quaternion sideRotation = new Quaternion(0, 0, 0, 0);
+	    	if(sideCheck > 0) {
+	    		sideRotation.SetLookRotation(transform.right, Vector3.up);
+	    		targetTransform.rotation = sideRotation;
 	    	}
-	    	if(sidious < 0) {
-	    		sistersOfTheNight.SetLookRotation(-transform.right, Vector3.up);
-	    		targetTransform.rotation = sistersOfTheNight;
+	    	if(sideCheck < 0) {
+	    		sideRotation.SetLookRotation(-transform.right, Vector3.up);
+	    		targetTransform.rotation = sideRotation;
 	    	}
 	    }
 	    UpdatePosition();

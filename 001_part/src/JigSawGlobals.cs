@@ -295,10 +295,10 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 
 	private void setIntroSceneHighScoreLabel()
 	{
-		UILabel component = GameObject.FindGameObjectWithTag("mainIntroSceneHighScoreValue").GetComponent<UILabel>();
-		if (component != null)
+		UILabel highScoreLabel = GameObject.FindGameObjectWithTag("mainIntroSceneHighScoreValue").GetComponent<UILabel>();
+		if (highScoreLabel != null)
 		{
-			component.text = hlpManager.nummeric.delimiter(highScore.ToString());
+			highScoreLabel.text = hlpManager.nummeric.delimiter(highScore.ToString());
 		}
 	}
 

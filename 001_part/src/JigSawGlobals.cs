@@ -341,9 +341,8 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 		{
 			cleanLevel = Singleton<ShopManager>.instance.getShopItemStatus("clickAndClean");
 		}
-		float cleanDuration = 0f;
 		// The shop level indexes the value tables, so each table needs an entry for every level.
-		cleanDuration = Singleton<GameItemValues>.instance.gameItemValues["clickAndCleanDuration"].value[cleanLevel];
+		float cleanDuration = Singleton<GameItemValues>.instance.gameItemValues["clickAndCleanDuration"].value[cleanLevel];
 		TimerManager.setEndTime("cleanMode", cleanDuration);
 		// The timers outlive a reload, so a run left in a mode would shorten the next run's first one.
 		TimerManager.resetTimer("cleanMode");

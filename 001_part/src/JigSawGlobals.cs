@@ -443,34 +443,34 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 	/// </summary>
 	public int getScoreMult()
 	{
-		Hashtable hashtable = gCodec.load("sval");
-		if (hashtable != null && hashtable.ContainsKey("achMult"))
+		Hashtable savedValues = gCodec.load("sval");
+		if (savedValues != null && savedValues.ContainsKey("achMult"))
 		{
-			return (int)hashtable["achMult"];
+			return (int)savedValues["achMult"];
 		}
 		return 1;
 	}
 
 	public void loadGame()
 	{
-		Hashtable hashtable = gCodec.load("sval");
-		if (hashtable != null)
+		Hashtable savedValues = gCodec.load("sval");
+		if (savedValues != null)
 		{
-			if (hashtable.ContainsKey("jsScore"))
+			if (savedValues.ContainsKey("jsScore"))
 			{
-				highScore = (int)hashtable["jsScore"];
+				highScore = (int)savedValues["jsScore"];
 				// achMult is stored in tenths, so 10 means 1.0. This read relies on achMult being
 				// present whenever jsScore is, and saveInitValues writes both.
-				scoreMult.eValue = (int)hashtable["achMult"] / 10f;
-				scoreMultViz = (int)hashtable["achMult"] / 10f;
+				scoreMult.eValue = (int)savedValues["achMult"] / 10f;
+				scoreMultViz = (int)savedValues["achMult"] / 10f;
 			}
-			if (hashtable.ContainsKey("roundsPlayed"))
+			if (savedValues.ContainsKey("roundsPlayed"))
 			{
-				roundsPlayed.eValue = (int)hashtable["roundsPlayed"];
+				roundsPlayed.eValue = (int)savedValues["roundsPlayed"];
 			}
-			if (hashtable.ContainsKey("version"))
+			if (savedValues.ContainsKey("version"))
 			{
-				checkVersion((int)hashtable["version"]);
+				checkVersion((int)savedValues["version"]);
 			}
 		}
 		else
@@ -485,8 +485,8 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 			scoreMultViz = 1f;
 		}
 		// The bonus is shown as a percentage, so 1.3 becomes 30 and 1.0 becomes 0.
-		int value = (int)Mathf.Round((scoreMultViz - 1f) * 100f);
-		GlobalValueManager.addStringValue("scoreMult", value.ToString());
+		int bonusPercent = (int)Mathf.Round((scoreMultViz - 1f) * 100f);
+		GlobalValueManager.addStringValue("scoreMult", bonusPercent.ToString());
 	}
 
 	/// <summary>

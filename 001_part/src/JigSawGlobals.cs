@@ -819,11 +819,11 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 		}
 		// A stored value below 10, including the fallback 1 from getScoreMult, is raised to 1.0 by
 		// the clamp.
-		float mult = (float)scoreMultInt.eValue / 10f;
+		float mult = scoreMultInt.eValue / 10f;
 		mult = Mathf.Clamp(mult, 1f, 1.7f);
-		sawScoreMult.eValue = (int)Mathf.Ceil((float)sawScore.eValue * mult);
-		healthScore.eValue = (int)Mathf.Ceil((float)healthScore.eValue * mult);
-		machineStateScore.eValue = (int)Mathf.Ceil((float)machineStateScore.eValue * mult);
+		sawScoreMult.eValue = (int)Mathf.Ceil(sawScore.eValue * mult);
+		healthScore.eValue = (int)Mathf.Ceil(healthScore.eValue * mult);
+		machineStateScore.eValue = (int)Mathf.Ceil(machineStateScore.eValue * mult);
 		score.eValue = sawScoreMult.eValue + healthScore.eValue + machineStateScore.eValue;
 	}
 

@@ -425,7 +425,7 @@ public class JigSawController : SimpleMover {
 	}
 	
 	void checkSpeedForManipulation() {
-          float calcCoughingActivator = 0.25f;
+          float speedTolerance = 0.25f;
           float startSpeed = 1.55f;
           float assumedSpeed = 0f;
           if(Singleton<JigSawGlobals>.instance.headStartUsed.eValue >= 1)
@@ -440,7 +440,7 @@ public class JigSawController : SimpleMover {
           assumedSpeed *= speedCheckTime;
           assumedSpeed += startSpeed;
           assumedSpeed = Mathf.Min(assumedSpeed, maxSpeed.eValue);
-          assumedSpeed -= calcCoughingActivator;
+          assumedSpeed -= speedTolerance;
           if ( speed.eValue < assumedSpeed ) {
           	  if (!Singleton<GameGlobals>.instance.isGameFaked())
               {

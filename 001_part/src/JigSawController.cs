@@ -425,7 +425,7 @@ public class JigSawController : SimpleMover {
 	}
 	
 	void checkSpeedForManipulation() {
-          float calcCoughingActivator = 0.25f;
+          float speedTolerance = 0.25f;
           float startSpeed = 1.55f;
           float assumedSpeed = 0f;
           if(Singleton<JigSawGlobals>.instance.headStartUsed.eValue >= 1)
@@ -440,7 +440,7 @@ public class JigSawController : SimpleMover {
           assumedSpeed *= speedCheckTime;
           assumedSpeed += startSpeed;
           assumedSpeed = Mathf.Min(assumedSpeed, maxSpeed.eValue);
-          assumedSpeed -= calcCoughingActivator;
+          assumedSpeed -= speedTolerance;
           if ( speed.eValue < assumedSpeed ) {
           	  if (!Singleton<GameGlobals>.instance.isGameFaked())
               {
@@ -1100,7 +1100,7 @@ public class JigSawController : SimpleMover {
 		
 		if (Application.platform != RuntimePlatform.OSXEditor)
       {
-          strafeDirectionTarget = (float)Input.acceleration.x;
+          strafeDirectionTarget = Input.acceleration.x;
 		  floatInterpolator.addFloat(strafeDirectionTarget);
 		  strafeDirectionTarget = floatInterpolator.getAvarageFloat();
 		  strafeDirection = Mathf.Lerp(strafeDirection, strafeDirectionTarget, Time.deltaTime*rotSpeed);
@@ -1215,15 +1215,15 @@ public class JigSawController : SimpleMover {
 	    // straight left or right so it can never move against the track's direction.
 	    float headingCheck = Vector3.Dot(transform.forward, targetTransform.forward);
 	    if(headingCheck <= 0f) {
-	    	float sidious = Vector3.Dot(transform.right, targetTransform.forward);
-	    	Quaternion sistersOfTheNight = new Quaternion(0, 0, 0, 0);
-	    	if(sidious > 0) {
-	    		sistersOfTheNight.SetLookRotation(transform.right, Vector3.up);
-	    		targetTransform.rotation = sistersOfTheNight;
+	    	float sideCheck = Vector3.Dot(transform.right, targetTransform.forward);
+	    	Quaternion sideRotation = new Quaternion(0, 0, 0, 0);
+	    	if(sideCheck > 0) {
+	    		sideRotation.SetLookRotation(transform.right, Vector3.up);
+	    		targetTransform.rotation = sideRotation;
 	    	}
-	    	if(sidious < 0) {
-	    		sistersOfTheNight.SetLookRotation(-transform.right, Vector3.up);
-	    		targetTransform.rotation = sistersOfTheNight;
+	    	if(sideCheck < 0) {
+	    		sideRotation.SetLookRotation(-transform.right, Vector3.up);
+	    		targetTransform.rotation = sideRotation;
 	    	}
 	    }
 	    UpdatePosition();
@@ -1326,13 +1326,13 @@ public class JigSawController : SimpleMover {
 	void adaptMainCameraByCleanMode() {
 		if(camBackTranslation.isAutoUpdating()) {
 			float newZPos =  camBackTranslation.getLinearValue();
-			((Transform)GameGlobals.mainCamera.transform).setZ(newZPos);
+			GameGlobals.mainCamera.transform.setZ(newZPos);
 		}
 	}
 	void adaptMainCameraByHeadStartMode() {
 		if(camBackTranslation.isAutoUpdating()) {
 			float newZPos =  camBackTranslation.getLinearValue();
-			((Transform)GameGlobals.mainCamera.transform).setZ(newZPos);
+			GameGlobals.mainCamera.transform.setZ(newZPos);
 		}
 		if(camFOVTranslation.isAutoUpdating()) {
 			float newFOV =  camFOVTranslation.getLinearValue();

@@ -295,10 +295,10 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 
 	private void setIntroSceneHighScoreLabel()
 	{
-		UILabel component = GameObject.FindGameObjectWithTag("mainIntroSceneHighScoreValue").GetComponent<UILabel>();
-		if (component != null)
+		UILabel highScoreLabel = GameObject.FindGameObjectWithTag("mainIntroSceneHighScoreValue").GetComponent<UILabel>();
+		if (highScoreLabel != null)
 		{
-			component.text = hlpManager.nummeric.delimiter(highScore.ToString());
+			highScoreLabel.text = hlpManager.nummeric.delimiter(highScore.ToString());
 		}
 	}
 
@@ -341,9 +341,8 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 		{
 			cleanLevel = Singleton<ShopManager>.instance.getShopItemStatus("clickAndClean");
 		}
-		float cleanDuration = 0f;
 		// The shop level indexes the value tables, so each table needs an entry for every level.
-		cleanDuration = Singleton<GameItemValues>.instance.gameItemValues["clickAndCleanDuration"].value[cleanLevel];
+		float cleanDuration = Singleton<GameItemValues>.instance.gameItemValues["clickAndCleanDuration"].value[cleanLevel];
 		TimerManager.setEndTime("cleanMode", cleanDuration);
 		// The timers outlive a reload, so a run left in a mode would shorten the next run's first one.
 		TimerManager.resetTimer("cleanMode");
@@ -444,34 +443,34 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 	/// </summary>
 	public int getScoreMult()
 	{
-		Hashtable hashtable = gCodec.load("sval");
-		if (hashtable != null && hashtable.ContainsKey("achMult"))
+		Hashtable savedValues = gCodec.load("sval");
+		if (savedValues != null && savedValues.ContainsKey("achMult"))
 		{
-			return (int)hashtable["achMult"];
+			return (int)savedValues["achMult"];
 		}
 		return 1;
 	}
 
 	public void loadGame()
 	{
-		Hashtable hashtable = gCodec.load("sval");
-		if (hashtable != null)
+		Hashtable savedValues = gCodec.load("sval");
+		if (savedValues != null)
 		{
-			if (hashtable.ContainsKey("jsScore"))
+			if (savedValues.ContainsKey("jsScore"))
 			{
-				highScore = (int)hashtable["jsScore"];
+				highScore = (int)savedValues["jsScore"];
 				// achMult is stored in tenths, so 10 means 1.0. This read relies on achMult being
 				// present whenever jsScore is, and saveInitValues writes both.
-				scoreMult.eValue = (int)hashtable["achMult"] / 10f;
-				scoreMultViz = (int)hashtable["achMult"] / 10f;
+				scoreMult.eValue = (int)savedValues["achMult"] / 10f;
+				scoreMultViz = (int)savedValues["achMult"] / 10f;
 			}
-			if (hashtable.ContainsKey("roundsPlayed"))
+			if (savedValues.ContainsKey("roundsPlayed"))
 			{
-				roundsPlayed.eValue = (int)hashtable["roundsPlayed"];
+				roundsPlayed.eValue = (int)savedValues["roundsPlayed"];
 			}
-			if (hashtable.ContainsKey("version"))
+			if (savedValues.ContainsKey("version"))
 			{
-				checkVersion((int)hashtable["version"]);
+				checkVersion((int)savedValues["version"]);
 			}
 		}
 		else
@@ -486,8 +485,8 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 			scoreMultViz = 1f;
 		}
 		// The bonus is shown as a percentage, so 1.3 becomes 30 and 1.0 becomes 0.
-		int value = (int)Mathf.Round((scoreMultViz - 1f) * 100f);
-		GlobalValueManager.addStringValue("scoreMult", value.ToString());
+		int bonusPercent = (int)Mathf.Round((scoreMultViz - 1f) * 100f);
+		GlobalValueManager.addStringValue("scoreMult", bonusPercent.ToString());
 	}
 
 	/// <summary>
@@ -820,11 +819,11 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 		}
 		// A stored value below 10, including the fallback 1 from getScoreMult, is raised to 1.0 by
 		// the clamp.
-		float mult = (float)scoreMultInt.eValue / 10f;
+		float mult = scoreMultInt.eValue / 10f;
 		mult = Mathf.Clamp(mult, 1f, 1.7f);
-		sawScoreMult.eValue = (int)Mathf.Ceil((float)sawScore.eValue * mult);
-		healthScore.eValue = (int)Mathf.Ceil((float)healthScore.eValue * mult);
-		machineStateScore.eValue = (int)Mathf.Ceil((float)machineStateScore.eValue * mult);
+		sawScoreMult.eValue = (int)Mathf.Ceil(sawScore.eValue * mult);
+		healthScore.eValue = (int)Mathf.Ceil(healthScore.eValue * mult);
+		machineStateScore.eValue = (int)Mathf.Ceil(machineStateScore.eValue * mult);
 		score.eValue = sawScoreMult.eValue + healthScore.eValue + machineStateScore.eValue;
 	}
 

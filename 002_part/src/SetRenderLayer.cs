@@ -36,7 +36,7 @@ public class SetRenderLayer : MonoBehaviour
     /// </summary>
     public void setRenderLayer()
     {
-        setLayer((LayerMask)layer);
+        setLayer(layer);
     }
 
     /// <summary>
@@ -46,7 +46,7 @@ public class SetRenderLayer : MonoBehaviour
     public void setRenderLayer(behaviour inputType)
     {
         type = inputType;
-        setLayer((LayerMask)layer);
+        setLayer(layer);
     }
 
     /// <summary>

@@ -7,10 +7,10 @@ public class ShapeBuilder : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-        MegaShape s = gameObject.GetComponentInChildren<MegaShape>();
-        s.BuildMesh();
+        MegaShape shape = gameObject.GetComponentInChildren<MegaShape>();
+        shape.BuildMesh();
         // Uses the legacy renderer shortcut on the GameObject that holds the child MegaShape.
         // Throws if no MegaShape exists in the children.
-        s.gameObject.renderer.material = shapeMaterial;
+        shape.gameObject.renderer.material = shapeMaterial;
 	}
 }

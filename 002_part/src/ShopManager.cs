@@ -76,11 +76,11 @@ public class ShopManager : Singleton<ShopManager>
 		DiagnosticManager.AwakeBegin(this);
 		scrollActive = true;
 		int langID = langManager.getLangID();
-		itemEntry component = dataSource[langID].dataSourceObject[0].GetComponent<itemEntry>();
+		itemEntry itemSource = dataSource[langID].dataSourceObject[0].GetComponent<itemEntry>();
 		// Saved state must be applied before the items are copied, so statuses and complete flags
 		// reflect the save.
-		component.getItems();
-		iEntry = component.enterItems;
+		itemSource.getItems();
+		iEntry = itemSource.enterItems;
 		foreach (itemData item in iEntry)
 		{
 			// Items are keyed by name; a later item with the same name replaces an earlier one.
@@ -92,7 +92,7 @@ public class ShopManager : Singleton<ShopManager>
 		}
 		currentItem = 0;
 		// The shop button blinks only when some unfinished upgradable item is affordable.
-		if (checkForNewItems() && (bool)shopButton)
+		if (checkForNewItems() && shopButton)
 		{
 			shopButton.getButton().addBlink();
 		}
@@ -135,22 +135,22 @@ public class ShopManager : Singleton<ShopManager>
 		{
 			return;
 		}
-		itemData itemData = shopItems[itemName];
+		itemData item = shopItems[itemName];
 		Hashtable hashtable = gCodec.load("sval");
 		if (hashtable != null)
 		{
-			int num = 0;
-			if (hashtable.Contains(itemData.name))
+			int count = 0;
+			if (hashtable.Contains(item.name))
 			{
-				num = (int)hashtable[itemData.name];
+				count = (int)hashtable[item.name];
 			}
-			if (num > 0)
+			if (count > 0)
 			{
-				num--;
+				count--;
 			}
-			itemData.status.eValue = num;
+			item.status.eValue = count;
 			gCodec.createNewTable();
-			gCodec.addValue(itemData.name, num);
+			gCodec.addValue(item.name, count);
 			gCodec.save("sval");
 		}
 	}
@@ -168,8 +168,8 @@ public class ShopManager : Singleton<ShopManager>
 	{
 		iEntry = dataSource[langManager.getLangID()].dataSourceObject[index].GetComponent<itemEntry>().enterItems;
 		currentItem = 0;
-		UICheckbox component = dataSourceButtons[index].GetComponent<UICheckbox>();
-		component.isChecked = true;
+		UICheckbox checkbox = dataSourceButtons[index].GetComponent<UICheckbox>();
+		checkbox.isChecked = true;
 		updateView();
 	}
 
@@ -179,38 +179,38 @@ public class ShopManager : Singleton<ShopManager>
 
 	public void showItemDescription(object obj)
 	{
-		itemData itemData = obj as itemData;
-		currentItem = getIndexByName(itemData.name);
-		int val = 0;
-		if (itemData.itemBuyMode == itemData.BuyMode.CONSUMABLE)
+		itemData item = obj as itemData;
+		currentItem = getIndexByName(item.name);
+		int tier = 0;
+		if (item.itemBuyMode == itemData.BuyMode.CONSUMABLE)
 		{
-			val = 0;
+			tier = 0;
 		}
-		if (itemData.itemBuyMode == itemData.BuyMode.UPGRADABLE)
+		if (item.itemBuyMode == itemData.BuyMode.UPGRADABLE)
 		{
-			val = itemData.status.eValue;
+			tier = item.status.eValue;
 		}
 		// Clamps so a completed upgradable item, whose status equals the tier count, still shows
 		// its last tier.
-		val = Mathf.Clamp(val, 0, itemData.upgradeStatus.Length - 1);
+		tier = Mathf.Clamp(tier, 0, item.upgradeStatus.Length - 1);
 		string text = string.Empty;
-		if (itemData.upgradeStatus[val].itemDescription.notNullOrEmpty())
+		if (item.upgradeStatus[tier].itemDescription.notNullOrEmpty())
 		{
-			text = itemData.upgradeStatus[val].itemDescription;
+			text = item.upgradeStatus[tier].itemDescription;
 		}
 		else
 		{
-			text = itemData.itemDescription;
+			text = item.itemDescription;
 		}
 		Singleton<dBoxManager>.instance.overrideDefaultTextCategory("shop");
-		Singleton<dBoxManager>.instance.createDialogBox("shopBox", base.gameObject, "activateNavigation", text, string.Empty, itemData.upgradeStatus[val].tex);
+		Singleton<dBoxManager>.instance.createDialogBox("shopBox", gameObject, "activateNavigation", text, string.Empty, item.upgradeStatus[tier].tex);
 		deActivateNavigation();
 	}
 
 	public void tryUpgrade(object obj)
 	{
-		itemData itemData = obj as itemData;
-		currentItem = getIndexByName(itemData.name);
+		itemData item = obj as itemData;
+		currentItem = getIndexByName(item.name);
 		Debug.Log("currentItem: " + currentItem);
 		tryUpgrade();
 	}
@@ -347,30 +347,28 @@ public class ShopManager : Singleton<ShopManager>
 	{
 		for (int i = 0; i < iEntry.Length; i++)
 		{
-			itemData itemData = iEntry[i];
-			if (itemData.itemBuyMode != itemData.BuyMode.UPGRADABLE || itemData.complete)
+			itemData item = iEntry[i];
+			if (item.itemBuyMode != itemData.BuyMode.UPGRADABLE || item.complete)
 			{
 				continue;
 			}
 			// Assumes a non-complete item's status is a valid tier index.
-			ResourceManager.ResourceCost[] resourceCosts = itemData.upgradeStatus[itemData.status.eValue].resourceCosts;
-			bool flag = false;
-			ResourceManager.ResourceCost[] array = resourceCosts;
-			foreach (ResourceManager.ResourceCost resourceCost in array)
+			ResourceManager.ResourceCost[] resourceCosts = item.upgradeStatus[item.status.eValue].resourceCosts;
+			bool affordable = false;
+			foreach (ResourceManager.ResourceCost resourceCost in resourceCosts)
 			{
 				int resourceValue = Singleton<ResourceManager>.instance.getResourceValue(resourceCost.resourceId);
-				int cost = resourceCost.cost;
-				if (resourceValue >= cost)
+				if (resourceValue >= resourceCost.cost)
 				{
-					flag = true;
+					affordable = true;
 				}
 				else
 				{
-					flag = false;
+					affordable = false;
 					break;
 				}
 			}
-			if (flag)
+			if (affordable)
 			{
 				return true;
 			}
@@ -427,15 +425,14 @@ public class ShopManager : Singleton<ShopManager>
 	/// </summary>
 	private int getIndexByName(string name)
 	{
-		int num = 0;
-		itemData[] array = iEntry;
-		foreach (itemData itemData in array)
+		int index = 0;
+		foreach (itemData item in iEntry)
 		{
-			if (itemData.name == name)
+			if (item.name == name)
 			{
-				return num;
+				return index;
 			}
-			num++;
+			index++;
 		}
 		Debug.LogError("No item index for name '" + name + "' found!");
 		return 0;

@@ -100,8 +100,7 @@ public class SoundManager : MonoBehaviour
 			if(audioSource && !soundLocked)
 			{
 				//Cast data
-				soundClass data = new soundClass();
-				data = htSounds[sName] as soundClass;
+				soundClass data = htSounds[sName] as soundClass;
 				
 				//Randomize if there are more than one
 				int randomSelect = UnityEngine.Random.Range(0,data.sounds.Length);

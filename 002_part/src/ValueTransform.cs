@@ -74,8 +74,6 @@ public class ValueTransform : MonoBehaviour {
 		float curveValue = curve.Evaluate(progress);
 		// The curve output is treated as 0..1 before mapping; values outside that range map past
 		// the ends.
-		float mappedValue = hlpManager.valueMapper.rangeMapper(curveValue, 0f, 1f, startValue, endValue);
-
-		return mappedValue;
+		return hlpManager.valueMapper.rangeMapper(curveValue, 0f, 1f, startValue, endValue);
 	}
 }

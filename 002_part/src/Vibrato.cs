@@ -106,10 +106,9 @@ public class Vibrato : MonoBehaviour
 
     void vibrateposition()
     {
-        float sum = 0;
         // Zero frequency or a zero axis sum stops all movement. Mixed signs such as (1,-1,0) also
         // sum to zero.
-        sum = positionAxis.x + positionAxis.y + positionAxis.z;
+        float sum = positionAxis.x + positionAxis.y + positionAxis.z;
         if (enablePosition && positionFrequency != 0 && sum != 0)
         {
             // On the frame that picks a new target the object does not step, but nowPosition is

@@ -127,8 +127,7 @@ public class widgetFade : MonoBehaviour {
 		{
 			if(widget != null && System.Array.IndexOf(exclude,widget)==-1)
 			{
-            Color widCol = new Color(widget.color.r,widget.color.g,widget.color.b,alphaFade);
-            widget.color = widCol;
+            widget.color = new Color(widget.color.r,widget.color.g,widget.color.b,alphaFade);
 			}
 		}
 	}

@@ -14,38 +14,32 @@ public static class TransformExtension
     /// </summary>
     public static void setX(this Transform transform, float x)
     {
-        Vector3 tmp = new Vector3(x, transform.localPosition.y, transform.localPosition.z);
-        transform.localPosition = tmp;
+        transform.localPosition = new Vector3(x, transform.localPosition.y, transform.localPosition.z);
     }
 
     public static void setY(this Transform transform, float y)
     {
-        Vector3 tmp = new Vector3(transform.localPosition.x, y, transform.localPosition.z);
-        transform.localPosition = tmp;
+        transform.localPosition = new Vector3(transform.localPosition.x, y, transform.localPosition.z);
     }
 
     public static void setZ(this Transform transform, float z)
     {
-        Vector3 tmp = new Vector3(transform.localPosition.x, transform.localPosition.y, z);
-        transform.localPosition = tmp;
+        transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, z);
     }
 
     public static void setGlobalX(this Transform transform, float x)
     {
-        Vector3 tmp = new Vector3(x, transform.position.y, transform.position.z);
-        transform.position = tmp;
+        transform.position = new Vector3(x, transform.position.y, transform.position.z);
     }
 
     public static void setGlobalY(this Transform transform, float y)
     {
-        Vector3 tmp = new Vector3(transform.position.x, y, transform.position.z);
-        transform.position = tmp;
+        transform.position = new Vector3(transform.position.x, y, transform.position.z);
     }
 
     public static void setGlobalZ(this Transform transform, float z)
     {
-        Vector3 tmp = new Vector3(transform.position.x, transform.position.y, z);
-        transform.position = tmp;
+        transform.position = new Vector3(transform.position.x, transform.position.y, z);
     }
 
     public static void alignToZeroX(this Transform transform, float speed)
@@ -62,8 +56,7 @@ public static class TransformExtension
             tmpx = 0;
         }
 
-        Vector3 velocity = new Vector3(tmpx, transform.localPosition.y, transform.localPosition.z);
-        transform.localPosition = velocity;
+        transform.localPosition = new Vector3(tmpx, transform.localPosition.y, transform.localPosition.z);
     }
 
     public static void alignToZeroY(this Transform transform, float speed)
@@ -77,8 +70,7 @@ public static class TransformExtension
             tmpy = 0;
         }
 
-        Vector3 velocity = new Vector3(transform.localPosition.x, tmpy, transform.localPosition.z);
-        transform.localPosition = velocity;
+        transform.localPosition = new Vector3(transform.localPosition.x, tmpy, transform.localPosition.z);
     }
 
     public static void alignToZeroZ(this Transform transform, float speed)
@@ -92,8 +84,7 @@ public static class TransformExtension
             tmpz = 0;
         }
 
-        Vector3 velocity = new Vector3(transform.localPosition.x, transform.localPosition.y, tmpz);
-        transform.localPosition = velocity;
+        transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, tmpz);
     }
 
     /// <summary>

@@ -49,20 +49,20 @@ public class viewSlider : MonoBehaviour {
 			finViewTrans[i] = new viewTrans();
 		}
 		
-		int curPos = tweenTargets[0].gameObject.GetComponent<viewDetail>().curPos + 1;
-		finViewTrans[curPos].position = tweenTargets[0].localPosition;
-		finViewTrans[curPos].scale = tweenTargets[0].localScale;
-		finViewTrans[curPos].rotation = tweenTargets[0].localRotation;
+		int curPosId = tweenTargets[0].gameObject.GetComponent<viewDetail>().curPos + 1;
+		finViewTrans[curPosId].position = tweenTargets[0].localPosition;
+		finViewTrans[curPosId].scale = tweenTargets[0].localScale;
+		finViewTrans[curPosId].rotation = tweenTargets[0].localRotation;
 		
-		curPos = tweenTargets[1].gameObject.GetComponent<viewDetail>().curPos + 1;
-		finViewTrans[curPos].position = tweenTargets[1].localPosition;
-		finViewTrans[curPos].scale = tweenTargets[1].localScale;
-		finViewTrans[curPos].rotation = tweenTargets[1].localRotation;
+		curPosId = tweenTargets[1].gameObject.GetComponent<viewDetail>().curPos + 1;
+		finViewTrans[curPosId].position = tweenTargets[1].localPosition;
+		finViewTrans[curPosId].scale = tweenTargets[1].localScale;
+		finViewTrans[curPosId].rotation = tweenTargets[1].localRotation;
 		
-		curPos = tweenTargets[2].gameObject.GetComponent<viewDetail>().curPos + 1;
-		finViewTrans[curPos].position = tweenTargets[2].localPosition;
-		finViewTrans[curPos].scale = tweenTargets[2].localScale;
-		finViewTrans[curPos].rotation = tweenTargets[2].localRotation;
+		curPosId = tweenTargets[2].gameObject.GetComponent<viewDetail>().curPos + 1;
+		finViewTrans[curPosId].position = tweenTargets[2].localPosition;
+		finViewTrans[curPosId].scale = tweenTargets[2].localScale;
+		finViewTrans[curPosId].rotation = tweenTargets[2].localRotation;
 		
 	}
 	
@@ -138,8 +138,8 @@ public class viewSlider : MonoBehaviour {
 				BroadcastMessage("updateScrollPoint", curID, SendMessageOptions.DontRequireReceiver);
 				
 				if(enabled){
-					TweenScale curScale = TweenScale.Begin(elem.gameObject, duration, tween ? Vector3.Scale(mScale, scaleTo1) : mScale);
-					curScale.method = tweenMethod;
+					TweenScale scaleTween = TweenScale.Begin(elem.gameObject, duration, tween ? Vector3.Scale(mScale, scaleTo1) : mScale);
+					scaleTween.method = tweenMethod;
 				}
 				
 				translateVec = translateDistance * posChange + translateOffset;
@@ -149,8 +149,8 @@ public class viewSlider : MonoBehaviour {
 			} else if(nextPos == -1 || nextPos == 1){
 				
 				if(enabled){
-					TweenScale curScale = TweenScale.Begin(elem.gameObject, duration, tween ? Vector3.Scale(mScale, scaleTo) : mScale);
-					curScale.method = tweenMethod;
+					TweenScale scaleTween = TweenScale.Begin(elem.gameObject, duration, tween ? Vector3.Scale(mScale, scaleTo) : mScale);
+					scaleTween.method = tweenMethod;
 				}
 				
 				translateVec = translateDistance * posChange - translateOffset;
@@ -182,10 +182,10 @@ public class viewSlider : MonoBehaviour {
 			
 			// Every tween calls setFinalSlideTransform when it finishes, snapping the views to
 			// their exact slot transforms.
-			TweenPosition curPos = TweenPosition.Begin(elem.gameObject, duration, tween ? mPos + translateVec : mPos);
-			curPos.method = tweenMethod;
-			curPos.eventReceiver = gameObject;
-			curPos.callWhenFinished = "setFinalSlideTransform";
+			TweenPosition posTween = TweenPosition.Begin(elem.gameObject, duration, tween ? mPos + translateVec : mPos);
+			posTween.method = tweenMethod;
+			posTween.eventReceiver = gameObject;
+			posTween.callWhenFinished = "setFinalSlideTransform";
 			
 			elem.gameObject.GetComponent<viewDetail>().curPos = nextPos;
 			

@@ -22,10 +22,10 @@ public class CameraMove : MonoBehaviour {
                     firstTouch = false;
                 }
 
-                Vector2 randomVar1 = lastTouchPos1 - touch1.position;
-                Vector2 randomVar2 = lastTouchPos2 - touch2.position;
+                Vector2 touchDelta1 = lastTouchPos1 - touch1.position;
+                Vector2 touchDelta2 = lastTouchPos2 - touch2.position;
 
-                if (Vector2.Dot(randomVar1, randomVar2) > 0.65f) {
+                if (Vector2.Dot(touchDelta1, touchDelta2) > 0.65f) {
                     Vector3 forward = transform.forward;
                     forward.y = 0f;
                     forward.Normalize();
@@ -34,8 +34,8 @@ public class CameraMove : MonoBehaviour {
                     right.y = 0f;
                     right.Normalize();
 
-                    moveDirection += forward * randomVar1.y * Time.deltaTime * speed;
-                    moveDirection += right * randomVar1.x * Time.deltaTime * speed;
+                    moveDirection += forward * touchDelta1.y * Time.deltaTime * speed;
+                    moveDirection += right * touchDelta1.x * Time.deltaTime * speed;
                 }
 
                 lastTouchPos1 = touch1.position;

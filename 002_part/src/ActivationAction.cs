@@ -45,9 +45,9 @@ public class ActivationAction : MonoBehaviour {
     }
 
     public void activateAllScripts() {
-        foreach (MonoBehaviour go in scriptTargets) {
-            if (go != null)
-                go.enabled = true;
+        foreach (MonoBehaviour script in scriptTargets) {
+            if (script != null)
+                script.enabled = true;
         }
     }
 

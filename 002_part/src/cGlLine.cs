@@ -21,7 +21,6 @@ public class cGlLine : MonoBehaviour {
 	private bool isSet = false;
 	
 	public void setLineData(lineData[] inputData){
-		data = new lineData[inputData.Length];
 		// Stores the caller's array itself, so changes to it afterwards show in later frames.
 		data = inputData;
 		

@@ -30,7 +30,7 @@ public class ColorManager : MonoBehaviour{
 		}
 		
 		// Example: four colours give a band width of 1/3, so valueList holds 1/3, 2/3, 1, 4/3.
-		valueList[0] = 1f/(float)(color.Length-1);
+		valueList[0] = 1f/(color.Length-1);
 		for (int i=0; i<color.Length-1; i++){
 			valueList[i+1] = valueList[i] + valueList[0];	
 		}
@@ -49,7 +49,7 @@ public class ColorManager : MonoBehaviour{
 				materialToFade = objectToFade.renderer.material;
 			}
 		}else{
-			widgetToFade = objectToFade.GetComponent<UIWidget>() as UIWidget;	
+			widgetToFade = objectToFade.GetComponent<UIWidget>();	
 		}
 	}
 	

@@ -63,7 +63,7 @@ public class AnimationManager : MonoBehaviour {
 			{
 								
 				//Set global animation speed
-				if(animEntry.animSpeed==(float)0) animEntry.animSpeed=(float)1;
+				if(animEntry.animSpeed==0) animEntry.animSpeed=1;
 				if(animObject[anim] != null)
 				{
 				animObject[anim].speed = animEntry.animSpeed;
@@ -130,8 +130,7 @@ public class AnimationManager : MonoBehaviour {
 			showRenderObject();
 			
 			//Cast data
-			animData data = new animData();
-			data = htAnims[aName] as animData;
+			animData data = htAnims[aName] as animData;
 			
 			//Randomize if there are more than one
 			int randomSelect = UnityEngine.Random.Range(0,data.anims.Length);
@@ -150,8 +149,7 @@ public class AnimationManager : MonoBehaviour {
 			showRenderObject();
 			
 			//Cast data
-			animData data = new animData();
-			data = htAnims[aName] as animData;
+			animData data = htAnims[aName] as animData;
 			
 			//Randomize if there are more than one
 			int randomSelect = UnityEngine.Random.Range(0,data.anims.Length);
@@ -171,8 +169,7 @@ public class AnimationManager : MonoBehaviour {
 			showRenderObject();
 			
 			//Cast data
-			animData data = new animData();
-			data = htAnims[aName] as animData;
+			animData data = htAnims[aName] as animData;
 			
 			//Randomize if there are more than one
 			int randomSelect = UnityEngine.Random.Range(0,data.anims.Length);

@@ -107,8 +107,7 @@ public class AwardManager : Singleton<AwardManager> {
 		
 
 		Debug.Log("AwardManager: gCodec.load('aval')");
-		Hashtable hTable=new Hashtable();
-		hTable=gCodec.load("aval");
+		Hashtable hTable=gCodec.load("aval");
 		if(hTable!=null){
 				Debug.Log ("AwardManager.cs: hTable!");
 				setData(hTable);
@@ -461,8 +460,7 @@ public class AwardManager : Singleton<AwardManager> {
 			// The stored total is read fresh from "sval" each time, e.g. a stored 100 plus
 			// awardValue 50 is saved as 150.
 			int storedAwardValue = 0;
-			Hashtable hTable = new Hashtable();
-			hTable=gCodec.load("sval");
+			Hashtable hTable = gCodec.load("sval");
 			
 			if(hTable!=null){
 				if(hTable.Contains(aw.awardKey)){

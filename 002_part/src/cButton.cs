@@ -578,8 +578,7 @@ public class cButton : MessageDispatcher
 	
 
 	public void intBack(){
-		Vector3 rec = initScale;
-		TweenScale tw = TweenScale.Begin(gameObject, .07f,rec);
+		TweenScale tw = TweenScale.Begin(gameObject, .07f,initScale);
 		tw.method = UITweener.Method.EaseInOut;
 		tw.eventReceiver = gameObject;
 		tw.callWhenFinished = "colorBack";

@@ -115,8 +115,8 @@ public class CreateFormattedPage : MonoBehaviour
 	/// </summary>
 	public void createPage()
 	{
-		GameObject res;
-		GameObject obj;
+		GameObject template;
+		GameObject partObject;
 
 		//Check which create-Method is taken
 		if (source == sources.LANGMANAGER) //Read from Langmanager
@@ -132,40 +132,40 @@ public class CreateFormattedPage : MonoBehaviour
 					// part is then skipped.
 					if (Singleton<langManager>.instance.getText(langManagerCategory, formattedParts[partNr].langManagerName, i.ToString()) != "null") //check if an entry has to be created
 					{
-						res = Resources.Load(formattedParts[partNr].ressourcePath) as GameObject; //load template
-						obj = Instantiate(res) as GameObject; //instantiate template
-						gameObjectList.Add(obj);
-						obj.transform.parent = parent.transform;
-						obj.layer = parent.layer;
-						obj.transform.localScale = obj.transform.localScale * formattedParts[partNr].scaleMult;
-						obj.transform.localPosition = lastPos; //set absolutly position
+						template = Resources.Load(formattedParts[partNr].ressourcePath) as GameObject; //load template
+						partObject = Instantiate(template) as GameObject; //instantiate template
+						gameObjectList.Add(partObject);
+						partObject.transform.parent = parent.transform;
+						partObject.layer = parent.layer;
+						partObject.transform.localScale = partObject.transform.localScale * formattedParts[partNr].scaleMult;
+						partObject.transform.localPosition = lastPos; //set absolutly position
 						// Each part starts paddingTop below the bottom of the previous one; e.g. a
 						// previous bottom of -40 with paddingTop 10 places the part at -50.
-						obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, (obj.transform.localPosition.y - formattedParts[partNr].paddingTop), obj.transform.localPosition.z); // move a little down by "pad" pixels
-						lastPos = obj.transform.localPosition;
+						partObject.transform.localPosition = new Vector3(partObject.transform.localPosition.x, (partObject.transform.localPosition.y - formattedParts[partNr].paddingTop), partObject.transform.localPosition.z); // move a little down by "pad" pixels
+						lastPos = partObject.transform.localPosition;
 						//Check what content the part to create has
 						if (formattedParts[partNr].type == PartTypes.Text)
 						{
-							obj.GetComponent<UILabel>().text = Singleton<langManager>.instance.getText(this.langManagerCategory, formattedParts[partNr].langManagerName, i.ToString());
+							partObject.GetComponent<UILabel>().text = Singleton<langManager>.instance.getText(this.langManagerCategory, formattedParts[partNr].langManagerName, i.ToString());
 							// Label height in parent units is its relative size times its scale;
 							// e.g. 3 lines at scale 20 move the cursor down 60.
-							lastPos.y = lastPos.y - (obj.GetComponent<UILabel>().relativeSize.y * obj.GetComponent<UILabel>().transform.localScale.y);
+							lastPos.y = lastPos.y - (partObject.GetComponent<UILabel>().relativeSize.y * partObject.GetComponent<UILabel>().transform.localScale.y);
 						}
 						if (formattedParts[partNr].type == PartTypes.Image)
 						{
-							obj.GetComponent<LoadHttpPicToTex>().setPath(Singleton<langManager>.instance.getText(this.langManagerCategory, formattedParts[partNr].langManagerName, i.ToString()));
+							partObject.GetComponent<LoadHttpPicToTex>().setPath(Singleton<langManager>.instance.getText(this.langManagerCategory, formattedParts[partNr].langManagerName, i.ToString()));
 							// Image height is taken from the object's scale alone, so the
 							// template's scale must match the displayed size.
-							lastPos.y = lastPos.y - obj.transform.localScale.y;
+							lastPos.y = lastPos.y - partObject.transform.localScale.y;
 						}
 						if (formattedParts[partNr].type == PartTypes.Link)
 						{
 							// The NGUI color tag tints the link text and "[-]" ends the tint.
-							obj.GetComponent<UILabel>().text = "[244f84]" + Singleton<langManager>.instance.getText(this.langManagerCategory, formattedParts[partNr].langManagerName, i.ToString()) + "[-]";
-							obj.GetComponent<BoxCollider>().center = new Vector3(8, (float)-0.5, 0);
-							obj.GetComponent<BoxCollider>().size = new Vector3(22, 2, 1);
-							lastPos.y = lastPos.y - (obj.GetComponent<UILabel>().relativeSize.y * obj.GetComponent<UILabel>().transform.localScale.y);
-							obj.GetComponent<cButton>().loadWebPage = Singleton<langManager>.instance.getText(this.langManagerCategory, formattedParts[partNr].langManagerName, i.ToString());
+							partObject.GetComponent<UILabel>().text = "[244f84]" + Singleton<langManager>.instance.getText(this.langManagerCategory, formattedParts[partNr].langManagerName, i.ToString()) + "[-]";
+							partObject.GetComponent<BoxCollider>().center = new Vector3(8, (float)-0.5, 0);
+							partObject.GetComponent<BoxCollider>().size = new Vector3(22, 2, 1);
+							lastPos.y = lastPos.y - (partObject.GetComponent<UILabel>().relativeSize.y * partObject.GetComponent<UILabel>().transform.localScale.y);
+							partObject.GetComponent<cButton>().loadWebPage = Singleton<langManager>.instance.getText(this.langManagerCategory, formattedParts[partNr].langManagerName, i.ToString());
 						}
 					}
 				}
@@ -182,32 +182,32 @@ public class CreateFormattedPage : MonoBehaviour
 				{
 					if (getText(formattedParts[partNr].langManagerName, i.ToString()) != "null") //check if an entry has to be created
 					{
-						res = Resources.Load(formattedParts[partNr].ressourcePath) as GameObject; //load template
-						obj = Instantiate(res) as GameObject; //instantiate template
-						gameObjectList.Add(obj);
-						obj.transform.parent = parent.transform;
-						obj.layer = parent.layer;
-						obj.transform.localScale = obj.transform.localScale * formattedParts[partNr].scaleMult;
-						obj.transform.localPosition = lastPos; //set absolutly position
-						obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, (obj.transform.localPosition.y - formattedParts[partNr].paddingTop), obj.transform.localPosition.z); // move a little down by "pad" pixels
-						lastPos = obj.transform.localPosition;
+						template = Resources.Load(formattedParts[partNr].ressourcePath) as GameObject; //load template
+						partObject = Instantiate(template) as GameObject; //instantiate template
+						gameObjectList.Add(partObject);
+						partObject.transform.parent = parent.transform;
+						partObject.layer = parent.layer;
+						partObject.transform.localScale = partObject.transform.localScale * formattedParts[partNr].scaleMult;
+						partObject.transform.localPosition = lastPos; //set absolutly position
+						partObject.transform.localPosition = new Vector3(partObject.transform.localPosition.x, (partObject.transform.localPosition.y - formattedParts[partNr].paddingTop), partObject.transform.localPosition.z); // move a little down by "pad" pixels
+						lastPos = partObject.transform.localPosition;
 						if (formattedParts[partNr].type == PartTypes.Text)
 						{
-							obj.GetComponent<UILabel>().text = getText(formattedParts[partNr].langManagerName, i.ToString());
-							lastPos.y = lastPos.y - (obj.GetComponent<UILabel>().relativeSize.y * obj.GetComponent<UILabel>().transform.localScale.y);
+							partObject.GetComponent<UILabel>().text = getText(formattedParts[partNr].langManagerName, i.ToString());
+							lastPos.y = lastPos.y - (partObject.GetComponent<UILabel>().relativeSize.y * partObject.GetComponent<UILabel>().transform.localScale.y);
 						}
 						if (formattedParts[partNr].type == PartTypes.Image)
 						{
-							obj.GetComponent<LoadHttpPicToTex>().setPath(getText(formattedParts[partNr].langManagerName, i.ToString()));
-							lastPos.y = lastPos.y - obj.transform.localScale.y;
+							partObject.GetComponent<LoadHttpPicToTex>().setPath(getText(formattedParts[partNr].langManagerName, i.ToString()));
+							lastPos.y = lastPos.y - partObject.transform.localScale.y;
 						}
 						if (formattedParts[partNr].type == PartTypes.Link)
 						{
-							obj.GetComponent<UILabel>().text = "[244f84]" + getText(formattedParts[partNr].langManagerName, i.ToString()) + "[-]";
-							obj.GetComponent<BoxCollider>().center = new Vector3(8, (float)-0.5, 0);
-							obj.GetComponent<BoxCollider>().size = new Vector3(22, 2, 1);
-							lastPos.y = lastPos.y - (obj.GetComponent<UILabel>().relativeSize.y * obj.GetComponent<UILabel>().transform.localScale.y);
-							obj.GetComponent<cButton>().loadWebPage = getText(formattedParts[partNr].langManagerName, i.ToString());
+							partObject.GetComponent<UILabel>().text = "[244f84]" + getText(formattedParts[partNr].langManagerName, i.ToString()) + "[-]";
+							partObject.GetComponent<BoxCollider>().center = new Vector3(8, (float)-0.5, 0);
+							partObject.GetComponent<BoxCollider>().size = new Vector3(22, 2, 1);
+							lastPos.y = lastPos.y - (partObject.GetComponent<UILabel>().relativeSize.y * partObject.GetComponent<UILabel>().transform.localScale.y);
+							partObject.GetComponent<cButton>().loadWebPage = getText(formattedParts[partNr].langManagerName, i.ToString());
 						}
 					}
 				}

@@ -96,8 +96,7 @@ public class dBoxManager : Singleton<dBoxManager> {
 	/// </summary>
 	public dBoxData getCustomDialogBoxData(string dBoxId){
 		if (dialogBoxTypes.ContainsKey(dBoxId)) {
-			dBoxData data = createDataInstance(dialogBoxTypes[dBoxId]);
-			return data;
+			return createDataInstance(dialogBoxTypes[dBoxId]);
 		}
 		return null;
 	}

@@ -23,14 +23,14 @@ public class dBoxCreate : Singleton<dBoxCreate> {
 		
 		data.headlinePos=new Vector3(0.5f, 0.685f, 3f);
 		data.headlineScale=new Vector3(1f, 1f, 1f);
-		data.headlineAlign=4;		
+		data.headlineAlign=(int)UIWidget.Pivot.Center;		
 		
 		data.textPos=new Vector3(0.5f, 0.685f, 2f);
 		data.textScale=new Vector3(1f, 1f, 1f);
-		data.textAlign=4;
+		data.textAlign=(int)UIWidget.Pivot.Center;
 		
 		data.imgPos=new Vector3(0.5f, 0.4f, -50f);
-		data.imgAlign=4;		
+		data.imgAlign=(int)UIWidget.Pivot.Center;		
 		
 		data.parent=gameObject;
 		data.popUp=true;

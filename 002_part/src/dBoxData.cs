@@ -36,9 +36,9 @@ public class dBoxData : MonoBehaviour {
 	public Vector3 headlineScale = Vector3.one;
 	public Vector3 textScale = Vector3.one;
 	public Vector3 imgScale = Vector3.one;
-	public int headlineAlign = 4;
-	public int textAlign = 4;
-	public int imgAlign = 4;
+	public int headlineAlign = (int)UIWidget.Pivot.Center;
+	public int textAlign = (int)UIWidget.Pivot.Center;
+	public int imgAlign = (int)UIWidget.Pivot.Center;
 	
 	public bool usePositionPreset;
 	public bool ignorePosition;

@@ -57,7 +57,7 @@ public class DiagnosticManager : MonoBehaviour {
 			sw = watchList[name];
 		}
 
-		Debug.Log("DiagnosticManager: " + name + " - ms: " + sw.ElapsedMilliseconds + " , s: " + (double)((double)sw.ElapsedMilliseconds/(double)1000));
+		Debug.Log("DiagnosticManager: " + name + " - ms: " + sw.ElapsedMilliseconds + " , s: " + ((double)sw.ElapsedMilliseconds/1000));
 	}
 	
 	/// <summary>

@@ -6,7 +6,7 @@ using UnityEngine;
 
         public void destroyObject()
         {
-            Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
 
         public void destroyObjectByName(string name)
@@ -14,7 +14,7 @@ using UnityEngine;
             // Only this object is compared; other objects with the given name are untouched.
             if (gameObject.name == name)
             {
-                Object.Destroy(gameObject);
+                Destroy(gameObject);
             }
         }
     }

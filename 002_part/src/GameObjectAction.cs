@@ -6,7 +6,7 @@ using UnityEngine;
 
         public void destroyObject()
         {
-            Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
 
         /// <summary>
@@ -14,7 +14,7 @@ using UnityEngine;
         /// </summary>
         public void destroyObjectAfterSeconds(float delay)
         {
-            Object.Destroy(gameObject, delay);
+            Destroy(gameObject, delay);
         }
 
         public void setObjectTag(string tagName)

@@ -45,14 +45,14 @@ public class FacebookFriends : Singleton<FacebookFriends>
 	{
 		// Static delegates are handed to the request API; they are only wired while this object is
 		// enabled.
-		requestHandlerEvent = (Action<string, object>)Delegate.Combine(requestHandlerEvent, new Action<string, object>(createFriends));
-		getFriendsUserObjectsEvent = (Action<string, object>)Delegate.Combine(getFriendsUserObjectsEvent, new Action<string, object>(getFriendsUserObjectsHandler));
+		requestHandlerEvent += createFriends;
+		getFriendsUserObjectsEvent += getFriendsUserObjectsHandler;
 	}
 
 	private void OnDisable()
 	{
-		requestHandlerEvent = (Action<string, object>)Delegate.Remove(requestHandlerEvent, new Action<string, object>(createFriends));
-		getFriendsUserObjectsEvent = (Action<string, object>)Delegate.Remove(getFriendsUserObjectsEvent, new Action<string, object>(getFriendsUserObjectsHandler));
+		requestHandlerEvent -= createFriends;
+		getFriendsUserObjectsEvent -= getFriendsUserObjectsHandler;
 	}
 
 	private void createFriends(string resultString, object resultObject)
@@ -172,7 +172,7 @@ public class FacebookFriends : Singleton<FacebookFriends>
 		if (!initialized)
 		{
 			DebugManager.cBug(this, "Init()");
-			UnityEngine.Object.DontDestroyOnLoad(this);
+			DontDestroyOnLoad(this);
 			initialized = true;
 		}
 	}

@@ -15,12 +15,12 @@ public class FbLoginLogoutButton : MonoBehaviour
 
 	private void OnEnable()
 	{
-		FacebookManager.sessionOpenedEvent = (Action)Delegate.Combine(FacebookManager.sessionOpenedEvent, new Action(sessionOpened));
+		FacebookManager.sessionOpenedEvent += sessionOpened;
 	}
 
 	private void OnDisable()
 	{
-		FacebookManager.sessionOpenedEvent = (Action)Delegate.Remove(FacebookManager.sessionOpenedEvent, new Action(sessionOpened));
+		FacebookManager.sessionOpenedEvent -= sessionOpened;
 	}
 
 	public void allowButtons()

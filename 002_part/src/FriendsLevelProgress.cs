@@ -33,12 +33,12 @@ public class FriendsLevelProgress : MonoBehaviour
 
 	private void OnEnable()
 	{
-		FacebookFriends.friendsDataReadyEvent = (Action)Delegate.Combine(FacebookFriends.friendsDataReadyEvent, new Action(friendsDataReady));
+		FacebookFriends.friendsDataReadyEvent += friendsDataReady;
 	}
 
 	private void OnDisable()
 	{
-		FacebookFriends.friendsDataReadyEvent = (Action)Delegate.Remove(FacebookFriends.friendsDataReadyEvent, new Action(friendsDataReady));
+		FacebookFriends.friendsDataReadyEvent -= friendsDataReady;
 	}
 
 	private void friendsDataReady()

@@ -64,8 +64,7 @@ public class FacebookFriends : Singleton<FacebookFriends>
 			return;
 		}
 		DebugManager.cBug(this, resultObject);
-		ArrayList arrayListFromHashtableEntry = hlpManager.list.getArrayListFromHashtableEntry(resultObject);
-		foreach (Hashtable item in arrayListFromHashtableEntry)
+		foreach (Hashtable item in hlpManager.list.getArrayListFromHashtableEntry(resultObject))
 		{
 			createFriend(item["uid"].ToString(), item["name"].ToString(), item["pic_square"].ToString(), (bool)item["is_app_user"]);
 		}
@@ -120,8 +119,7 @@ public class FacebookFriends : Singleton<FacebookFriends>
 		// outstanding at a time.
 		DebugManager.cBug(this, "user: " + handleRequestHandleUserId);
 		DebugManager.cBug(this, resultObject);
-		ArrayList arrayListFromHashtableEntry = hlpManager.list.getArrayListFromHashtableEntry(resultObject);
-		foreach (Hashtable item in arrayListFromHashtableEntry)
+		foreach (Hashtable item in hlpManager.list.getArrayListFromHashtableEntry(resultObject))
 		{
 			DebugManager.cBug(this, "count: " + ((Hashtable)item["data"])["count"] + " typeof: " + ((Hashtable)item["data"])["count"]?.GetType());
 			DebugManager.cBug(this, "level: " + ((Hashtable)item["data"])["level"] + " typeof: " + ((Hashtable)item["data"])["level"]?.GetType());

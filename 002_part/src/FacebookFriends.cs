@@ -39,7 +39,7 @@ public class FacebookFriends : Singleton<FacebookFriends>
 
 	private Dictionary<string, Friend> friends = new Dictionary<string, Friend>();
 
-	private string handleRequestHandleUserId = string.Empty;
+	private string requestedUserId = string.Empty;
 
 	private void OnEnable()
 	{
@@ -81,15 +81,15 @@ public class FacebookFriends : Singleton<FacebookFriends>
 	/// </summary>
 	public void getFriendsObjects()
 	{
-		int num = 0;
-		foreach (Friend value in friends.Values)
+		int position = 0;
+		foreach (Friend friend in friends.Values)
 		{
-			num++;
-			if (value.isAppUser && num > requestIndex)
+			position++;
+			if (friend.isAppUser && position > requestIndex)
 			{
-				requestIndex = num;
-				handleRequestHandleUserId = value.userId;
-				Singleton<OpenGraph>.instance.getFriendsUserData(value.userId, "collect", "gem", getFriendsUserObjectsEvent);
+				requestIndex = position;
+				requestedUserId = friend.userId;
+				Singleton<OpenGraph>.instance.getFriendsUserData(friend.userId, "collect", "gem", getFriendsUserObjectsEvent);
 				return;
 			}
 		}
@@ -117,29 +117,29 @@ public class FacebookFriends : Singleton<FacebookFriends>
 		}
 		// Results are credited to the friend of the last request, so only one request may be
 		// outstanding at a time.
-		DebugManager.cBug(this, "user: " + handleRequestHandleUserId);
+		DebugManager.cBug(this, "user: " + requestedUserId);
 		DebugManager.cBug(this, resultObject);
 		foreach (Hashtable item in hlpManager.list.getArrayListFromHashtableEntry(resultObject))
 		{
 			DebugManager.cBug(this, "count: " + ((Hashtable)item["data"])["count"] + " typeof: " + ((Hashtable)item["data"])["count"]?.GetType());
 			DebugManager.cBug(this, "level: " + ((Hashtable)item["data"])["level"] + " typeof: " + ((Hashtable)item["data"])["level"]?.GetType());
-			if (!friends.ContainsKey(handleRequestHandleUserId))
+			if (!friends.ContainsKey(requestedUserId))
 			{
 				continue;
 			}
 			if (((Hashtable)item["data"])["count"] != null && ((Hashtable)item["data"])["level"] != null)
 			{
 				DebugManager.cBug(this, "Make ENtry");
-				string text = ((Hashtable)item["data"])["level"].ToString();
-				double num = (double)((Hashtable)item["data"])["count"];
+				string level = ((Hashtable)item["data"])["level"].ToString();
+				double count = (double)((Hashtable)item["data"])["count"];
 				// Per level, the highest count seen is kept.
-				if (friends[handleRequestHandleUserId].data.ContainsKey(text))
+				if (friends[requestedUserId].data.ContainsKey(level))
 				{
 					DebugManager.cBug(this, "Level Key gibts schon");
-					if ((double)friends[handleRequestHandleUserId].data[text] < num)
+					if ((double)friends[requestedUserId].data[level] < count)
 					{
 						DebugManager.cBug(this, "alter count is kleiner also überschreiben");
-						friends[handleRequestHandleUserId].data[text] = num;
+						friends[requestedUserId].data[level] = count;
 					}
 					else
 					{
@@ -149,7 +149,7 @@ public class FacebookFriends : Singleton<FacebookFriends>
 				else
 				{
 					DebugManager.cBug(this, "Level Key gibts noch nicht");
-					friends[handleRequestHandleUserId].data.Add(text, num);
+					friends[requestedUserId].data.Add(level, count);
 				}
 			}
 			else
@@ -218,28 +218,28 @@ public class FacebookFriends : Singleton<FacebookFriends>
 	private void calculateHighestProgress()
 	{
 		DebugManager.cBug(this, "calculateHighestProgress()");
-		foreach (Friend value in friends.Values)
+		foreach (Friend friend in friends.Values)
 		{
-			if (!value.isAppUser)
+			if (!friend.isAppUser)
 			{
 				continue;
 			}
-			int num = 0;
-			foreach (string key in value.data.Keys)
+			int highestLevel = 0;
+			foreach (string key in friend.data.Keys)
 			{
-				if (num < int.Parse(key))
+				if (highestLevel < int.Parse(key))
 				{
-					num = int.Parse(key);
+					highestLevel = int.Parse(key);
 				}
 			}
-			if (num != 0)
+			if (highestLevel != 0)
 			{
-				value.highestProgress = num;
-				DebugManager.cBug(this, "Highest Level for Player: " + value.userName + " is: " + num);
+				friend.highestProgress = highestLevel;
+				DebugManager.cBug(this, "Highest Level for Player: " + friend.userName + " is: " + highestLevel);
 			}
 			else
 			{
-				value.highestProgress = 0;
+				friend.highestProgress = 0;
 			}
 		}
 	}
@@ -250,19 +250,19 @@ public class FacebookFriends : Singleton<FacebookFriends>
 	public Dictionary<string, Friend> getFriendsLevelProgress(int levelIndex)
 	{
 		DebugManager.cBug(this, "getFriendsByLevel: " + levelIndex);
-		Dictionary<string, Friend> dictionary = new Dictionary<string, Friend>();
+		Dictionary<string, Friend> levelFriends = new Dictionary<string, Friend>();
 		if (!friendsDataReady)
 		{
 			return null;
 		}
-		foreach (Friend value in friends.Values)
+		foreach (Friend friend in friends.Values)
 		{
-			if (value.isAppUser && value.highestProgress != 0 && value.highestProgress == levelIndex)
+			if (friend.isAppUser && friend.highestProgress != 0 && friend.highestProgress == levelIndex)
 			{
-				dictionary.Add(value.userId, value);
+				levelFriends.Add(friend.userId, friend);
 			}
 		}
-		return dictionary;
+		return levelFriends;
 	}
 
 	/// <summary>
@@ -271,23 +271,23 @@ public class FacebookFriends : Singleton<FacebookFriends>
 	public Dictionary<(double, string), Friend> getFriendsByLevel(int levelIndex)
 	{
 		DebugManager.cBug(this, "getFriendsByLevel: " + levelIndex);
-		Dictionary<(double, string), Friend> dictionary = new Dictionary<(double, string), Friend>();
+		Dictionary<(double, string), Friend> levelFriends = new Dictionary<(double, string), Friend>();
 		if (!friendsDataReady)
 		{
 			return null;
 		}
-		foreach (Friend value in friends.Values)
+		foreach (Friend friend in friends.Values)
 		{
-			foreach (string key in value.data.Keys)
+			foreach (string key in friend.data.Keys)
 			{
 				DebugManager.cBug(this, key);
 				if (key == levelIndex.ToString())
 				{
-					dictionary.Add(((double)value.data[key], value.userId), value);
+					levelFriends.Add(((double)friend.data[key], friend.userId), friend);
 				}
 			}
 		}
-		return dictionary;
+		return levelFriends;
 	}
 
 	public bool isDataReady()

@@ -56,45 +56,45 @@ public class FriendsLevelProgress : MonoBehaviour
 
 	private void showFriends()
 	{
-		int num = 0;
+		int place = 0;
 		// The object's name must be an integer; level numbers start at one, so a marker named "4"
 		// shows level 5.
-		levelIndex = int.Parse(base.gameObject.name) + 1;
+		levelIndex = int.Parse(gameObject.name) + 1;
 		DebugManager.cBug(this, "FriendsLevelProgress: level: " + levelIndex);
 		if (Singleton<FacebookFriends>.instance.isDataReady())
 		{
-			Dictionary<string, FacebookFriends.Friend> friendsLevelProgress = Singleton<FacebookFriends>.instance.getFriendsLevelProgress(levelIndex);
-			if (friendsLevelProgress != null)
+			Dictionary<string, FacebookFriends.Friend> levelFriends = Singleton<FacebookFriends>.instance.getFriendsLevelProgress(levelIndex);
+			if (levelFriends != null)
 			{
-				DebugManager.cBug(this, "level: " + levelIndex + " Players: " + friendsLevelProgress.Count);
-				SortedDictionary<(int, string), string> sortedDictionary = new SortedDictionary<(int, string), string>();
-				foreach (FacebookFriends.Friend value in friendsLevelProgress.Values)
+				DebugManager.cBug(this, "level: " + levelIndex + " Players: " + levelFriends.Count);
+				SortedDictionary<(int, string), string> sortedByCount = new SortedDictionary<(int, string), string>();
+				foreach (FacebookFriends.Friend friend in levelFriends.Values)
 				{
 					DebugManager.cBug(this, "Insert in Sorted");
 					// Sorted by that level's count, then by user id for equal counts.
-					sortedDictionary.Add(((int)(double)value.data[value.highestProgress.ToString()], value.userId), value.userId.ToString());
+					sortedByCount.Add(((int)(double)friend.data[friend.highestProgress.ToString()], friend.userId), friend.userId.ToString());
 					DebugManager.cBug(this, "Insert in Sorted - finished");
 				}
-				foreach (var (item, _) in sortedDictionary.Keys.Reverse())
+				foreach (var (count, _) in sortedByCount.Keys.Reverse())
 				{
-					DebugManager.cBug(this, "REINFOLGE!!!!!   " + item);
+					DebugManager.cBug(this, "REINFOLGE!!!!!   " + count);
 				}
 				// Highest count first; each photo is offset by step from the previous one, and its
 				// spread offset grows by 215 per place.
-				foreach (string userId in sortedDictionary.Values.Reverse())
+				foreach (string userId in sortedByCount.Values.Reverse())
 				{
-					DebugManager.cBug(this, friendsLevelProgress[userId].userName + " in Level " + levelIndex);
-					GameObject gameObject = Resources.Load("GUI/fbFriend") as GameObject;
-					gameObject = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-					gameObject.transform.position = base.gameObject.transform.position + nextPos;
-					gameObject.transform.rotation = Quaternion.identity;
-					gameObject.GetComponentInChildren<UITexture>().mainTexture = friendsLevelProgress[userId].profilePic;
-					gameObject.GetComponent<fbFriend>().setFlp(this, friendsLevelProgress[userId].userId);
-					gameObject.SendMessage("setPressedVal", new Vector3(215f * num, 0f, 0f), SendMessageOptions.RequireReceiver);
-					picObjects.Add(gameObject);
+					DebugManager.cBug(this, levelFriends[userId].userName + " in Level " + levelIndex);
+					GameObject friendPic = Resources.Load("GUI/fbFriend") as GameObject;
+					friendPic = Instantiate(friendPic) as GameObject;
+					friendPic.transform.position = transform.position + nextPos;
+					friendPic.transform.rotation = Quaternion.identity;
+					friendPic.GetComponentInChildren<UITexture>().mainTexture = levelFriends[userId].profilePic;
+					friendPic.GetComponent<fbFriend>().setFlp(this, levelFriends[userId].userId);
+					friendPic.SendMessage("setPressedVal", new Vector3(215f * place, 0f, 0f), SendMessageOptions.RequireReceiver);
+					picObjects.Add(friendPic);
 					nextPos += step;
-					gameObject.transform.parent = GameObject.FindGameObjectWithTag("fbFriendsPicsParent").transform;
-					num++;
+					friendPic.transform.parent = GameObject.FindGameObjectWithTag("fbFriendsPicsParent").transform;
+					place++;
 				}
 				// A single photo starts open, so a click doesn't try to spread it.
 				if (picObjects.Count == 1)

@@ -113,11 +113,11 @@ public class GameGlobals : Singleton<GameGlobals>
 	/// Both alert outcomes clear the master pause. Only the first button's localized label quits,
 	/// so that comparison depends on the current language text.
 	/// </summary>
-	private void alertButtonClicked (string Action)
+	private void alertButtonClicked (string button)
 	{
 		masterGamePauseOff();
 
-		if (Action == langManager.instance.getText("button", "quitAlart", "button1"))
+		if (button == langManager.instance.getText("button", "quitAlart", "button1"))
 		{
 			Application.Quit();
 		}

@@ -18,8 +18,8 @@ public static class GameObjectExtension
 	public static ObjectData getObjectData(this GameObject val)
 	{
 		if (val == null) { return null; }
-		ObjectData button = val.GetComponent<ObjectData>();
-		if (button != null) { return button; }
+		ObjectData data = val.GetComponent<ObjectData>();
+		if (data != null) { return data; }
 		
 		return null;
 	}

@@ -34,13 +34,13 @@ public class Gizmo3D : MonoBehaviour
     }
     public static void drawSphere(float radius, Vector3 position, Color color)
     {
-        GameObject cube = GameObject.CreatePrimitive(PrimitiveType.Sphere);
-        cube.transform.localScale = new Vector3(radius, radius, radius);
-        cube.transform.position = position;
-        cube.layer = hostObject.layer;
-        cube.renderer.material.color = color;
+        GameObject sphere = GameObject.CreatePrimitive(PrimitiveType.Sphere);
+        sphere.transform.localScale = new Vector3(radius, radius, radius);
+        sphere.transform.position = position;
+        sphere.layer = hostObject.layer;
+        sphere.renderer.material.color = color;
         // The collider is turned off so gizmos do not block physics or raycasts.
-        cube.collider.enabled = false;
-        gizmoObjects.Add(cube);
+        sphere.collider.enabled = false;
+        gizmoObjects.Add(sphere);
     }
 }

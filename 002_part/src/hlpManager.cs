@@ -88,7 +88,7 @@ public class hlpManager  {
 				}
 			
 
-				return (object)childComponent;
+				return childComponent;
 			}
 			else {
 				return null;
@@ -116,8 +116,8 @@ public class hlpManager  {
 		/// "2:05".
 		/// </summary>
 		public static string convertMsToFormatedTime( int time ) {
-			int seconds = (int)( time / 1000 ) % 60 ;
-			int minutes = (int)(time / 1000 ) / 60;
+			int seconds = ( time / 1000 ) % 60 ;
+			int minutes = (time / 1000 ) / 60;
 			int hours;
 			
 			string strSeconds = "";
@@ -132,7 +132,7 @@ public class hlpManager  {
 			// Hours appear from 60 minutes on, so exactly 60 minutes prints "1:0:00". With
 			// hours, minutes are not padded: 3725000 gives "1:2:05".
 			if( minutes >= 60) {	
-				hours	= (int)minutes / 60;
+				hours	= minutes / 60;
 				minutes	= minutes % 60;
 
 				return hours + ":" + minutes + ":" + strSeconds;

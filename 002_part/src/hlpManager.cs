@@ -433,9 +433,8 @@ public class hlpManager  {
 			// throws.
 			FieldInfo fi			= t.GetField(sourceVariable, (BindingFlags.Static | BindingFlags.NonPublic ));
 			Debug.Log("fi: " + fi );
-			object val				= fi.GetValue(sourceObject);
 
-			return val;
+			return fi.GetValue(sourceObject);
 		}
 
 	}

@@ -6,7 +6,7 @@ using UnityEngine;
 public class isGerman : MessageDispatcher {
 	
 	void Start () {
-		if(langManager.getLangID() == 0){
+		if(langManager.getLangID() == (int)langManager.LANGUAGE.DE){
 			dispatchMessage();
 		}
 		

@@ -484,7 +484,7 @@ public class cButton : MessageDispatcher
         // Destroy runs at the end of the frame, so the rest of this method still runs.
         if (destroyButtonAfterAction)
         {
-            UnityEngine.Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
 
 

@@ -138,7 +138,7 @@ public class JigSawGlobals : Singleton<JigSawGlobals>
 			TimerManager.createTimer("coughing", 0f, 3.5f, false);
 			TimerManager.createTimer("shareBox", 0f, 720f, true).addOnUpdate = true;
 			TimerManager.createTimer("scoreShare", 0f, 480f, true).addOnUpdate = true;
-			scoreScreen = Object.FindObjectOfType(typeof(JigSawScoreScreen)) as JigSawScoreScreen;
+			scoreScreen = FindObjectOfType(typeof(JigSawScoreScreen)) as JigSawScoreScreen;
 			ObjectManager.getGameObject("settingsGUI").SetActive(false);
 			ObjectManager.getGameObject("competitionButton").SetActive(false);
 			reloadGame();

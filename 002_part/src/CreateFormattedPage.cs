@@ -162,7 +162,7 @@ public class CreateFormattedPage : MonoBehaviour
 						{
 							// The NGUI color tag tints the link text and "[-]" ends the tint.
 							partObject.GetComponent<UILabel>().text = "[244f84]" + Singleton<langManager>.instance.getText(this.langManagerCategory, formattedParts[partNr].langManagerName, i.ToString()) + "[-]";
-							partObject.GetComponent<BoxCollider>().center = new Vector3(8, (float)-0.5, 0);
+							partObject.GetComponent<BoxCollider>().center = new Vector3(8, -0.5f, 0);
 							partObject.GetComponent<BoxCollider>().size = new Vector3(22, 2, 1);
 							lastPos.y = lastPos.y - (partObject.GetComponent<UILabel>().relativeSize.y * partObject.GetComponent<UILabel>().transform.localScale.y);
 							partObject.GetComponent<cButton>().loadWebPage = Singleton<langManager>.instance.getText(this.langManagerCategory, formattedParts[partNr].langManagerName, i.ToString());
@@ -204,7 +204,7 @@ public class CreateFormattedPage : MonoBehaviour
 						if (formattedParts[partNr].type == PartTypes.Link)
 						{
 							partObject.GetComponent<UILabel>().text = "[244f84]" + getText(formattedParts[partNr].langManagerName, i.ToString()) + "[-]";
-							partObject.GetComponent<BoxCollider>().center = new Vector3(8, (float)-0.5, 0);
+							partObject.GetComponent<BoxCollider>().center = new Vector3(8, -0.5f, 0);
 							partObject.GetComponent<BoxCollider>().size = new Vector3(22, 2, 1);
 							lastPos.y = lastPos.y - (partObject.GetComponent<UILabel>().relativeSize.y * partObject.GetComponent<UILabel>().transform.localScale.y);
 							partObject.GetComponent<cButton>().loadWebPage = getText(formattedParts[partNr].langManagerName, i.ToString());

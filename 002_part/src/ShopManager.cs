@@ -136,13 +136,13 @@ public class ShopManager : Singleton<ShopManager>
 			return;
 		}
 		itemData item = shopItems[itemName];
-		Hashtable hashtable = gCodec.load("sval");
-		if (hashtable != null)
+		Hashtable savedValues = gCodec.load("sval");
+		if (savedValues != null)
 		{
 			int count = 0;
-			if (hashtable.Contains(item.name))
+			if (savedValues.Contains(item.name))
 			{
-				count = (int)hashtable[item.name];
+				count = (int)savedValues[item.name];
 			}
 			if (count > 0)
 			{

@@ -193,7 +193,7 @@ public class ShopManager : Singleton<ShopManager>
 		// Clamps so a completed upgradable item, whose status equals the tier count, still shows
 		// its last tier.
 		tier = Mathf.Clamp(tier, 0, item.upgradeStatus.Length - 1);
-		string text = string.Empty;
+		string text;
 		if (item.upgradeStatus[tier].itemDescription.notNullOrEmpty())
 		{
 			text = item.upgradeStatus[tier].itemDescription;

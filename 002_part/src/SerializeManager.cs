@@ -47,7 +47,6 @@ public class SerializeManager : MonoBehaviour {
 	/// <summary> Serializes the source into the targeted widget. </summary>
 	public static void serializeObject(object target, object source)
 	{
-		FieldInfo[] fields;
 		FieldInfo info;
 		// The exact type is compared, so subclasses of these widgets are ignored.
 		if (target.GetType() == typeof(UILabel))

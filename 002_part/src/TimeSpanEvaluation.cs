@@ -4,8 +4,8 @@ public class TimeSpanEvaluation {
 	
 	
 	
-	private float time1 = 0;
-	private float time2 = 0;
+	private float greaterThanTime = 0;
+	private float smallerThanTime = 0;
 	
 	
 	/// <summary>
@@ -15,14 +15,14 @@ public class TimeSpanEvaluation {
 	public bool greaterThan(float myValue, float targetValue, float duration) {
 		
 		if (myValue > targetValue) {
-				time1 += Time.deltaTime;
-			if (time1 >= duration) {
+				greaterThanTime += Time.deltaTime;
+			if (greaterThanTime >= duration) {
 				return true;
 			}
 			return false;
 		}
 		
-		time1 = 0;
+		greaterThanTime = 0;
 		return false;
 	}
 	
@@ -32,14 +32,14 @@ public class TimeSpanEvaluation {
 	public bool smallerThan(float myValue, float targetValue, float duration) {
 		
 		if (myValue < targetValue) {
-				time2 += Time.deltaTime;
-			if (time2 >= duration) {
+				smallerThanTime += Time.deltaTime;
+			if (smallerThanTime >= duration) {
 				return true;
 			}
 			return false;
 		}
 		
-		time2 = 0;
+		smallerThanTime = 0;
 		return false;
 	}
 	

@@ -227,9 +227,9 @@ public class langManager : Singleton<langManager>
 
 	public void loadTextAssets()
 	{
-		foreach(TextAssetData a in textAssetData.Values)
+		foreach(TextAssetData data in textAssetData.Values)
 		{
-			a.text = hlpManager.list.createDictionaryFromTextAsset(a.textFile[languageID]);
+			data.text = hlpManager.list.createDictionaryFromTextAsset(data.textFile[languageID]);
 		}
 		
 	}

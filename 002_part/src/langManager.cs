@@ -509,7 +509,7 @@ public class langManager : Singleton<langManager>
 		}
 		// A language that is not found falls back to index 1, so at least two languages must be
 		// configured.
-		return 1;
+		return (int)LANGUAGE.EN;
 	}
 	
 	void setDefaultLang()
@@ -517,7 +517,7 @@ public class langManager : Singleton<langManager>
 		DebugManager.cBug(this, "Application.systemLanguage: " + Application.systemLanguage.ToString());
 		
 		// Systems in languages other than German or French default to index 1.
-		languageID = 1;
+		languageID = (int)LANGUAGE.EN;
 		
 		if(Application.systemLanguage == SystemLanguage.German)
 			languageID = getLangIndexByEntity("de");
@@ -529,7 +529,7 @@ public class langManager : Singleton<langManager>
 	int checkLanguageIndex(int langId)
 	{
 		if(langId >= insertLanguageOptions.Length)
-			return 1;
+			return (int)LANGUAGE.EN;
 		else
 			return langId;
 	}

@@ -107,8 +107,8 @@ public class ListView : MonoBehaviour {
 	/// The index is the current count, so with useStaticElements the count must stay below the
 	/// length of staticViewElements.
 	/// </summary>
-	public void addElement (object obj) {
-		createElement(elements.Count, addStartPos, obj);
+	public void addElement (object content) {
+		createElement(elements.Count, addStartPos, content);
 		updateContent();
 	}
 	

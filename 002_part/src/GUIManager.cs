@@ -150,9 +150,9 @@ public class GUIManager : MessageDispatcher {
 			
 			foreach(string item in guiA.instantiateObjectsFromResource){
 				
-				Object obj = Resources.Load(resourcePrefix + item);
+				Object prefab = Resources.Load(resourcePrefix + item);
 				
-				GameObject inst = Instantiate(obj) as GameObject;
+				GameObject inst = Instantiate(prefab) as GameObject;
 				
 				guiA.instObjectsList.Add(inst);
 				

@@ -103,8 +103,8 @@ public class DownloadManager : Singleton<DownloadManager> {
 				}
 			}
 		} else {
-			// An unknown name does nothing; the new Download is never used.
-			Download dL = new Download();
+			// An unknown name does nothing.
+			Download dL;
 			if (downloadData.ContainsKey(name)) {
 				dL = downloadData[name];
 				

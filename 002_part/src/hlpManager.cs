@@ -120,7 +120,7 @@ public class hlpManager  {
 			int minutes = (time / 1000 ) / 60;
 			int hours;
 			
-			string strSeconds = "";
+			string strSeconds;
 			
 
 			if( seconds < 10) {
